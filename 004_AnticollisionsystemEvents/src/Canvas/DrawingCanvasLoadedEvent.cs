@@ -1,0 +1,9 @@
+using Prism.Events;
+
+namespace AnticollisionsystemEvents.Canvas
+{
+    public class DrawingCanvasLoadedEvent : PubSubEvent
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace GallaVik.Enum
+{
+    /// <summary>
+    /// Task run state; STOP is zero, so the default is stopped.
+    /// </summary>
+    public enum TaskStatusEnum
+    {
+        STOP,
+        START,
+        PAUSE
+    }
+}

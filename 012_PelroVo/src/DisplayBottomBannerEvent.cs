@@ -1,0 +1,7 @@
+namespace PelroVo 
+{
+    public class DisplayBottomBannerEvent : Prism.Events.PubSubEvent<bool>
+    {
+
+    }
+}

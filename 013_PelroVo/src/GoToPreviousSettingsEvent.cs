@@ -1,0 +1,12 @@
+using Prism.Events;
+
+namespace PelroVo
+{
+    public class GoToPreviousSettingsEvent : PubSubEvent
+    {
+        /// <summary>
+        /// Payload-free Prism event; subscribers take no argument and act on publish alone.
+        /// </summary>
+        public GoToPreviousSettingsEvent() { }
+    }
+}

@@ -1,0 +1,13 @@
+using Prism.Events;
+
+namespace PelroVo
+{
+    public class ResetViewEvent : PubSubEvent
+    {
+        /// <summary>
+        /// Payload-free Prism event; subscribers take no argument and act on publish alone.
+        /// </summary>
+        public ResetViewEvent()
+        { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NavigationDeviceConfiguration.Data
+{
+    public abstract class BasePresenter
+    {
+        public string Display { get; set; }
+    }
+}

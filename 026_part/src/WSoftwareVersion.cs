@@ -1,0 +1,270 @@
+using System;
+using System.Runtime.InteropServices;
+using Microsoft.VisualC;
+
+/// <summary>
+/// Managed view over one native software-version record; every getter and setter reads or writes
+/// that record, so no member may be used after Dispose.
+/// </summary>
+public class WSoftwareVersion : IDisposable
+{
+	private unsafe SoftwareVersion* _softVer;
+
+	private unsafe void ReleaseNative()
+	{
+		Module1.delete(_softVer, 28uL);
+		// Keeps this wrapper reachable until the native call returns, so a finalizer cannot free
+		// the record mid-call; the same pattern follows every native access below.
+		GC.KeepAlive(this);
+	}
+
+	public unsafe int Version
+	{
+		get
+		{
+			// The native field is unsigned; values above int.MaxValue come back negative through
+			// the int cast, and setters cast back, so the bits round-trip unchanged.
+			uint result = Module1.alu(_softVer);
+			GC.KeepAlive(this);
+			return (int)result;
+		}
+		set
+		{
+			Module1.alv(_softVer, (uint)value);
+			GC.KeepAlive(this);
+		}
+	}
+
+	public unsafe int Revision
+	{
+		get
+		{
+			uint result = Module1.alw(_softVer);
+			GC.KeepAlive(this);
+			return (int)result;
+		}
+		set
+		{
+			Module1.alx(_softVer, (uint)value);
+			GC.KeepAlive(this);
+		}
+	}
+
+	public unsafe int Prototype
+	{
+		get
+		{
+			uint result = Module1.aly(_softVer);
+			GC.KeepAlive(this);
+			return (int)result;
+		}
+		set
+		{
+			Module1.alz(_softVer, (uint)value);
+			GC.KeepAlive(this);
+		}
+	}
+
+	public unsafe uint CanNumber
+	{
+		get
+		{
+			uint result = Module1.ama(_softVer);
+			GC.KeepAlive(this);
+			return result;
+		}
+		set
+		{
+			Module1.amb(_softVer, value);
+			GC.KeepAlive(this);
+		}
+	}
+
+	public unsafe uint HardwareVersion
+	{
+		get
+		{
+			uint result = Module1.amc(_softVer);
+			GC.KeepAlive(this);
+			return result;
+		}
+		set
+		{
+			Module1.amd(_softVer, value);
+			GC.KeepAlive(this);
+		}
+	}
+
+	public unsafe int PartNumber
+	{
+		get
+		{
+			uint result = Module1.ame(_softVer);
+			GC.KeepAlive(this);
+			return (int)result;
+		}
+		set
+		{
+			Module1.amf(_softVer, (uint)value);
+			GC.KeepAlive(this);
+		}
+	}
+
+	public unsafe ProductIdentification ProductTypeIdentification
+	{
+		get
+		{
+			// Only codes 0, 47, 48 and 49 map to named members; any other code reads as Unknown,
+			// so writing an unlisted value and reading it back does not round-trip.
+			uint num = Module1.amg(_softVer);
+			switch (num)
+			{
+			case 0u:
+				GC.KeepAlive(this);
+				return ProductIdentification.Unknown;
+			case 47u:
+				GC.KeepAlive(this);
+				return ProductIdentification.RawData;
+			case 48u:
+				GC.KeepAlive(this);
+				return ProductIdentification.AntiCollision;
+			default:
+				if (num != 49)
+				{
+					return ProductIdentification.Unknown;
+				}
+				GC.KeepAlive(this);
+				return ProductIdentification.Navigation;
+			}
+		}
+		set
+		{
+			// For an int-backed enum GetHashCode yields the underlying value, so Navigation stores
+			// 49.
+			Module1.amh(_softVer, (uint)value.GetHashCode());
+			GC.KeepAlive(this);
+		}
+	}
+
+	/// <summary>
+	/// Marshalled as a one-byte bool for native callers.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool operator ==(WSoftwareVersion pComp1, WSoftwareVersion pComp2)
+	{
+		if (Module1.alu(pComp1._softVer) == Module1.alu(pComp2._softVer))
+		{
+			GC.KeepAlive(pComp1);
+			GC.KeepAlive(pComp2);
+			if (Module1.alw(pComp1._softVer) == Module1.alw(pComp2._softVer))
+			{
+				GC.KeepAlive(pComp1);
+				GC.KeepAlive(pComp2);
+				if (Module1.aly(pComp1._softVer) == Module1.aly(pComp2._softVer))
+				{
+					GC.KeepAlive(pComp1);
+					GC.KeepAlive(pComp2);
+					if (Module1.amc(pComp1._softVer) == Module1.amc(pComp2._softVer))
+					{
+						GC.KeepAlive(pComp1);
+						GC.KeepAlive(pComp2);
+						if (Module1.ama(pComp1._softVer) == Module1.ama(pComp2._softVer))
+						{
+							GC.KeepAlive(pComp1);
+							GC.KeepAlive(pComp2);
+							if (Module1.ame(pComp1._softVer) == Module1.ame(pComp2._softVer) && pComp1.ProductTypeIdentification == pComp2.ProductTypeIdentification)
+							{
+								return true;
+							}
+							return false;
+						}
+						return false;
+					}
+					return false;
+				}
+				return false;
+			}
+			return false;
+		}
+		GC.KeepAlive(pComp1);
+		GC.KeepAlive(pComp2);
+		return false;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool operator !=(WSoftwareVersion pComp1, WSoftwareVersion pComp2)
+	{
+		if (Module1.alu(pComp1._softVer) != Module1.alu(pComp2._softVer))
+		{
+			GC.KeepAlive(pComp1);
+			GC.KeepAlive(pComp2);
+			return true;
+		}
+		GC.KeepAlive(pComp1);
+		GC.KeepAlive(pComp2);
+		if (Module1.alw(pComp1._softVer) != Module1.alw(pComp2._softVer))
+		{
+			GC.KeepAlive(pComp1);
+			GC.KeepAlive(pComp2);
+			return true;
+		}
+		GC.KeepAlive(pComp1);
+		GC.KeepAlive(pComp2);
+		if (Module1.aly(pComp1._softVer) != Module1.aly(pComp2._softVer))
+		{
+			GC.KeepAlive(pComp1);
+			GC.KeepAlive(pComp2);
+			return true;
+		}
+		GC.KeepAlive(pComp1);
+		GC.KeepAlive(pComp2);
+		if (Module1.amc(pComp1._softVer) != Module1.amc(pComp2._softVer))
+		{
+			GC.KeepAlive(pComp1);
+			GC.KeepAlive(pComp2);
+			return true;
+		}
+		GC.KeepAlive(pComp1);
+		GC.KeepAlive(pComp2);
+		if (Module1.ama(pComp1._softVer) != Module1.ama(pComp2._softVer))
+		{
+			GC.KeepAlive(pComp1);
+			GC.KeepAlive(pComp2);
+			return true;
+		}
+		GC.KeepAlive(pComp1);
+		GC.KeepAlive(pComp2);
+		if (Module1.ame(pComp1._softVer) != Module1.ame(pComp2._softVer))
+		{
+			GC.KeepAlive(pComp1);
+			GC.KeepAlive(pComp2);
+			return true;
+		}
+		GC.KeepAlive(pComp1);
+		GC.KeepAlive(pComp2);
+		if (pComp1.ProductTypeIdentification != pComp2.ProductTypeIdentification)
+		{
+			return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The record is freed only on an explicit Dispose; a false disposing argument frees nothing.
+	/// </summary>
+	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			Module1.delete(_softVer, 28uL);
+			GC.KeepAlive(this);
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(disposing: true);
+		GC.SuppressFinalize(this);
+		GC.KeepAlive(this);
+	}
+}
