@@ -249,7 +249,7 @@ namespace DeviceDetailsWindow.ViewModels
                         // not part of the payload.
                         _eventAggregator.GetEvent<DisplaySettingEvent>().Publish(SelectedOledDisplayMode.PresenterKey);
 
-                        MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_VALUES_APPLIED, GallaVik.Enum.MessagePopupButtonTypes.OK);
+                        MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_VALUES_APPLIED, GallaVik.Enum.MessagePopupButtonTypes.OK, MessagePopupTypes.NORMAL);
 
                     }));
 

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using GallaVik.GlobalVariables;
 using GallaVik.Validation;
 using DialogWindow;
-using DialogWindow.Interfaces;
 using FormatFormWindow.Helpers;
 using FormatFormWindow.ViewModels;
 using WUtils;

@@ -1356,7 +1356,7 @@ namespace AnticollisionDataVisualization.ViewModels
             MessagePopupResultTypes popupResultTypes =
                 MessageWindowViewModel.MsgShow(
                 Resources.ANTICOLLISION_RESET_PREVIEW_MONITORING_CONFIRM,
-                MessagePopupButtonTypes.YesNo);
+                MessagePopupButtonTypes.YesNo, MessagePopupTypes.Question);
 
             if (popupResultTypes == MessagePopupResultTypes.Yes)
             {

@@ -17,7 +17,6 @@ using AnticollisionDataVisualization.Helper;
 using AnticollisionDataVisualization.Models;
 using DeviceTeachIn.Views;
 using DialogWindow.Models;
-using DialogWindow.Views;
 using FormatFormWindow.Events;
 using FormatFormWindow.Models;
 using FormatFormWindow.Views;

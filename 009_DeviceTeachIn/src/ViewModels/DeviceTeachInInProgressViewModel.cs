@@ -305,7 +305,7 @@ namespace DeviceTeachIn.ViewModels
                                 {
                                     //this message popup is blocking so the command request from the other thread is lost
                                     //the code bust be run on main thread so this request is not ignored
-                                    var popupResult = MsgShow(Resources.ANTICOLLISION_TEACHIN_ABORTED); 
+                                    var popupResult = MsgShow(Resources.ANTICOLLISION_TEACHIN_ABORTED, MessagePopupButtonTypes.YesNo, MessagePopupTypes.Warning); 
                                     // Only a Yes result publishes MeasureAbort and reopens the
                                     // settings dialog; CloseWindow then publishes a second event
                                     // with MeasureComplete.

@@ -10,7 +10,6 @@
 using Com.AgvSensorWrapper.Sensor;
 using Com.AgvSensorWrapper.Structs;
 using DialogWindow.Dialogs.DialogService;
-using DialogWindow.Dialogs.DialogService.EventArgs;
 using LanguageSupport.Properties;
 using Prism.Commands;
 using Prism.Events;

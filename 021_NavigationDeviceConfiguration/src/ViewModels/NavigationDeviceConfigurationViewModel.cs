@@ -3306,7 +3306,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 			}
 
 			// With confirmation turned off in the registry, settings are applied without asking.
-			if (!confirmSettingPopup || message == MessagePopupResultTypes.YES.ToString())
+			if (!confirmSettingPopup || message == MessagePopupResultTypes.Ok.ToString())
 			{
 				ApplySettings();
 			}
@@ -3483,7 +3483,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 								SkipScanRangeValue = 0;
 								AppliedData.SkipScan = 0;
 								ActualData.SkipScan = 0;
-								MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_SKIP_SCAN_0);
+								MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_SKIP_SCAN_0, MessagePopupButtonTypes.OK, MessagePopupTypes.INFORMATION);
 							}
 						}
 					}
@@ -3568,7 +3568,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 						AppliedData.CopyFrom(ActualData);
 						checkConfigChangedData();
 						LoadingSpinnerViewModel.CloseSpinnerView();
-						MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_VALUES_APPLIED);
+						MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_VALUES_APPLIED, MessagePopupButtonTypes.OK, MessagePopupTypes.INFORMATION);
 						ScreenValuesHistory.ClearHistory();
 						_eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback() { CanDisplayUndo = false, CanDisplayRedo = false });
 					}
@@ -3655,7 +3655,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 						LoadDeviceAppliedData();
 					});
 					_eventAggregator.GetEvent<FactorySettingStartMdiEvent>().Publish();
-					MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_FACTORY_RESET_SUCCESS_MESSAGE);
+					MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_FACTORY_RESET_SUCCESS_MESSAGE, MessagePopupButtonTypes.OK, MessagePopupTypes.INFORMATION);
 				}
 				catch (Exception)
 				{

@@ -23,7 +23,6 @@ using GallaVik.Helper;
 using GallaVik.Models;
 using System.Linq;
 using System.Windows.Media;
-using DialogWindow.Converters;
 using Telerik.Windows.Automation.Peers;
 
 namespace RawdataDataVisualization.Views
