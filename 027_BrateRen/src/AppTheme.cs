@@ -5,7 +5,7 @@
 using System;
 using System.Windows;
 
-namespace BrateRen
+namespace Themes
 {
     public class AppTheme
     {
