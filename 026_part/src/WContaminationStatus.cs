@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 ///  A wrapper class for ContaminationStatus
 /// </summary>
-public class WContaminationStatus : IDisposable
+public partial class WContaminationStatus : IDisposable
 {
     private unsafe ContaminationStatus* _contStatus;
 

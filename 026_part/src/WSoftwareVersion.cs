@@ -6,7 +6,7 @@ using Microsoft.VisualC;
 /// Managed view over one native software-version record; every getter and setter reads or writes
 /// that record, so no member may be used after Dispose.
 /// </summary>
-public class WSoftwareVersion : IDisposable
+public partial class WSoftwareVersion : IDisposable
 {
 	private unsafe SoftwareVersion* _softVer;
 
@@ -114,8 +114,8 @@ public class WSoftwareVersion : IDisposable
 	{
 		get
 		{
-			// Only codes 0, 47, 48 and 49 map to named members; any other code reads as Unknown,
-			// so writing an unlisted value and reading it back does not round-trip.
+			// Codes 0, 47, 48 and 49 map to named members; any other code reads as the member it
+			// names, or as Unknown when no member has it.
 			uint num = Module1.amg(_softVer);
 			switch (num)
 			{
@@ -131,7 +131,7 @@ public class WSoftwareVersion : IDisposable
 			default:
 				if (num != 49)
 				{
-					return ProductIdentification.Unknown;
+					return Enum.IsDefined(typeof(ProductIdentification), (int)num) ? (ProductIdentification)num : ProductIdentification.Unknown;
 				}
 				GC.KeepAlive(this);
 				return ProductIdentification.Navigation;

@@ -17,7 +17,6 @@ using Prism.Events;
 using RawData_Mapping;
 using RawDataDataVisualization.Services;
 using RawDataQueries;
-using RawDataSensorWrapper;
 using Service;
 using System;
 using Service.Event;

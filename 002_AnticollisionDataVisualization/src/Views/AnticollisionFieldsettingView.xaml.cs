@@ -34,7 +34,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using ToolboxWrapper;
 using WEnumerations;
 using WUtils;
 

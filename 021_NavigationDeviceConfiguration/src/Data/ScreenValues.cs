@@ -1,4 +1,3 @@
-using ToolBoxWrapper;
 using GallaVik.Project;
 
 namespace NavigationDeviceConfiguration.Data

@@ -23,8 +23,6 @@ using Telerik.Windows.Data;
 using WUtils;
 using TaltaNia;
 using WEnumerations;
-using WRawDataSensor;
-using WNavigationSensor;
 using WRecorder;
 using PelroVo;
 using GallaVik.Configuration;
@@ -617,7 +615,7 @@ namespace RawdataDataVisualization.ViewModels
 
             // Navigation models only. The cast fails for the raw data sensor. The returned page
             // index must be below the six entries above.
-            var displayPageId = ((WNavigationSensor.WNavigationSensor)_sensorWrapper).GetDisplayPageIndex();
+            var displayPageId = ((WNavigationSensor)_sensorWrapper).GetDisplayPageIndex();
 
             SelectedHandleLogoData = HandleLogoData[(int)displayPageId];
         }
@@ -1104,19 +1102,19 @@ namespace RawdataDataVisualization.ViewModels
                 switch (index)
                 {
                     case 0:
-                        ((WNavigationSensor.WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.HandleLogo);
+                        ((WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.HandleLogo);
                         break;
                     case 1:
-                        ((WNavigationSensor.WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.OperatingStatus);
+                        ((WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.OperatingStatus);
                         break;
                     case 2:
-                        ((WNavigationSensor.WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.WmsStatus);
+                        ((WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.WmsStatus);
                         break;
                     case 3:
-                        ((WNavigationSensor.WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.EthernetStatus);
+                        ((WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.EthernetStatus);
                         break;
                     case 4:
-                        ((WNavigationSensor.WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.NetworkInformation);
+                        ((WNavigationSensor)_sensorWrapper).SetDisplayPageIndex(DisplayPageIndex.NetworkInformation);
                         break;
                     default:
                         break;
@@ -2552,11 +2550,11 @@ namespace RawdataDataVisualization.ViewModels
                 ScanPacketType packetType;
                 if (AppState.Instance.SelectedDevice.ProductType == ProjectModel.RawDataSensor)
                 {
-                    packetType = ((WRawDataSensor.WRawDataSensor)_sensorWrapper).GetDataPacketType();
+                    packetType = ((WRawDataSensor)_sensorWrapper).GetDataPacketType();
                 }
                 else
                 {
-                    packetType = ((WRawDataSensor.WRawDataSensor)((WNavigationSensor.WNavigationSensor)_sensorWrapper)).GetDataPacketType();
+                    packetType = ((WRawDataSensor)((WNavigationSensor)_sensorWrapper)).GetDataPacketType();
                 }
 
                 if (packetType == ScanPacketType.CONTAMINATION)
@@ -2645,11 +2643,11 @@ namespace RawdataDataVisualization.ViewModels
 
                         if (AppState.Instance.SelectedDevice.ProductType == ProjectModel.RawDataSensor)
                         {
-                            data = ((WRawDataSensor.WRawDataSensor)_sensorWrapper).RetrieveRawData();
+                            data = ((WRawDataSensor)_sensorWrapper).RetrieveRawData();
                         }
                         else
                         {
-                            data = ((WRawDataSensor.WRawDataSensor)((WNavigationSensor.WNavigationSensor)_sensorWrapper)).RetrieveRawData();
+                            data = ((WRawDataSensor)((WNavigationSensor)_sensorWrapper)).RetrieveRawData();
                         }
 
                         // Frames are drawn while acquisition is playing or while a recording
@@ -3196,8 +3194,8 @@ namespace RawdataDataVisualization.ViewModels
             // The casts require the wrapper to be a WRawDataSensor, which holds for every model
             // this view accepts.
             return CurrentMDIStatus == MDIStatusEnum.PAUSE ||
-                ((TaltaNia.TaltaNiaSensor)(WRawDataSensor.WRawDataSensor)_sensorWrapper).DataRecorder != null &&
-                ((TaltaNia.TaltaNiaSensor)(WRawDataSensor.WRawDataSensor)_sensorWrapper).DataRecorder.Status == RecorderStatus.Paused;
+                ((TaltaNia.TaltaNiaSensor)(WRawDataSensor)_sensorWrapper).DataRecorder != null &&
+                ((TaltaNia.TaltaNiaSensor)(WRawDataSensor)_sensorWrapper).DataRecorder.Status == RecorderStatus.Paused;
         }
 
         [HandleProcessCorruptedStateExceptions]
@@ -3219,11 +3217,11 @@ namespace RawdataDataVisualization.ViewModels
                     {
                         if (AppState.Instance.SelectedDevice.ProductType == ProjectModel.RawDataSensor)
                         {
-                            ((WRawDataSensor.WRawDataSensor)_sensorWrapper).StopMdi();
+                            ((WRawDataSensor)_sensorWrapper).StopMdi();
                         }
                         else
                         {
-                            ((WRawDataSensor.WRawDataSensor)((WNavigationSensor.WNavigationSensor)_sensorWrapper)).StopMdi();
+                            ((WRawDataSensor)((WNavigationSensor)_sensorWrapper)).StopMdi();
                         }
                     }
 
@@ -3250,11 +3248,11 @@ namespace RawdataDataVisualization.ViewModels
                     {
                         if (AppState.Instance.SelectedDevice.ProductType == ProjectModel.RawDataSensor)
                         {
-                            ((WRawDataSensor.WRawDataSensor)_sensorWrapper).SendMdi();
+                            ((WRawDataSensor)_sensorWrapper).SendMdi();
                         }
                         else
                         {
-                            ((WRawDataSensor.WRawDataSensor)((WNavigationSensor.WNavigationSensor)_sensorWrapper)).SendMdi();
+                            ((WRawDataSensor)((WNavigationSensor)_sensorWrapper)).SendMdi();
                         }
                     }
                     catch (Exception e)
@@ -3485,7 +3483,7 @@ namespace RawdataDataVisualization.ViewModels
             _isExitGetLEDStatus = false;
             try
             {
-                WSensorData.WSensorLeds sensorLeds = ((WRawDataSensor.WRawDataSensor)_sensorWrapper).GetSensorLeds();
+                WSensorLeds sensorLeds = ((WRawDataSensor)_sensorWrapper).GetSensorLeds();
                 _isLogoLEDEnabled = sensorLeds.LogoLed;
                 _isStatusLEDEnabled = sensorLeds.StatusLed;
 
@@ -3502,7 +3500,7 @@ namespace RawdataDataVisualization.ViewModels
                                         {
                                             if (AppState.Instance.SelectedDevice.ProductType == ProjectModel.RawDataSensor && IsReconnecting == false)
                                             {
-                                                WSensorData.WSensorLamps sensorLamps = ((WRawDataSensor.WRawDataSensor)_sensorWrapper).GetSensorLamps();
+                                                WSensorData.WSensorLamps sensorLamps = ((WRawDataSensor)_sensorWrapper).GetSensorLamps();
 
                                                 Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                                                 {
@@ -3527,7 +3525,7 @@ namespace RawdataDataVisualization.ViewModels
                                             {
                                                 if (IsReconnecting == false)
                                                 {
-                                                    WSensorData.WSensorLamps sensorLamps = ((WNavigationSensor.WNavigationSensor)_sensorWrapper).GetSensorLamps();
+                                                    WSensorData.WSensorLamps sensorLamps = ((WNavigationSensor)_sensorWrapper).GetSensorLamps();
 
                                                     if (_isStatusLEDEnabled)
                                                     {

@@ -726,7 +726,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                         // A configuration failure closes the spinner, warns the user and returns
                         // without publishing an error status. Exceptions go to the catch below
                         // instead.
-                        WConfigurationResult result = _sensorWrapper.Initialize();
+                        var result = _sensorWrapper.Initialize();
                         if (result.Status != ConnectionStatusEnum.ConfigurationSuccessStatus)
                         {
                             LoadingSpinnerViewModel.CloseSpinnerView();
@@ -734,7 +734,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                             return;
                         }
                         
-                        WVersionInformation versionInfo = _sensorWrapper.GetVersion();
+                        WSoftwareVersion versionInfo = _sensorWrapper.GetVersion();
                         // A device that is not a raw-data sensor is treated like a connection
                         // error, so the catch below disconnects it.
                         if (versionInfo.ProductTypeIdentification != ProductIdentification.DeviceTypeRawData)

@@ -33,7 +33,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using WCommunication;
-using WNavigationSensor = NavigationSensorWrapper.NavigationSensorWrapper;
  
  
 namespace NewProductSelection.ViewModels.Navigation

@@ -99,7 +99,7 @@ namespace Com.AgvSensorWrapper.Structs {
     /// <summary>
     /// Wraps a native ObjectSize holding one size value each for the near, middle and far zones.
     /// </summary>
-    public class WObjectSize : IDisposable {
+    public partial class WObjectSize : IDisposable {
         
         private unsafe ObjectSize* _objectSize;
         
@@ -109,9 +109,9 @@ namespace Com.AgvSensorWrapper.Structs {
             System.GC.KeepAlive(this);
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.ObjSizeEnum Near {
+        public unsafe global::WEnumerations.ObjSizeEnum Near {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.ObjSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p28_ObjectSize_p0_get_p0(this._objectSize);
+                global::WEnumerations.ObjSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p28_ObjectSize_p0_get_p0(this._objectSize);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -121,9 +121,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.ObjSizeEnum Middle {
+        public unsafe global::WEnumerations.ObjSizeEnum Middle {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.ObjSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p30_ObjectSize_p0_get_p0(this._objectSize);
+                global::WEnumerations.ObjSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p30_ObjectSize_p0_get_p0(this._objectSize);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -133,9 +133,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.ObjSizeEnum Far {
+        public unsafe global::WEnumerations.ObjSizeEnum Far {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.ObjSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p32_ObjectSize_p0_get_p0(this._objectSize);
+                global::WEnumerations.ObjSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p32_ObjectSize_p0_get_p0(this._objectSize);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -163,9 +163,9 @@ namespace Com.AgvSensorWrapper.Structs {
             if ((object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))) {
                 return false;
             }
-            Com.AgvSensorWrapper.Structs.WEnumerations.ObjSizeEnum near1 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p28_ObjectSize_p0_get_p0(pComp1._objectSize);
+            global::WEnumerations.ObjSizeEnum near1 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p28_ObjectSize_p0_get_p0(pComp1._objectSize);
             System.GC.KeepAlive(pComp1);
-            Com.AgvSensorWrapper.Structs.WEnumerations.ObjSizeEnum near2 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p28_ObjectSize_p0_get_p0(pComp2._objectSize);
+            global::WEnumerations.ObjSizeEnum near2 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p28_ObjectSize_p0_get_p0(pComp2._objectSize);
             System.GC.KeepAlive(pComp2);
             // Equality holds only when near, middle and far sizes all match; the && chain stops at
             // the first mismatch, so later fields are not read.
@@ -205,7 +205,7 @@ namespace Com.AgvSensorWrapper.Structs {
     /// Wraps a native WarningSpot with one byte-sized spot value each for the near, middle and far
     /// zones.
     /// </summary>
-    public class WWarningSpot : IDisposable {
+    public partial class WWarningSpot : IDisposable {
         
         private unsafe WarningSpot* _warningSpot;
         
@@ -321,9 +321,9 @@ namespace Com.AgvSensorWrapper.Structs {
             System.GC.KeepAlive(this);
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.UncoveredZoneSizeEnum Near {
+        public unsafe global::WEnumerations.UncoveredZoneSizeEnum Near {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.UncoveredZoneSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p23_UncoverZone_p0_get_p0(this._uncoveredZone);
+                global::WEnumerations.UncoveredZoneSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p23_UncoverZone_p0_get_p0(this._uncoveredZone);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -333,9 +333,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.UncoveredZoneSizeEnum Middle {
+        public unsafe global::WEnumerations.UncoveredZoneSizeEnum Middle {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.UncoveredZoneSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p25_UncoverZone_p0_get_p0(this._uncoveredZone);
+                global::WEnumerations.UncoveredZoneSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p25_UncoverZone_p0_get_p0(this._uncoveredZone);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -345,9 +345,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.UncoveredZoneSizeEnum Far {
+        public unsafe global::WEnumerations.UncoveredZoneSizeEnum Far {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.UncoveredZoneSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p27_UncoverZone_p0_get_p0(this._uncoveredZone);
+                global::WEnumerations.UncoveredZoneSizeEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p27_UncoverZone_p0_get_p0(this._uncoveredZone);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -375,9 +375,9 @@ namespace Com.AgvSensorWrapper.Structs {
             if ((object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))) {
                 return false;
             }
-            Com.AgvSensorWrapper.Structs.WEnumerations.UncoveredZoneSizeEnum near1 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p23_UncoverZone_p0_get_p0(pComp1._uncoveredZone);
+            global::WEnumerations.UncoveredZoneSizeEnum near1 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p23_UncoverZone_p0_get_p0(pComp1._uncoveredZone);
             System.GC.KeepAlive(pComp1);
-            Com.AgvSensorWrapper.Structs.WEnumerations.UncoveredZoneSizeEnum near2 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p23_UncoverZone_p0_get_p0(pComp2._uncoveredZone);
+            global::WEnumerations.UncoveredZoneSizeEnum near2 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p23_UncoverZone_p0_get_p0(pComp2._uncoveredZone);
             System.GC.KeepAlive(pComp2);
             // Equality holds only when near, middle and far sizes all match.
             return ((((near1 == near2)
@@ -411,7 +411,7 @@ namespace Com.AgvSensorWrapper.Structs {
     /// <summary>
     /// Wraps a native OnOffDelay with one 16-bit delay each for the near, middle and far zones.
     /// </summary>
-    public class WOnOffDelay : IDisposable {
+    public partial class WOnOffDelay : IDisposable {
         
         private unsafe OnOffDelay* _onOffDelay;
         
@@ -517,7 +517,7 @@ namespace Com.AgvSensorWrapper.Structs {
     /// <summary>
     /// Wraps a native ActiveLevel with four output levels and an error level.
     /// </summary>
-    public class WActiveLevel : IDisposable {
+    public partial class WActiveLevel : IDisposable {
         
         private unsafe ActiveLevel* _outputActiveLevel;
         
@@ -526,9 +526,9 @@ namespace Com.AgvSensorWrapper.Structs {
             System.GC.KeepAlive(this);
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum Level1 {
+        public unsafe global::WEnumerations.ActiveLevelEnum Level1 {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p35_ActiveLevel_p0_get_p0(this._outputActiveLevel);
+                global::WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p35_ActiveLevel_p0_get_p0(this._outputActiveLevel);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -538,9 +538,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum Level2 {
+        public unsafe global::WEnumerations.ActiveLevelEnum Level2 {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p37_ActiveLevel_p0_get_p0(this._outputActiveLevel);
+                global::WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p37_ActiveLevel_p0_get_p0(this._outputActiveLevel);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -550,9 +550,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum Level3 {
+        public unsafe global::WEnumerations.ActiveLevelEnum Level3 {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p39_ActiveLevel_p0_get_p0(this._outputActiveLevel);
+                global::WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p39_ActiveLevel_p0_get_p0(this._outputActiveLevel);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -562,9 +562,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum Level4 {
+        public unsafe global::WEnumerations.ActiveLevelEnum Level4 {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p41_ActiveLevel_p0_get_p0(this._outputActiveLevel);
+                global::WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p41_ActiveLevel_p0_get_p0(this._outputActiveLevel);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -574,9 +574,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum ErrorLevel {
+        public unsafe global::WEnumerations.ActiveLevelEnum ErrorLevel {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p43_ActiveLevel_p0_get_p0(this._outputActiveLevel);
+                global::WEnumerations.ActiveLevelEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p43_ActiveLevel_p0_get_p0(this._outputActiveLevel);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -604,9 +604,9 @@ namespace Com.AgvSensorWrapper.Structs {
             if ((object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))) {
                 return false;
             }
-            Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum level1 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p35_ActiveLevel_p0_get_p0(pComp1._outputActiveLevel);
+            global::WEnumerations.ActiveLevelEnum level1 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p35_ActiveLevel_p0_get_p0(pComp1._outputActiveLevel);
             System.GC.KeepAlive(pComp1);
-            Com.AgvSensorWrapper.Structs.WEnumerations.ActiveLevelEnum level2 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p35_ActiveLevel_p0_get_p0(pComp2._outputActiveLevel);
+            global::WEnumerations.ActiveLevelEnum level2 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p35_ActiveLevel_p0_get_p0(pComp2._outputActiveLevel);
             System.GC.KeepAlive(pComp2);
             // Equality requires all five levels to match: Level1 to Level4 and ErrorLevel.
             return ((((((level1 == level2)
@@ -642,7 +642,7 @@ namespace Com.AgvSensorWrapper.Structs {
     /// <summary>
     /// Wraps a native OutputFunction assigning a function to each of four outputs.
     /// </summary>
-    public class WOutputFunction : IDisposable {
+    public partial class WOutputFunction : IDisposable {
         
         private unsafe OutputFunction* _outputFunction;
         
@@ -651,9 +651,9 @@ namespace Com.AgvSensorWrapper.Structs {
             System.GC.KeepAlive(this);
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum Output1 {
+        public unsafe global::WEnumerations.FunctionEnum Output1 {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p31_OutputFunction_p0_get_p0(this._outputFunction);
+                global::WEnumerations.FunctionEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p31_OutputFunction_p0_get_p0(this._outputFunction);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -663,9 +663,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum Output2 {
+        public unsafe global::WEnumerations.FunctionEnum Output2 {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p33_OutputFunction_p0_get_p0(this._outputFunction);
+                global::WEnumerations.FunctionEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p33_OutputFunction_p0_get_p0(this._outputFunction);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -675,9 +675,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum Output3 {
+        public unsafe global::WEnumerations.FunctionEnum Output3 {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p35_OutputFunction_p0_get_p0(this._outputFunction);
+                global::WEnumerations.FunctionEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p35_OutputFunction_p0_get_p0(this._outputFunction);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -687,9 +687,9 @@ namespace Com.AgvSensorWrapper.Structs {
             }
         }
         
-        public unsafe Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum Output4 {
+        public unsafe global::WEnumerations.FunctionEnum Output4 {
             get {
-                Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p37_OutputFunction_p0_get_p0(this._outputFunction);
+                global::WEnumerations.FunctionEnum result = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p37_OutputFunction_p0_get_p0(this._outputFunction);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -717,9 +717,9 @@ namespace Com.AgvSensorWrapper.Structs {
             if ((object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))) {
                 return false;
             }
-            Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum output1 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p31_OutputFunction_p0_get_p0(pComp1._outputFunction);
+            global::WEnumerations.FunctionEnum output1 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p31_OutputFunction_p0_get_p0(pComp1._outputFunction);
             System.GC.KeepAlive(pComp1);
-            Com.AgvSensorWrapper.Structs.WEnumerations.FunctionEnum output2 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p31_OutputFunction_p0_get_p0(pComp2._outputFunction);
+            global::WEnumerations.FunctionEnum output2 = Com.AgvSensorWrapper.Structs.Module1.vc_cppcli_properties_m_p31_OutputFunction_p0_get_p0(pComp2._outputFunction);
             System.GC.KeepAlive(pComp2);
             // Equality requires the functions of all four outputs to match.
             return (((((output1 == output2)
@@ -754,7 +754,7 @@ namespace Com.AgvSensorWrapper.Structs {
     /// <summary>
     /// Wraps a native AgvSensorLeds with contamination, status and logo LED flags.
     /// </summary>
-    public class WAgvSensorLeds : IDisposable {
+    public partial class WAgvSensorLeds : IDisposable {
         
         private unsafe AgvSensorLeds* _AgvSensorLeds;
         

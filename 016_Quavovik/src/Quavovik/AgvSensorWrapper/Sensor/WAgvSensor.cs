@@ -1,11 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
-namespace Quavovik.AgvSensorWrapper.Sensor {
+namespace Com.AgvSensorWrapper.Sensor {
 
-	// Definition into Quavovik.AgvSensorWrapper.Sensor namespace
+	// Definition into Com.AgvSensorWrapper.Sensor namespace
 	// Wrapper for the Sensor class.
 
-	public class WAgvSensor: TaltaNia.TaltaNiaSensor, IDisposable {
+	public partial class WAgvSensor: TaltaNia.TaltaNiaSensor, IDisposable {
 
 		// Destructor
 		private unsafe void Destroy()
@@ -92,9 +92,9 @@ namespace Quavovik.AgvSensorWrapper.Sensor {
 		}
 		
 		// Implementation of the non-static method GetVersion
-		public override WUtils.WSoftwareVersion GetVersion()
+		public override WSoftwareVersion GetVersion()
 		{
-			WUtils.WSoftwareVersion ret = this._wRawData.GetVersion();
+			WSoftwareVersion ret = this._wRawData.GetVersion();
 			GC.KeepAlive(this);
 			return ret;
 		}
