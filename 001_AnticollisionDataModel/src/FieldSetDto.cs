@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Media;
-using Com.QUAVOVIK.SSV.Common.Constants;
 using Com.AgvSensorWrapper.Structs;
 using Newtonsoft.Json;
 using System.Threading;

@@ -1,7 +1,6 @@
 using GallaVik.Project;
 using Com.AgvSensorWrapper.Structs;
 using Newtonsoft.Json;
-using Com.QUAVOVIK.SSV.Common.Constants;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

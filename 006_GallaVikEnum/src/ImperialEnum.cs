@@ -11,5 +11,8 @@ namespace GallaVik.Enum
         USB,
         [Description("Ethernet")]
         EtherNet,
+
+        Usb = USB,
+        Ethernet = EtherNet
     }
 }

@@ -9,5 +9,10 @@ namespace GallaVik.Enum
         NecessaryView,
         VideoView,
         IPPortView,
+
+        // The steps of the connect wizards in 023: navigation, raw data, anticollision.
+        NecessaryViewRequest = NecessaryView, RequireForDemo = NecessaryView, NECESSARY = NecessaryView,
+        RealistaionDisplayed = VideoView, VideoProcedure = VideoView, VIDEO = VideoView,
+        PerformConnection = IPPortView, IPAddressEntry = IPPortView, SENSOR_INSPECTION = IPPortView
     }
 }

@@ -7,6 +7,14 @@ namespace GallaVik.Enum
     {
         STOPPED,
         SENDING,
-        PAUSED
+        PAUSED,
+
+        // 024 publishes and tests PLAY/PAUSE/STOP, 020 tests Run/Pause/Stop; the panels publish
+        // their own name once MDI is sent (003 Connected, 021 STARTED, 025 Running) or stopped
+        // (003 Disconnected). The 024 view's MEASURING_MODE is the sending state.
+        STOP = STOPPED, Stop = STOPPED, Disconnected = STOPPED,
+        PLAY = SENDING, Run = SENDING, Running = SENDING, STARTED = SENDING, Connected = SENDING,
+        MEASURING_MODE = SENDING,
+        PAUSE = PAUSED, Pause = PAUSED
     }
 }

@@ -8,6 +8,14 @@ namespace GallaVik.Enum
         Info,
         Question,
         Error,
-        Warning
+        Warning,
+        NoIcon,
+
+        // 014 switches on the upper-case names; NoIcon and NORMAL ask for no icon.
+        INFORMATION = Info, Information = Info,
+        QUESTION = Question,
+        ERROR = Error, error = Error, ConnectionFailure = Error,
+        WARNING = Warning,
+        NORMAL = NoIcon
     }
 }

@@ -11,6 +11,9 @@ namespace GallaVik.Enum
         [Description("Ethernet")]
         ETHERNET,
         [Description("Usb")]
-        USB
+        USB,
+
+        // 003 and 023 Ethernet, 023 ETH, 025 TcpIp.
+        Ethernet = ETHERNET, ETH = ETHERNET, TcpIp = ETHERNET
     }
 }

@@ -1,4 +1,4 @@
-using GallaVik.Enum;
+using GallaVik.Connection;
 using Prism.Events;
 
 namespace PelroVo
@@ -6,12 +6,12 @@ namespace PelroVo
     /// <summary>
     /// Holds the Connect Sensor Status Event reference
     /// </summary>
-    public class ConnectSensorStatusEvent : PubSubEvent<ConnectionStatus>
+    public class ConnectSensorStatusEvent : PubSubEvent<ConnectionInformation>
     {
         #region Constructor
         /// <summary>
-        /// Prism event carrying a ConnectionStatus value; being an enum payload, each subscriber
-        /// gets its own value.
+        /// Prism event carrying the ConnectionInformation of the sensor whose state (Status)
+        /// changed; the object is handed to every subscriber as is.
         /// </summary>
         public ConnectSensorStatusEvent() { }
         #endregion Constructor

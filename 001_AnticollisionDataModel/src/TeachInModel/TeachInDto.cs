@@ -1,4 +1,3 @@
-using Com.QUAVOVIK.SSV.Common.Constants;
 namespace AnticollisionDataModel.TeachInModel
 {
     /// <summary>

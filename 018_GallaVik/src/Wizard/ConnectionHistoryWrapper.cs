@@ -7,7 +7,7 @@
 using GallaVik.Connection;
 using GallaVik.Enum;
 using System;
-using System.Text.Json.Serialization;
+using Newtonsoft.Json;
 using System.Windows.Media.Imaging;
 
 namespace GallaVik.Wizard

@@ -1,0 +1,10 @@
+/*
+ * The customer customizations the program can be built for.
+ */
+namespace GallaVik.Enum
+{
+    public enum CustomizationEnum
+    {
+        Quavovik
+    }
+}
