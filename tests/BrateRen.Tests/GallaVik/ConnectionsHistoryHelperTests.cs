@@ -1,8 +1,11 @@
 /*
- * Tests of GallaVik.Wizard.ConnectionsHistoryHelper on a history file in a temporary folder.
+ * Tests of GallaVik.Wizard.ConnectionsHistoryHelper on a history file in a temporary folder, also
+ * with the connection details the panels store in it.
  */
 using System;
 using System.IO;
+using GallaVik.Connection;
+using GallaVik.Enum;
 using GallaVik.Wizard;
 using Xunit;
 
@@ -15,6 +18,14 @@ namespace BrateRen.Tests.GallaVik
             public string Ip { get; set; }
             public string Name { get; set; }
             public int CompareTo(Entry other) => string.Compare(Ip, other.Ip, StringComparison.Ordinal);
+        }
+
+        public class Sensor : IComparable<Sensor>
+        {
+            public int SensorIdentifier { get; set; }
+            public ConnectionInformation ConnectionInformation { get; set; } = new ConnectionInformation();
+            public ProjectModel SensorModel { get; set; }
+            public int CompareTo(Sensor other) => SensorIdentifier.CompareTo(other.SensorIdentifier);
         }
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
@@ -38,6 +49,31 @@ namespace BrateRen.Tests.GallaVik
 
             helper.UpdateHistoryItem(new Entry { Ip = "a" });
             Assert.False(File.Exists(_folder + "history.hst"));
+        }
+
+        [Fact]
+        public void ConnectionDetailsAndProductReadBackUnderEveryPartsNames()
+        {
+            var helper = new ConnectionsHistoryHelper<Sensor>(_folder);
+            var sensor = new Sensor { SensorIdentifier = 7, SensorModel = ProjectModel.Rod300 };
+            sensor.ConnectionInformation.ProductType = ProjectModel.Rod300;
+            sensor.ConnectionInformation.ConnectionType = ProjectConnectionType.TcpIp;
+            sensor.ConnectionInformation.Status = ConnectionStatus.Success;
+            sensor.ConnectionInformation.EthernetConnectionInfo.Ip = "192.168.1.2";
+            sensor.ConnectionInformation.EthernetConnectionInfo.Port = 3050;
+            sensor.ConnectionInformation.UsbConnectionInfo.VendorId = 6525;
+            sensor.ConnectionInformation.UsbConnectionInfo.ProductId = 1028;
+            helper.AddToHistory(sensor);
+
+            var read = helper.GetItemByIdentifier(new Sensor { SensorIdentifier = 7 });
+            Assert.Equal(ProjectModel.ROD300, read.SensorModel);
+            Assert.Equal(ProjectModel.ROD300, read.ConnectionInformation.ProductType);
+            Assert.Equal(ProjectConnectionType.ETHERNET, read.ConnectionInformation.ConnectionType);
+            Assert.Equal(ConnectionStatus.Connected, read.ConnectionInformation.Status);
+            Assert.Equal("192.168.1.2", read.ConnectionInformation.EthernetConnectionInfo.Ip);
+            Assert.Equal(3050, read.ConnectionInformation.EthernetConnectionInfo.Port);
+            Assert.Equal(6525u, read.ConnectionInformation.UsbConnectionInfo.VendorId);
+            Assert.Equal(1028u, read.ConnectionInformation.UsbConnectionInfo.ProductId);
         }
 
         [Fact]

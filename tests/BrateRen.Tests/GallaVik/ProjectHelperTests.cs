@@ -66,6 +66,23 @@ namespace BrateRen.Tests.GallaVik
         }
 
         [Fact]
+        public void AProjectSavedUnderOnePartsProductNameOpensAsThatProductInTheOthers()
+        {
+            var project = Save("P", "x");
+            project.Model = ProjectModel.Rod300;
+            ProjectHelper.SaveProject(project);
+            Assert.Equal(ProjectModel.ROD300, ProjectHelper.GetProjectModel(_path));
+
+            project.Model = ProjectModel.AntiCollisionFlexi;
+            ProjectHelper.SaveProject(project);
+            Assert.Equal(ProjectModel.Anticollision, ProjectHelper.GetProjectModel(_path));
+
+            project.Model = ProjectModel.RD;
+            ProjectHelper.SaveProject(project);
+            Assert.Equal(ProjectModel.RawData, ProjectHelper.GetProjectModel(_path));
+        }
+
+        [Fact]
         public void ProjectHasChangedComparesNameAndValuesWithTheFile()
         {
             var project = Save("P", "x");
