@@ -1475,10 +1475,12 @@ namespace MenuHeaderMain.ViewModels
 
         /// <summary>
         /// Ends the process at once with exit code 0 through Environment.Exit instead of closing
-        /// the main window, so window Closing handlers do not run and no prompt is shown from here.
+        /// the main window, so window Closing handlers do not run and no prompt is shown from here;
+        /// it therefore asks the device panels to disconnect first, as the shell's Closing does.
         /// </summary>
         private void CloseApplication()
         {
+            _eventAggregator.GetEvent<DisconnectEvent>().Publish();
             Environment.Exit(0);
         }
 
