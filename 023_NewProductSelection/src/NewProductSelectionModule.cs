@@ -2,6 +2,7 @@ using Microsoft.Practices.Unity;
 using NewProductSelection.Views;
 using Prism.Modularity;
 using Prism.Regions;
+using Prism.Unity;
 namespace NewProductSelection
 {
     public class NewProductSelectionModule : IModule
@@ -20,6 +21,8 @@ namespace NewProductSelection
 
         public void Initialize()
         {
+            // The start pages navigate to the view by its name.
+            _iunityContainer.RegisterTypeForNavigation<NewProductSelectionView>();
             // Registering by type lets Prism create the view, resolving its constructor arguments,
             // whenever the region named "FullContentMainViewRegion" is created.
             _regionManager.RegisterViewWithRegion("FullContentMainViewRegion", typeof(NewProductSelectionView));         

@@ -1,26 +1,11 @@
 using GallaVik;
-using GallaVik.AsyncMediatorModule;
-using GallaVik.BaseClasses;
 using GallaVik.Connection;
 using GallaVik.Converter;
-using GallaVik.DataContractResolvers;
 using GallaVik.Enum;
-using GallaVik.Events;
 using GallaVik.GlobalVariables;
-using GallaVik.Helper;
-using GallaVik.HelperModels;
-using GallaVik.Language;
-using GallaVik.Logger;
 using GallaVik.Menu;
-using GallaVik.Model;
-using GallaVik.ModelAntiCollisionEvaluation;
-using GallaVik.ModelDataTypes;
-using GallaVik.Simulation;
-using GallaVik.SingleDeviceConfigurationMode;
 using GallaVik.Singletons;
-using GallaVik.Utility;
 using PelroVo;
-using PelroVo.Eventargs;
 using DialogWindow.Dialogs.DialogService;
 using NewProductSelection.Notification;
 using NewProductSelection.ViewModels.AntiCollision;
@@ -43,7 +28,7 @@ namespace NewProductSelection.ViewModels
     public class NewProductSelectionViewModel : BindableBase
     {
         IEventAggregator _eventAggregator;
-        RegionManager _regionManager;
+        IRegionManager _regionManager;
         /// <summary>
         /// Starts as Configuration, so until a ProductConnectionEvent arrives the sensor commands
         /// open dialogs and Back goes to ProductConfigurationView.
@@ -60,7 +45,7 @@ namespace NewProductSelection.ViewModels
         public InteractionRequest<ICustomNotification> NavigationPopUpCommand { get; set; }
         public InteractionRequest<ICustomNotification> AntiCollisionPopUpCommand { get; set; }
 
-        public NewProductSelectionViewModel(IEventAggregator eventAggregator, RegionManager regionManager)
+        public NewProductSelectionViewModel(IEventAggregator eventAggregator, IRegionManager regionManager)
         {
             _eventAggregator = eventAggregator;
             _regionManager = regionManager;

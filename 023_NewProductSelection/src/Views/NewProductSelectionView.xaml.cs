@@ -9,10 +9,10 @@ namespace NewProductSelection.Views
     public partial class NewProductSelectionView : UserControl
     {
         /// <summary>
-        /// The constructor takes the concrete RegionManager rather than IRegionManager, so the
-        /// container must be able to build that class.
+        /// The container hands in the shell's region manager, so the page navigates the shell's
+        /// regions.
         /// </summary>
-        public NewProductSelectionView(IEventAggregator eventAggregator, RegionManager regionManager)
+        public NewProductSelectionView(IEventAggregator eventAggregator, IRegionManager regionManager)
         {
             InitializeComponent();
             DataContext = new NewProductSelection.ViewModels.NewProductSelectionViewModel(eventAggregator, regionManager);

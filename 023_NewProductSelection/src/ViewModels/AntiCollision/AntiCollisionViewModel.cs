@@ -671,10 +671,11 @@ namespace NewProductSelection.ViewModels.AntiCollision
             {
                 // The status listener is registered before the connect event is published and
                 // removed right after Publish returns, so only a status raised during that publish
-                // reaches ConnectDeviceStatusEventHandler with the window passed as the parameter.
+                // reaches ConnectDeviceStatusEventHandler with the window passed as the parameter,
+                // on the UI thread, which owns the regions and the window.
                 var statusSubscription = _eventAggregator.GetEvent<ConnectSensorStatusEvent>().Subscribe(status =>
                 {
-                    ConnectDeviceStatusEventHandler(status.Status, parameter);
+                    Application.Current.Dispatcher.Invoke(() => ConnectDeviceStatusEventHandler(status.Status, parameter));
                 });
                 var connectionInformation = new GallaVik.Connection.ConnectionInformation();
                 if (ConnectivityProtocol.SelectedConnectivity == EnumDescConverter.GetDescription(GallaVik.Enum.ImperialEnum.Ethernet))

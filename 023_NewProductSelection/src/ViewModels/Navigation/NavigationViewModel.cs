@@ -448,7 +448,7 @@ namespace NewProductSelection.ViewModels.Navigation
             {
                 if (connectionInformation.ConnectionInformation.ConnectionType == ProjectConnectionType.Ethernet)
                 {
-                    ConnectivityProtocol.SelectedConnectivity = EnumDescConverter.GetDescription((ImperialEnum)ConnectivityProtocol.Ethernet);
+                    ConnectivityProtocol.SelectedConnectivity = EnumDescConverter.GetDescription(ImperialEnum.Ethernet);
                     IPAddress = connectionInformation.ConnectionInformation.EthernetConnectionInfo.Ip;
                     // The Port value is turned into text here because PortNumber is stored as a
                     // string and converted back to an integer only in ConnectToDevice.
@@ -462,7 +462,7 @@ namespace NewProductSelection.ViewModels.Navigation
                     // Ids that map to null are dropped. For example, two devices with ids
                     // NAVIGATION and RAWDATA give a list holding only the navigation label.
                     this.ProductItems = usbDevice.Where((d) => d.VendorId == defaultVendorId).Select((d) => GetProductLabelFromId(d.ProductId)).Where((d) => d != null).ToList();
-                    ConnectivityProtocol.SelectedConnectivity = EnumDescConverter.GetDescription((ImperialEnum)ConnectivityProtocol.USB);
+                    ConnectivityProtocol.SelectedConnectivity = EnumDescConverter.GetDescription(ImperialEnum.USB);
                     // When the published product id has no label, this becomes null and no product
                     // is selected in the list.
                     SelectedProductId = GetProductLabelFromId(connectionInformation.ConnectionInformation.UsbConnectionInfo.ProductId);
@@ -691,7 +691,7 @@ namespace NewProductSelection.ViewModels.Navigation
         /// </summary>
         private void InitializeUI()
         {
-            ConnectivityProtocol.SelectedConnectivity = EnumDescConverter.GetDescription((ImperialEnum)ConnectivityProtocol.Ethernet);
+            ConnectivityProtocol.SelectedConnectivity = EnumDescConverter.GetDescription(ImperialEnum.Ethernet);
             if (_productType == ProjectModel.ROD300)
             {
                 IPAddress = ImperialGlobalVar.LastROD300Ip;
@@ -866,7 +866,7 @@ namespace NewProductSelection.ViewModels.Navigation
         /// </summary>
         private void ProtocolChange()
         {
-            if (ConnectivityProtocol.SelectedConnectivity == EnumDescConverter.GetDescription((ImperialEnum)ConnectivityProtocol.Ethernet))
+            if (ConnectivityProtocol.SelectedConnectivity == EnumDescConverter.GetDescription(ImperialEnum.Ethernet))
             {
                 DisplayEthernetPanel();
                 IsConnectButtonEnabled = true;
@@ -932,16 +932,16 @@ namespace NewProductSelection.ViewModels.Navigation
             }
             // Runs on a thread-pool task. The status subscription is registered before
             // ConnectSensorEvent is published, so a status published while that event is being
-            // handled reaches ConnectDeviceStatusEventHandler. The subscription is removed as soon
-            // as Publish returns.
+            // handled reaches ConnectDeviceStatusEventHandler, on the UI thread, which owns the
+            // regions and the window. The subscription is removed as soon as Publish returns.
             Task.Run(() =>
             {
                 SubscriptionToken subscriptionToken = _eventAggregator.GetEvent<ConnectSensorStatusEvent>().Subscribe((status) =>
                 {
-                    ConnectDeviceStatusEventHandler(status.Status, parameter as Window);
+                    System.Windows.Application.Current.Dispatcher.Invoke(() => ConnectDeviceStatusEventHandler(status.Status, parameter as Window));
                 });
                 ConnectionInformation connectionInformation = new ConnectionInformation();
-                if (ConnectivityProtocol.SelectedConnectivity == EnumDescConverter.GetDescription((ImperialEnum)ConnectivityProtocol.Ethernet))
+                if (ConnectivityProtocol.SelectedConnectivity == EnumDescConverter.GetDescription(ImperialEnum.Ethernet))
                 {
                     connectionInformation.ConnectionType = ProjectConnectionType.Ethernet;
                     connectionInformation.EthernetConnectionInfo.Ip = IPAddress;

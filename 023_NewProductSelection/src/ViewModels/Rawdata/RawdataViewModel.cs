@@ -1157,13 +1157,14 @@ namespace NewProductSelection.ViewModels.Rawdata
 
             // Runs the request on a background task. The status handler is attached before the
             // request is published and detached once Publish returns, so it receives only status
-            // events raised while this block runs.
+            // events raised while this block runs; it runs on the UI thread, which owns the regions
+            // and the window.
             Task.Run(() =>
             {
                 //subscribing to the connect device configure observer 
                 SubscriptionToken deviceObserver = _eventAggregator.GetEvent<ConnectSensorStatusEvent>().Subscribe((status) =>
                 {
-                    ConnectDeviceStatusEventHandler(status.Status, parameter as Window);
+                    Application.Current.Dispatcher.Invoke(() => ConnectDeviceStatusEventHandler(status.Status, parameter as Window));
                 });
 
                 ConnectionInformation info = new ConnectionInformation();

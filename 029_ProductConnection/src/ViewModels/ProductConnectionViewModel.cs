@@ -1,0 +1,41 @@
+/*
+ * View model of the start page. Each choice (connect a sensor, start a new project, open a file)
+ * tells the parts how the project starts through ProductConnectionEvent and then shows the product
+ * page. Connecting a sensor is the Connection mode, whose Back on the product page leads back here.
+ */
+using GallaVik.Enum;
+using PelroVo;
+using Prism.Commands;
+using Prism.Events;
+using Prism.Regions;
+
+namespace ProductConnection.ViewModels
+{
+    public class ProductConnectionViewModel
+    {
+        private readonly IEventAggregator _eventAggregator;
+        private readonly IRegionManager _regionManager;
+
+        /// <summary>
+        /// The parameter is the ProductConnectionTypeEnum value of the chosen button.
+        /// </summary>
+        public DelegateCommand<object> ProductConnectionTypeCommand { get; }
+
+        public ProductConnectionViewModel(IEventAggregator eventAggregator, IRegionManager regionManager)
+        {
+            _eventAggregator = eventAggregator;
+            _regionManager = regionManager;
+            ProductConnectionTypeCommand = new DelegateCommand<object>(SelectProductConnectionType);
+        }
+
+        /// <summary>
+        /// Published before the navigation, so the product page already holds the mode when it is
+        /// shown.
+        /// </summary>
+        private void SelectProductConnectionType(object productConnectionType)
+        {
+            _eventAggregator.GetEvent<ProductConnectionEvent>().Publish((ProductConnectionTypeEnum)productConnectionType);
+            _regionManager.RequestNavigate("FullContentMainViewRegion", "NewProductSelectionView");
+        }
+    }
+}

@@ -1,0 +1,52 @@
+/*
+ * Tests of the two start pages' view models: a choice reaches the product page (023) as the mode
+ * its commands test, before the full-content region shows that page.
+ */
+using System;
+using System.Collections.Generic;
+using GallaVik.Enum;
+using PelroVo;
+using Prism.Events;
+using Prism.Regions;
+using ProductConfiguration.ViewModels;
+using ProductConnection.ViewModels;
+using Xunit;
+
+namespace BrateRen.Tests.StartPages
+{
+    public class StartPageTests
+    {
+        private class RecordingRegionManager : IRegionManager
+        {
+            public List<string> Log { get; set; }
+            public IRegionCollection Regions => throw new NotSupportedException();
+            public IRegionManager RegisterViewWithRegion(string regionName, Type viewType) => throw new NotSupportedException();
+            public void RequestNavigate(string regionName, string source) => Log.Add(regionName + " -> " + source);
+        }
+
+        private static List<string> Choose(Func<IEventAggregator, IRegionManager, Prism.Commands.DelegateCommand<object>> page, ProductConnectionTypeEnum choice)
+        {
+            var log = new List<string>();
+            var eventAggregator = new EventAggregator();
+            eventAggregator.GetEvent<ProductConnectionEvent>().Subscribe(mode => log.Add(mode.ToString()));
+            page(eventAggregator, new RecordingRegionManager { Log = log }).Execute(choice);
+            return log;
+        }
+
+        [Fact]
+        public void ConnectingASensorPutsTheProductPageInConnectionModeThenShowsIt()
+        {
+            var log = Choose((ea, rm) => new ProductConnectionViewModel(ea, rm).ProductConnectionTypeCommand, ProductConnectionTypeEnum.ConnectSensor);
+
+            Assert.Equal(new[] { ProductConnectionTypeEnum.Connection.ToString(), "FullContentMainViewRegion -> NewProductSelectionView" }, log);
+        }
+
+        [Fact]
+        public void ANewSensorPutsTheProductPageInConfigurationModeThenShowsIt()
+        {
+            var log = Choose((ea, rm) => new ProductConfigurationViewModel(ea, rm).ProductConnectionTypeCommand, ProductConnectionTypeEnum.Configuration);
+
+            Assert.Equal(new[] { ProductConnectionTypeEnum.Configuration.ToString(), "FullContentMainViewRegion -> NewProductSelectionView" }, log);
+        }
+    }
+}
