@@ -18,12 +18,11 @@ namespace LanguageSupport
         }
 
         /// <summary>
-        /// Prism calls this when the module loads. The view is registered by type, so the container
-        /// builds it and must be able to supply its constructor arguments.
+        /// Prism calls this when the module loads. LanguageSupportView shows nothing, so no region
+        /// takes it; the language itself is set by LanguageSupportViewModel's static methods.
         /// </summary>
         public void Initialize()
         {
-            regionManager.RegisterViewWithRegion(string.Empty, typeof(LanguageSupportView));
         }
     }
 }

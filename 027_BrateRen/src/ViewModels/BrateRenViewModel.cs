@@ -6,7 +6,6 @@
  * commands all share one flag, visibilityStatus, which starts false and turns true once a
  * MenuVisibilityEvent arrives.
  */
-using GallaVik.Device;
 using GallaVik.Enum;
 using GallaVik.GlobalVariables;
 using PelroVo;
