@@ -228,6 +228,11 @@ namespace BrateRen.ViewModels
         private void SetVisibilityStatus()
         {
             visibilityStatus = true;
+            FileNewCommand.RaiseCanExecuteChanged();
+            FileOpenCommand.RaiseCanExecuteChanged();
+            FileSaveCommand.RaiseCanExecuteChanged();
+            FileSaveAsCommand.RaiseCanExecuteChanged();
+            FileCloseCommand.RaiseCanExecuteChanged();
         }
         private bool canSettingsUndo()
         {
