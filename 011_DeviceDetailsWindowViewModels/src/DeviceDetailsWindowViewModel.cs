@@ -1,7 +1,7 @@
 /*
  * Shows a connected sensor's details in a dialog and lets the user change its display settings and
  * logo. The constructor reads the logo and the current display mode, wake-up range and wake-up
- * time from the sensor held by NavigationSingleton. After that, selecting a tab sets
+ * time from the sensor of the selected product family. After that, selecting a tab sets
  * SelectedIndex, which calls TabIndexChanged; that clears and refills the tab's collection with
  * fresh sensor reads. The logo is read as row segments, rebuilt into a 160 by 80 RGB565 bitmap and
  * turned into a frozen WPF image in ImageSource, which the preview of a picked file also uses.
@@ -9,7 +9,6 @@
  * read the logo back. All sensor access goes through the single _sensorWrapper captured at
  * construction.
  */
-using QUAVOVIK_Services.Models;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Regions;
@@ -18,9 +17,7 @@ using System.ComponentModel;
 using System.Windows.Media.Imaging;
 using WToolboxException;
 using GallaVik.Singletons;
-using QUAVOVIK_Services.Settings;
 using NavigationDeviceConfiguration.Data;
-using static LanguageSupport.LanguageManager;
 using System.Diagnostics.Eventing.Reader;
 using System.IO;
 using System.Windows;
@@ -28,14 +25,12 @@ using WEnumerations;
 using WUtils;
 using System;
 using System.Collections.Generic;
-using DeviceService = QUAVOVIK_Services.DeviceService;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using NetworkSettings.Models;
 using DeviceProperties.Models;
 using CustomInteractiveMessageBoxPopup.ViewModels;
 using Telerik.Windows.Controls;
-using Prism.Ioc;
 using DialogWindow.Dialogs.DialogService;
 using ContaminationWindow.ViewModels;
 using System.Reflection;
@@ -46,7 +41,6 @@ using NavigationDeviceConfiguration.ViewModels;
 using Bitmap = System.Drawing.Bitmap;
 using System.Drawing;
 using System.Windows.Media;
-using NetworkSettings.Utilities;
 using GallaVik.Connection;
 using GallaVik.Enum;
 using PelroVo;
@@ -119,11 +113,17 @@ namespace DeviceDetailsWindow.ViewModels
         private Visibility _displaySettingsVisibility = Visibility.Visible;
 
         /// <summary>
-        /// Sensor taken from NavigationSingleton at construction; every read and write in this
-        /// class goes through this field, so a different sensor placed in the singleton later is
-        /// not used unless the field is reassigned.
+        /// Sensor of the selected product family, taken from its singleton at construction; every
+        /// read and write in this class goes through this field, so a different sensor placed in
+        /// the singleton later is not used unless the field is reassigned.
         /// </summary>
-        public WNavigationSensor _sensorWrapper;
+        public TaltaNia.TaltaNiaSensor _sensorWrapper;
+
+        /// <summary>
+        /// The sensor as a navigation sensor, the one with a display and a logo; null for the
+        /// other families, whose dialog hides the display and logo tabs.
+        /// </summary>
+        private WNavigationSensor NavigationSensor => _sensorWrapper as WNavigationSensor;
         private DispatcherTimer timer;
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
@@ -151,12 +151,32 @@ namespace DeviceDetailsWindow.ViewModels
         {
             _regionManager = regionManager;
             _eventAggregator = eventAggregator;
-            _sensorWrapper = NavigationSingleton.Instance.Sensor;
+            switch (AppState.Instance.SelectedDevice.ProductType)
+            {
+                case ProjectModel.RAWDATA:
+                    _sensorWrapper = RawDataSingleton.Instance.Sensor;
+                    break;
+                case ProjectModel.ANTICOLL:
+                case ProjectModel.NavigationFlexi:
+                case ProjectModel.AaliaFlexi:
+                    _sensorWrapper = AnticollisionSingleton.Instance.Sensor;
+                    break;
+                default:
+                    _sensorWrapper = NavigationSingleton.Instance.Sensor;
+                    break;
+            }
 
             NetworkSettingsModels = new ObservableCollection<NetworkSettingModel>();
             PropertyModels = new ObservableCollection<DevicePropertyModel>();
             SystemStatusModels = new ObservableCollection<SystemStatusModel>();
             ConnectionInfoModels = new ObservableCollection<ConnectionInfo>();
+            // A sensor without a display and logo opens on the device status tab instead.
+            if (NavigationSensor == null)
+            {
+                LogoTabVisibility = Visibility.Collapsed;
+                DisplaySettingsVisibility = Visibility.Collapsed;
+                SelectedIndex = 1;
+            }
 
             // A failing logo read is swallowed so the dialog still opens; ImageSource then stays
             // null.
@@ -168,21 +188,22 @@ namespace DeviceDetailsWindow.ViewModels
             {
             }
 
-            // Get the selected display mode from the sensor
-            var selectedDisplayModeFromSensor = _sensorWrapper.GetDisplayMode();
+            // Get the selected display mode from the sensor; a sensor without a display leaves
+            // the first value of each list below, on a tab that is hidden.
+            var selectedDisplayModeFromSensor = NavigationSensor?.GetDisplayMode() ?? default;
 
             // Initialize SelectedOledDisplayMode with the value from the sensor
             SelectedOledDisplayMode = new ComboPresenter<WEnumerations.DisplayMode> { PresenterKey = selectedDisplayModeFromSensor };
 
             // Get the selected activation range from the sensor
-            var selectedActivationRangeFromSensor = _sensorWrapper.GetDisplayWakeUpRange();
+            var selectedActivationRangeFromSensor = NavigationSensor?.GetDisplayWakeUpRange() ?? default;
 
             // Initialize SelectedActivationRange with the value from the sensor
             SelectedActivationRange = new ComboPresenter<WEnumerations.DisplayWakeUpRange>
             { PresenterKey = selectedActivationRangeFromSensor };
 
             // Get the selected activation time from the sensor
-            var selectedActivationTimeFromSensor = _sensorWrapper.GetDisplayWakeUpTime();
+            var selectedActivationTimeFromSensor = NavigationSensor?.GetDisplayWakeUpTime() ?? default;
 
             // Initialize SelectedActivationTime with the value from the sensor
             SelectedActivationTime = new ComboPresenter<WEnumerations.DisplayWakeUpTime>
@@ -227,20 +248,20 @@ namespace DeviceDetailsWindow.ViewModels
                     // Apply the settings on the UI dispatcher
                     AppDispatcher.BeginInvoke(new Action(() =>
                     {
-                        _sensorWrapper.SetDisplayMode(SelectedOledDisplayMode.PresenterKey);
+                        NavigationSensor.SetDisplayMode(SelectedOledDisplayMode.PresenterKey);
                         // The checkbox maps to the only two page directions used here: checked
                         // gives HorizontalFlip, unchecked gives Normal.
                         if (_flipDisplayIsChecked)
                         {
-                            _sensorWrapper.SetDisplayPageDirection(PageDirection.HorizontalFlip);
+                            NavigationSensor.SetDisplayPageDirection(PageDirection.HorizontalFlip);
                         }
                         else
                         {
-                            _sensorWrapper.SetDisplayPageDirection(PageDirection.Normal);
+                            NavigationSensor.SetDisplayPageDirection(PageDirection.Normal);
                         }
 
-                        _sensorWrapper.SetDisplayWakeUpRange(SelectedActivationRange.PresenterKey);
-                        _sensorWrapper.SetDisplayWakeUpTime(SelectedActivationTime.PresenterKey);
+                        NavigationSensor.SetDisplayWakeUpRange(SelectedActivationRange.PresenterKey);
+                        NavigationSensor.SetDisplayWakeUpTime(SelectedActivationTime.PresenterKey);
 
                         // Subscribers receive only the new display mode; range, time and flip are
                         // not part of the payload.
@@ -369,7 +390,7 @@ namespace DeviceDetailsWindow.ViewModels
         {
             try
             {
-                _sensorWrapper.ResetLogoImage();
+                NavigationSensor.ResetLogoImage();
                 GetImageFromSensor();
                 MessageWindowViewModel.Result = MessageWindowViewModel.MsgShow("Device Logo has been reset sucessfully!", MessagePopupButtonTypes.OK, MessagePopupTypes.NORMAL);
             }
@@ -478,7 +499,7 @@ namespace DeviceDetailsWindow.ViewModels
         public void GetImageFromSensor()
         {
             var name = _sensorWrapper.GetDeviceName();
-            var image = _sensorWrapper.GetLogoImage();
+            var image = NavigationSensor.GetLogoImage();
             // These dimensions must match the layout ReconstructBitmap assumes: 80 rows make 20
             // segments of 4 rows each.
             var bitmap = ReconstructBitmap(image, 160, 80);
@@ -514,7 +535,7 @@ namespace DeviceDetailsWindow.ViewModels
             NetworkSettingsModels.Clear();
             _toPrint.Clear();
             // One sensor read supplies all five values shown below.
-            WNetworkInformation netInfo = _sensorWrapper.GetNetworkInformation();
+            WNetworkInformation netInfo = (_sensorWrapper as Com.AgvSensorWrapper.Sensor.WAgvSensor)?.GetNetworkInformation() ?? ((WRawDataSensor)_sensorWrapper).GetNetworkInformation();
 
             // The direct cast throws InvalidCastException if the PrimaryTextColor resource exists
             // but is not a SolidColorBrush.
@@ -611,12 +632,13 @@ namespace DeviceDetailsWindow.ViewModels
             // Activity colours by case: Ethernet with Transmit gives Ethernet green and USB red;
             // Ethernet otherwise gives Ethernet red and USB green. USB with Transmit gives USB
             // green and Ethernet red; USB otherwise gives both red. The link rows are always one
-            // Connected with Green and one Not Connected with Red.
+            // Connected with Green and one Not Connected with Red. Only the navigation sensor
+            // reports its transmission status; another sensor counts as not transmitting.
             if (isEthernetConnected)
             {
                 etherConnStr = "Connected";
                 etherConnColor = "Green";
-                if (_sensorWrapper.GetMdiTransmissionStatus().Equals(WEnumerations.TransmissionStatus.Transmit))
+                if (NavigationSensor?.GetMdiTransmissionStatus() == WEnumerations.TransmissionStatus.Transmit)
                 {
                     etherActColor = "Green";
                     usbActColor = "Red";
@@ -633,7 +655,7 @@ namespace DeviceDetailsWindow.ViewModels
             {
                 etherConnStr = "Not Connected";
                 etherConnColor = "Red";
-                if (_sensorWrapper.GetMdiTransmissionStatus().Equals(WEnumerations.TransmissionStatus.Transmit))
+                if (NavigationSensor?.GetMdiTransmissionStatus() == WEnumerations.TransmissionStatus.Transmit)
                 {
                     etherActColor = "Red";
                     usbActColor = "Green";

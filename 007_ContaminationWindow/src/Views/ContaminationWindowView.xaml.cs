@@ -92,7 +92,7 @@ namespace ContaminationWindow.Views
             // AGV 이미지 추가
             var agvImage = new Image
             {
-                Source = new BitmapImage(new Uri("pack://application:,,,/ContaminationWindow;component/sensorImg1.png")),
+                Source = new BitmapImage(new Uri("pack://application:,,,/sensorImg1.png")),
                 Width = 80,
                 Height = 80,
             };

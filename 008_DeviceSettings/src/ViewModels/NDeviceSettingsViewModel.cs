@@ -8,7 +8,6 @@
  */
 using GallaVik.Converter;
 using GallaVik.Enum;
-using GallaVik.Services.Navigation;
 using GallaVik.Singletons;
 using DeviceSettings.Models;
 using DialogWindow.Dialogs.DialogService;

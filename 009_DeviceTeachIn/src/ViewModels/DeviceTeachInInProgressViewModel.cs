@@ -27,7 +27,6 @@ using WEnumerations;
 using GallaVik.Singletons;
 using AnticollisionDataModel.TeachInModel;
 using PelroVo;
-using Framework.Util;
 using Visibility = System.Windows.Visibility;
 
 namespace DeviceTeachIn.ViewModels

@@ -21,7 +21,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
 using GallaVik.GlobalVariables;
 using GallaVik.Enum;
-using Framework.Util;
 using AnticollisionDataModel.TeachInModel;
 using System.Windows.Media.Imaging;
 using System.Windows;
@@ -114,11 +113,11 @@ namespace DeviceTeachIn.ViewModels
             // for any other theme.
             if (ImperialGlobalVar.CurrentTheme == ThemesEnum.LIGHT)
             {
-                TeachInImage = new BitmapImage(new Uri("pack://application:,,,/DeviceTeachIn;component/Images/teach_in_image_light.png"));
+                TeachInImage = new BitmapImage(new Uri("pack://application:,,,/Images/teach_in_image_light.png"));
             }
             else
             {
-                TeachInImage = new BitmapImage(new Uri("pack://application:,,,/DeviceTeachIn;component/Images/teach_in_image.png"));
+                TeachInImage = new BitmapImage(new Uri("pack://application:,,,/Images/teach_in_image.png"));
             }
 
             var measurmentUnit = CurrentMeasurmentUnit == MeasurmentUnit.METRIC

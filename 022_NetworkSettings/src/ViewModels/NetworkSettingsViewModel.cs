@@ -4,8 +4,8 @@
  * chosen by the selected device's product type. InitDataGrid then fills both the bound collection
  * and the print list with the same row objects. Save runs the sensor calls that come before the
  * write on a background task, then builds a WNetworkInformation from the rows and sends it while a
- * spinner and LED status events show progress. Every sensor call switches on product type to cast
- * the wrapper.
+ * spinner and LED status events show progress, and publishes the new address with
+ * NetworkSettingsChangeEvent. Every sensor call switches on product type to cast the wrapper.
  */
 using System;
 using System.Collections.Generic;
@@ -342,7 +342,8 @@ namespace NetworkSettings.ViewModels
                 netInfo.IpPort = Int32.Parse(NetworkSettingsModels.Where(p => p.Parameter == Resources.NETWORK_SETTINGS_PORT).Select(p => p.Detail).First());
 
                 // Any exception from SetNetworkInformation is caught and dropped, so the spinner
-                // and the dialog are closed whether or not the write succeeded.
+                // and the dialog are closed whether or not the write succeeded; only a write that
+                // returns publishes the new settings.
                 try
                 {
                     switch (AppState.Instance.SelectedDevice.ProductType)
@@ -361,6 +362,16 @@ namespace NetworkSettings.ViewModels
                             ((WAgvSensor)_sensorWrapper).SetNetworkInformation(netInfo);
                             break;
                     }
+                    // The device panels (021, 025) show the new address in their footers.
+                    var settings = AppState.Instance.SelectedDevice;
+                    _eventAggregator.GetEvent<NetworkSettingsChangeEvent>().Publish(new ConnectionInformation
+                    {
+                        ProductType = settings.ProductType,
+                        Status = settings.Status,
+                        ConnectionType = settings.ConnectionType,
+                        EthernetConnectionInfo = new EthernetConnectionInfo { Ip = netInfo.IpAddress, Port = netInfo.IpPort },
+                        UsbConnectionInfo = settings.UsbConnectionInfo
+                    });
                     }
                 catch { 
                 }

@@ -1,6 +1,7 @@
 /*
- * Code-behind for the settings view; it only loads the XAML, and all data, commands and validation
- * come from the bound view model.
+ * Code-behind for the settings view; it loads the XAML and hands each change of a row's validity
+ * to the view model's CheckChangeCommand. All data, commands and validation come from the bound
+ * view model.
  */
 using System.Windows;
 using System.Windows.Controls;
@@ -18,6 +19,15 @@ namespace NetworkSettings.Views
         public NetworkSettingsView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// A row's value turned invalid or valid again: the view model enables Save only while
+        /// every row is valid.
+        /// </summary>
+        private void DataGrid_ValidationError(object sender, ValidationErrorEventArgs e)
+        {
+            (DataContext as NetworkSettings.ViewModels.NetworkSettingsViewModel)?.CheckChangeCommand.Execute();
         }
     }
 }
