@@ -882,6 +882,8 @@ namespace NavigationDeviceConfiguration.ViewModels
 					{
 						LoadingSpinnerViewModel.CloseSpinnerView();
 						MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.ERROR_CONNECTION_IMPOSSIBLE, MessagePopupButtonTypes.OK, MessagePopupTypes.WARNING);
+						item.Status = ConnectionStatus.NO_CONNECTION;
+						_eventAggregator.GetEvent<ConnectSensorStatusEvent>().Publish(item);
 						return;
 					}
 
@@ -3667,9 +3669,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						{
 							System.Threading.Thread.Sleep(5000);
 							var connectionInfo = new ConnectionInformation();
+							connectionInfo.ProductType = _currentProjectModel;
 							connectionInfo.Status = ConnectionStatus.DISCONNECTED;
 							_eventAggregator.GetEvent<ConnectSensorStatusEvent>().Publish(connectionInfo);
-							_eventAggregator.GetEvent<ConnectSensorEvent>().Publish(new ConnectionInformation() { ConnectionType = ProjectConnectionType.ETHERNET, EthernetConnectionInfo = new EthernetConnectionInfo() { Ip = "192.168.1.2", Port = 3050 } });
+							_eventAggregator.GetEvent<ConnectSensorEvent>().Publish(new ConnectionInformation() { ProductType = _currentProjectModel, ConnectionType = ProjectConnectionType.ETHERNET, EthernetConnectionInfo = new EthernetConnectionInfo() { Ip = "192.168.1.2", Port = 3050 } });
 							LoadingSpinnerViewModel.CloseSpinnerView();
 						});
 					}
