@@ -5,6 +5,7 @@
  * and optional sensor data. Any code can read or overwrite these statics, so a change is seen by
  * every later reader.
  */
+using AnticollisionDataModel.Models;
 using GallaVik.Enum;
 using System.Collections.Generic;
 using System.Windows;
@@ -88,7 +89,7 @@ namespace GallaVik.GlobalVariables
 
         public object ParentNode { get; set; }
 
-        public object ChildNodes { get; set; }
+        public IList<ChildNode> ChildNodes { get; set; }
 
         /// <summary>
         /// This constructor leaves SensorPoints, ParentNode and ChildNodes null, so readers must
@@ -106,7 +107,7 @@ namespace GallaVik.GlobalVariables
         /// Stores the given references as they are, so the caller keeps sharing the same list and
         /// node objects.
         /// </summary>
-        public NodeIndex(int parentNodeIndex, int childNodeIndex, int fieldType, PathGeometry shape, object parentNode, object childNodes, List<int> sensorPoints)
+        public NodeIndex(int parentNodeIndex, int childNodeIndex, int fieldType, PathGeometry shape, object parentNode, IList<ChildNode> childNodes, List<int> sensorPoints = null)
         {
             this.ParentNodeIndex = parentNodeIndex;
             this.ChildNodeIndex = childNodeIndex;
