@@ -39,7 +39,7 @@ namespace FormatFormWindow.Views
                 nameof(Unit),
                 typeof(MeasurmentUnit),
                 typeof(RectangleView),
-                new PropertyMetadata(MeasurmentUnit.Cm));
+                new PropertyMetadata(MeasurmentUnit.Metric));
 
         public NodeIndex SelectedNode
         {
@@ -83,7 +83,7 @@ namespace FormatFormWindow.Views
             _viewModel.SelectedNode = SelectedNode;
             _viewModel.SelectedUnit = Unit;
 
-            if (Unit != MeasurmentUnit.Cm)
+            if (Unit != MeasurmentUnit.Metric)
             {
                 _viewModel.UpdateUnitText(Unit);
             }
@@ -99,9 +99,9 @@ namespace FormatFormWindow.Views
         {
             textBox.PreviewTextInput += TextBox_PreviewTextInput;
 
-            // Centimetre input is whole numbers only, so it gets a shorter length than inch input,
+            // Metric input is whole numbers only, so it gets a shorter length than inch input,
             // which may hold a decimal separator.
-            if (Unit == MeasurmentUnit.Cm)
+            if (Unit == MeasurmentUnit.Metric)
                 textBox.MaxLength = 6;
             else
                 textBox.MaxLength = 10;
@@ -115,12 +115,12 @@ namespace FormatFormWindow.Views
             
             binding.ValidationRules.Add(new MinValueValidation
             {
-                MinValue = Unit == MeasurmentUnit.Cm ? ImperialGlobalVar.MinXPosition : ImperialGlobalVar.MinXPositionInch
+                MinValue = Unit == MeasurmentUnit.Metric ? ImperialGlobalVar.MinXPosition : ImperialGlobalVar.MinXPositionInch
             });
             
             binding.ValidationRules.Add(new MaxValueValidation
             {
-                MaxValue = Unit == MeasurmentUnit.Cm ? ImperialGlobalVar.MaxXPosition : ImperialGlobalVar.MaxXPositionInch
+                MaxValue = Unit == MeasurmentUnit.Metric ? ImperialGlobalVar.MaxXPosition : ImperialGlobalVar.MaxXPositionInch
             });
             
             textBox.SetBinding(TextBox.TextProperty, binding);
@@ -128,9 +128,9 @@ namespace FormatFormWindow.Views
 
         private void TextBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // Centimetres accept integers only; inches also accept "." or "," as the decimal
+            // Metric accepts integers only; inches also accept "." or "," as the decimal
             // separator.
-            if (Unit == MeasurmentUnit.Cm)
+            if (Unit == MeasurmentUnit.Metric)
                 e.Handled = !_intRegex.IsMatch(e.Text);
             else
                 e.Handled = !_doubleRegex.IsMatch(e.Text);
@@ -138,10 +138,10 @@ namespace FormatFormWindow.Views
 
         private void UpdateSizeValidation()
         {
-            double xMin = Unit == MeasurmentUnit.Cm ? ImperialGlobalVar.MinXPosition : ImperialGlobalVar.MinXPositionInch;
-            double xMax = Unit == MeasurmentUnit.Cm ? ImperialGlobalVar.MaxXPosition : ImperialGlobalVar.MaxXPositionInch;
-            double yMin = Unit == MeasurmentUnit.Cm ? ImperialGlobalVar.MinYPosition : ImperialGlobalVar.MinYPositionInch;
-            double yMax = Unit == MeasurmentUnit.Cm ? ImperialGlobalVar.MaxYPosition : ImperialGlobalVar.MaxYPositionInch;
+            double xMin = Unit == MeasurmentUnit.Metric ? ImperialGlobalVar.MinXPosition : ImperialGlobalVar.MinXPositionInch;
+            double xMax = Unit == MeasurmentUnit.Metric ? ImperialGlobalVar.MaxXPosition : ImperialGlobalVar.MaxXPositionInch;
+            double yMin = Unit == MeasurmentUnit.Metric ? ImperialGlobalVar.MinYPosition : ImperialGlobalVar.MinYPositionInch;
+            double yMax = Unit == MeasurmentUnit.Metric ? ImperialGlobalVar.MaxYPosition : ImperialGlobalVar.MaxYPositionInch;
             
             // Rotation is passed with its sign flipped. Limits follow the current corner, so they
             // must be recomputed whenever X, Y or rotation changes.
