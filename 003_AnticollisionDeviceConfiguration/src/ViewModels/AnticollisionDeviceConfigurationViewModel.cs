@@ -1,6 +1,7 @@
 using Com.AgvSensorWrapper.Sensor;
 using Microsoft.Practices.Unity;
 using AnticollisionDataModel;
+using AnticollisionDataModel.Enums;
 using AnticollisionDataModel.Models;
 using Prism.Commands;
 using Prism.Events;
@@ -12,7 +13,6 @@ using GallaVik.FileHelper;
 using GallaVik.GlobalVariables;
 using GallaVik.Singletons;
 using GallaVik.Menu;
-using RawDataDataModel.ModelConfigurations;
 using PelroVo;
 using System;
 using System.Collections.Generic;
@@ -31,13 +31,10 @@ using WCommunication;
 using WUtils;
 using WToolboxException;
 using GallaVik.Settings;
-using GallaVik.Utils;
-using GallaVik.FileHelper.ProjectUpdateHelper.Models;
 using System.Threading.Tasks;
 using AnticollisionsystemEvents;
 using AnticollisionsystemEvents.Canvas;
 using AnticollisionsystemEvents.Monitoring;
-using LanguageSupport.Converters;
 using System.Threading;
 using AntiCollision.Enum;
 using AnticollisionDataModel.InputOutputModel;
@@ -56,7 +53,6 @@ using GallaVik.Wizard;
 using CustomInteractiveMessageBoxPopup.ViewModels;
 using GallaVik.Project;
 using PDFViewerPopup.ViewModels;
-using NewProductSelection.ViewModels.AntiCollision;
 using ChangeSettingsValidationPopup.ViewModels;
 using LoadingSpinner.ViewModels;
 
@@ -2276,7 +2272,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                         // the new name on the next apply.
                         parentNode.PropertyChanged += (s, args) =>
                         {
-                            if (args.PropertyName == nameof(Node.DisplayName))
+                            if (args.PropertyName == nameof(ParentNode.DisplayName))
                             {
                                 if (_lastConStatus == WEnumerations.ConnectionStatusEnum.Connected)
                                 {

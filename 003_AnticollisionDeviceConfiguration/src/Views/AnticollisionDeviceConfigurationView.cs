@@ -838,7 +838,7 @@ namespace AnticollisionDeviceConfiguration.Views
             ChildNode childNode = FindChildNodeFromToggleButton(toggleButton);
             ParentNode parentNode = FindParentNodeFromToggleButton(toggleButton);
 
-            HandleShapeVisibility(childNode, parentNode, isVisible);
+            _eventAggregator.GetEvent<EyeFieldSetVisibilityEvent>().Publish((childNode, parentNode, isVisible));
         }
 
         private void HandleShapeVisibility(ChildNode childNode, ParentNode parentNode, bool isVisible)
