@@ -73,7 +73,8 @@ namespace Prism.Events
         }
 
         /// <summary>
-        /// Calls invoke with each subscriber's action, on the thread its ThreadOption asks for.
+        /// Calls invoke with each subscriber's action, on the thread its ThreadOption asks for; the
+        /// newest subscriber is called first, as in Prism.
         /// </summary>
         protected void InternalPublish(Action<Delegate> invoke)
         {
@@ -82,6 +83,7 @@ namespace Prism.Events
             {
                 snapshot = _subscriptions.ToArray();
             }
+            Array.Reverse(snapshot);
 
             SynchronizationContext context = SynchronizationContext;
             foreach (Subscription subscription in snapshot)
