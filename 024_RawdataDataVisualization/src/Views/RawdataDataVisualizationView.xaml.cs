@@ -19,8 +19,6 @@ using System.Text.RegularExpressions;
 using WUtils;
 using WEnumerations;
 using GallaVik.Singletons;
-using GallaVik.Helper;
-using GallaVik.Models;
 using System.Linq;
 using System.Windows.Media;
 using Telerik.Windows.Automation.Peers;
@@ -138,6 +136,14 @@ namespace RawdataDataVisualization.Views
                     ZoomToSelectionBorder.SetResourceReference(BackgroundProperty, "ToolsBackgroundColor");
                     SwitchButtonContentColor(ZoomToSelectionBtn, (SolidColorBrush)Application.Current.Resources["SecondaryIconColor"]);
                 }
+            });
+
+            // A graph type published elsewhere (the view reset publishes the shaded plot) switches
+            // the series and the button highlight the way the graph type buttons do.
+            _eventAggregator.GetEvent<GraphTypeChangeEvent>().Subscribe(graphType =>
+            {
+                UpdateItemSource(graphType);
+                ChangeGraphTypeBackground(graphType);
             });
 
             // Converts the ruler annotations in place when the unit changes, so the drawn ruler

@@ -364,7 +364,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                                 ResetIsEnabled = true;
                                 checkConfigChangedData();
                                 break;
-                            case RecorderStatusEnum.Running:
+                            case RecorderStatusEnum.RECORDING:
                                 isRecording = true;
                                 IsDisconnectButtonEnabled = false;
                                 ResetIsEnabled = false;

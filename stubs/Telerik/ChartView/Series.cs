@@ -105,9 +105,22 @@ namespace Telerik.Windows.Controls.ChartView
         }
     }
 
-    /// <summary>Joins the points in order into a closed polygon, filled translucently.</summary>
+    /// <summary>
+    /// Joins the points in order into a closed polygon, filled with Fill and outlined with Stroke;
+    /// either left unset takes the chart's colour for the series, the fill translucently.
+    /// </summary>
     public class ScatterAreaSeries : CartesianSeries
     {
+        public static readonly DependencyProperty FillProperty = DependencyProperty.Register(
+            nameof(Fill), typeof(Brush), typeof(ScatterAreaSeries), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+
+        public static readonly DependencyProperty StrokeProperty = DependencyProperty.Register(
+            nameof(Stroke), typeof(Brush), typeof(ScatterAreaSeries), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+
+        public Brush Fill { get => (Brush)GetValue(FillProperty); set => SetValue(FillProperty, value); }
+
+        public Brush Stroke { get => (Brush)GetValue(StrokeProperty); set => SetValue(StrokeProperty, value); }
+
         protected override void Draw(DrawingContext drawingContext, Point[] points, Brush brush)
         {
             var geometry = new StreamGeometry();
@@ -116,10 +129,10 @@ namespace Telerik.Windows.Controls.ChartView
                 context.BeginFigure(points[0], true, true);
                 context.PolyLineTo(points, true, false);
             }
-            drawingContext.PushOpacity(0.35);
-            drawingContext.DrawGeometry(brush, null, geometry);
+            drawingContext.PushOpacity(Fill == null ? 0.35 : 1);
+            drawingContext.DrawGeometry(Fill ?? brush, null, geometry);
             drawingContext.Pop();
-            drawingContext.DrawGeometry(null, new Pen(brush, 1), geometry);
+            drawingContext.DrawGeometry(null, new Pen(Stroke ?? brush, 1), geometry);
         }
     }
 
