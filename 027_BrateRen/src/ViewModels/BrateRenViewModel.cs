@@ -6,7 +6,6 @@
  * commands all share one flag, visibilityStatus, which starts false and turns true once a
  * MenuVisibilityEvent arrives.
  */
-using GallaVik.Device;
 using GallaVik.Enum;
 using GallaVik.GlobalVariables;
 using PelroVo;
@@ -229,6 +228,11 @@ namespace BrateRen.ViewModels
         private void SetVisibilityStatus()
         {
             visibilityStatus = true;
+            FileNewCommand.RaiseCanExecuteChanged();
+            FileOpenCommand.RaiseCanExecuteChanged();
+            FileSaveCommand.RaiseCanExecuteChanged();
+            FileSaveAsCommand.RaiseCanExecuteChanged();
+            FileCloseCommand.RaiseCanExecuteChanged();
         }
         private bool canSettingsUndo()
         {
