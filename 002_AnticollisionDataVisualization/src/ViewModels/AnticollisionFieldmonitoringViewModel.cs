@@ -353,7 +353,7 @@ namespace AnticollisionDataVisualization.ViewModels
                 (ConnectionInformation status) => 
                 {
                     // Only status events for the anticollision product are handled here.
-                    if (status.ProductType.Equals(ProjectModel.Antikollision))
+                    if (status.ProductType is ProjectModel.Antikollision or ProjectModel.AntiCollisionG2 or ProjectModel.AntiCollisionS3000G2)
                     {
                         switch (status.Status)
                         {

@@ -22,9 +22,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using static GallaVik.GlobalVariables.Globals;
 using ContaminationWindow.ViewModels;
-using AnticollisionDeviceConfiguration.Interface;
 using GallaVik.Configuration;
 using WEnumerations;
 using TaltaNia;
@@ -544,7 +542,7 @@ namespace AnticollisionDataVisualization.ViewModels
             _eventAggregator.GetEvent<ConnectSensorStatusEvent>().
                 Subscribe((status) =>
                 {
-                    if (status.ProductType.Equals(ProjectModel.AntiCollision))
+                    if (status.ProductType is ProjectModel.Antikollision or ProjectModel.AntiCollisionG2 or ProjectModel.AntiCollisionS3000G2)
                     {
                         switch (status.Status)
                         {
@@ -785,7 +783,7 @@ namespace AnticollisionDataVisualization.ViewModels
                                 // Lamps are read only when the selected device is one of these
                                 // three anticollision types. For any other device the loop keeps
                                 // running but leaves the colours unchanged.
-                                if (AppState.Instance.SelectedDevice.ProductType == ProjectModel.AntiCollision ||
+                                if (AppState.Instance.SelectedDevice.ProductType == ProjectModel.Antikollision ||
                                             AppState.Instance.SelectedDevice.ProductType == ProjectModel.AntiCollisionG2 ||
                                             AppState.Instance.SelectedDevice.ProductType == ProjectModel.AntiCollisionS3000G2)
                                 {

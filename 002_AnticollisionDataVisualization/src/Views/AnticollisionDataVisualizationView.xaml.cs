@@ -1,7 +1,6 @@
 using AnticollisionDataVisualization.ViewModels;
 using GallaVik.Configuration;
 using Prism.Events;
-using Prism.Ioc;
 using Prism.Regions;
 using System.Text.RegularExpressions;
 using System.Windows;

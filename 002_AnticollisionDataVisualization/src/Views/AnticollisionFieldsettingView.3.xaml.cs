@@ -1,10 +1,5 @@
 #region Using Directives
 
-using ANTI;
-using AnticolliionSystemSensor_Queries;
-using Quavovik_Projects.DataVisualisation.DataModel;
-using Quavovik_Projects.DataVisualisation.Services;
-using QUAVOVIK_Events;
 using PelroVo;
 using Quavovik.ZoomControl;
 using DialogWindow;
@@ -14,12 +9,7 @@ using FormatFormWindow.Views;
 using LanguageSupport.Properties;
 using Microsoft.Win32;
 using Prism.Events;
-using RawData_Mapping;
-using RawDataDataVisualization.Services;
-using RawDataQueries;
-using Service;
 using System;
-using Service.Event;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

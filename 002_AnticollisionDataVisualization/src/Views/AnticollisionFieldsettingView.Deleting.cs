@@ -1,4 +1,3 @@
-using GallaVik.Enums;
 
 using System;
 using System.Collections.Generic;

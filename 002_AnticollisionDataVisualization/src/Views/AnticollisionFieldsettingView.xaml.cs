@@ -2,22 +2,17 @@ using AnticollisionDataModel.Models;
 using AnticollisionDataModel.TeachInModel;
 using AnticollisionDataVisualization.ViewModels;
 using AnticollisionDeviceConfiguration.Events;
-using AnticollisionDeviceConfiguration.Helper;
 using AnticollisionsystemEvents;
 using Quavovik.ZoomControl;
 using GallaVik;
 using GallaVik.Configuration;
 using GallaVik.Enum;
-using GallaVik.GlobalModels.FieldSetsModel;
 using GallaVik.GlobalVariables;
 using GallaVik.Settings;
 using GallaVik.Singletons;
 using PelroVo;
-using AnticollisionDataVisualization.Helper;
-using AnticollisionDataVisualization.Models;
 using DeviceTeachIn.Views;
-using DialogWindow.Models;
-using FormatFormWindow.Events;
+using GallaVik.Plotter;
 using FormatFormWindow.Models;
 using FormatFormWindow.Views;
 using Prism.Events;
@@ -72,7 +67,7 @@ namespace AnticollisionDataVisualization.Views
         private ErrorUserControl _errorUserControl;
 
 
-        private ObservableCollection<PlotInfo> customShapePoints = new ObservableCollection<PlotInfo>();
+        private ObservableCollection<GraphPlotInformation> customShapePoints = new ObservableCollection<GraphPlotInformation>();
 
         private SubscriptionToken _mirrorToken;
 
@@ -350,14 +345,13 @@ namespace AnticollisionDataVisualization.Views
             _viewModel.PropertyChanged += (s, args) =>
             {
                 // Every change of Distances or Angles removes the old radar plot first, so at most
-                // one plot exists on the canvas. A new plot is drawn only when the MDI toggle is
-                // off or teach-in forces the plot visible. Otherwise a checked toggle just clears
-                // it until the next reading.
+                // one plot exists on the canvas. A new plot is drawn while the MDI toggle is on,
+                // or when teach-in forces the plot visible, which also turns the toggle on.
                 if (args.PropertyName == "Distances" || args.PropertyName == "Angles")
                 {
                     RemoveRadarPlot();
 
-                    if (btnToggleMDI.IsChecked == false || _forceRadarPlotVisible)
+                    if (btnToggleMDI.IsChecked == true || _forceRadarPlotVisible)
                     {
                         _isRadarPlotVisible = true;
                         btnToggleMDI.IsChecked = true;
@@ -417,7 +411,7 @@ namespace AnticollisionDataVisualization.Views
 
             // This second handler on the same event keeps the radar plot forced visible for the
             // whole of teach-in. While the flag is set, each new reading redraws the plot even if
-            // the MDI toggle is checked.
+            // the MDI toggle is off.
             _eventAggregator.GetEvent<TeachInStatusEvent>().Subscribe((teachInDto) =>
             {
                 if (teachInDto.LearningStatus == FieldLearningStatusEnum.TEACH_IN_IN_PROGRESS)

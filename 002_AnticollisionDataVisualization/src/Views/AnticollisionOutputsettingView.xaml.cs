@@ -6,7 +6,6 @@ using System.Windows.Input;
 using AnticollisionDataVisualization.ViewModels;
 using GallaVik.Configuration;
 using Prism.Events;
-using Prism.Ioc;
 using Prism.Regions;
 
 namespace AnticollisionDataVisualization.Views
