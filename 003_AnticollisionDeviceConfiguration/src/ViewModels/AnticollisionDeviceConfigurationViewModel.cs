@@ -53,6 +53,7 @@ using GallaVik.Wizard;
 using CustomInteractiveMessageBoxPopup.ViewModels;
 using GallaVik.Project;
 using PDFViewerPopup.ViewModels;
+using NewProductSelection.ViewModels.AntiCollision;
 using ChangeSettingsValidationPopup.ViewModels;
 using LoadingSpinner.ViewModels;
 
