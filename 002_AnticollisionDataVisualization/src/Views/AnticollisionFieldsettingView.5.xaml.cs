@@ -165,7 +165,9 @@ namespace AnticollisionDataVisualization.Views
             {
                 foreach (var child in parentNode.Children)
                 {
-                    if (!child.FromSensor)
+                    // Shapes drawn or loaded from a project stay; a field read from the sensor, or
+                    // one that has distances but no shape yet (a taught field), is built anew.
+                    if (!child.FromSensor && child.Shape != null)
                         continue;
 
                     // A field of zeros is an empty field and has no shape.
