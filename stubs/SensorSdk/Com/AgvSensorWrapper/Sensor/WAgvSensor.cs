@@ -344,11 +344,11 @@ namespace Com.AgvSensorWrapper.Sensor
 
         /// <summary>
         /// The answer is computed by the vendor's native Toolbox.dll, which the stand-in does not
-        /// have, so it cannot check it: any non-empty answer is accepted.
+        /// have, so it cannot check it: no answer is accepted.
         /// </summary>
         public WConfigurationResult SendCypher(string pCypher)
         {
-            return Set(!string.IsNullOrEmpty(pCypher), device => { });
+            return Set(false, device => { });
         }
 
         private void CheckField(int fieldNumber, ZoneTypeEnum zoneType)
