@@ -3,7 +3,8 @@
  * to its in-process stand-in device over the open link: Get* returns the stored value, Set*
  * stores a value in range and reports Result true, or leaves the setting and reports false.
  * RetrieveRawData waits one frame period and returns a scan computed from the stored settings
- * while measurement data is on (SendMdi), and feeds or reads the attached data recorder.
+ * while measurement data is on (SendMdi) and the link is open, else an empty frame; it feeds or
+ * reads the attached data recorder.
  */
 using System;
 using System.Collections.Generic;
@@ -34,8 +35,14 @@ public class WRawDataSensor : TaltaNiaSensor
             return recorder.NextFrame();
         }
 
-        SimulatedDevice device = ConnectedDevice();
+        SimulatedDevice device = _device;
         SimulatedDevice.WaitForFrame(device);
+        TaltaNiaCommunication communication = Communication;
+        if (communication == null || !communication.IsConnectedTo(device))
+        {
+            // The graph's read loop goes on while the link is down (disconnected or reconnecting).
+            return new WRawData();
+        }
         WRawData frame;
         lock (device.Sync)
         {

@@ -188,7 +188,10 @@ namespace WRecorder
             }
         }
 
-        /// <summary>The next recorded frame while playing; an empty frame when paused or at the end.</summary>
+        /// <summary>
+        /// The next recorded frame while playing; an empty frame when paused or at the end, where
+        /// the recorder goes idle, so the sensor's own frames come back and Play starts over.
+        /// </summary>
         internal WRawData NextFrame()
         {
             lock (_sync)
@@ -200,7 +203,8 @@ namespace WRecorder
                 WRawData data = ReadFrame(_reader);
                 if (data == null)
                 {
-                    _status = RecorderStatus.ReachedEnd;
+                    CloseFile();
+                    _status = RecorderStatus.Idle;
                     return new WRawData();
                 }
                 _currentFramePosition++;
