@@ -151,20 +151,7 @@ namespace DeviceDetailsWindow.ViewModels
         {
             _regionManager = regionManager;
             _eventAggregator = eventAggregator;
-            switch (AppState.Instance.SelectedDevice.ProductType)
-            {
-                case ProjectModel.RAWDATA:
-                    _sensorWrapper = RawDataSingleton.Instance.Sensor;
-                    break;
-                case ProjectModel.ANTICOLL:
-                case ProjectModel.NavigationFlexi:
-                case ProjectModel.AaliaFlexi:
-                    _sensorWrapper = AnticollisionSingleton.Instance.Sensor;
-                    break;
-                default:
-                    _sensorWrapper = NavigationSingleton.Instance.Sensor;
-                    break;
-            }
+            _sensorWrapper = AppState.SensorOfFamily(AppState.Instance.SelectedDevice.ProductType) ?? NavigationSingleton.Instance.Sensor;
 
             NetworkSettingsModels = new ObservableCollection<NetworkSettingModel>();
             PropertyModels = new ObservableCollection<DevicePropertyModel>();

@@ -7,7 +7,6 @@
  * (22 segments each). While the sensor is not connected the values stay as they were.
  */
 using DialogWindow.Dialogs.DialogService;
-using GallaVik.Enum;
 using GallaVik.Singletons;
 using LanguageSupport.Properties;
 using Prism.Events;
@@ -33,22 +32,7 @@ namespace ContaminationWindow.ViewModels
             _eventAggregator = eventAggregator;
             Title = Resources.NAVIGATION_WINDOWS_IQ;
 
-            switch (AppState.Instance.SelectedDevice?.ProductType)
-            {
-                case ProjectModel.RAWDATA:
-                    _sensorWrapper = RawDataSingleton.Instance.Sensor;
-                    break;
-                case ProjectModel.NAVIGATION:
-                case ProjectModel.ROD300:
-                case ProjectModel.ROD500:
-                    _sensorWrapper = NavigationSingleton.Instance.Sensor;
-                    break;
-                case ProjectModel.ANTICOLL:
-                case ProjectModel.NavigationFlexi:
-                case ProjectModel.AaliaFlexi:
-                    _sensorWrapper = AnticollisionSingleton.Instance.Sensor;
-                    break;
-            }
+            _sensorWrapper = AppState.SensorOfFamily(AppState.Instance.SelectedDevice?.ProductType);
         }
 
         /// <summary>
