@@ -157,9 +157,9 @@ namespace MenuHeaderMain.ViewModels
                 }
             });
 
-            // Listens to the same event this class publishes, so its own new, open, save and
-            // save-as actions enable Close Project at the moment of publishing, and ProjectClose
-            // disables it. For example, SaveAsProject publishing ProjectSaveAs sets
+            // Listens to the same event this class publishes, so its own new, open (with or without
+            // apply), save and save-as actions enable Close Project at the moment of publishing,
+            // and ProjectClose disables it. For example, SaveAsProject publishing ProjectSaveAs sets
             // IsCloseProjectEnable at once. Every other action leaves the flag unchanged.
             _eventAggregator.GetEvent<MenuActionsEvent>().Subscribe((MenuAction menuAction) =>
             {
@@ -167,6 +167,7 @@ namespace MenuHeaderMain.ViewModels
                 {
                     case MenuActionsEnum.ProjectNew:
                     case MenuActionsEnum.ProjectOpen:
+                    case MenuActionsEnum.ProjectOpenAndApply:
                     case MenuActionsEnum.ProjectSave:
                     case MenuActionsEnum.ProjectSaveAs:
                         IsCloseProjectEnable = true;
@@ -1590,10 +1591,12 @@ namespace MenuHeaderMain.ViewModels
 
         private void NewProject()
         {
-            // Anything other than Yes cancels. The product selection dialog is opened for a UDP
-            // connection, and the new project itself is created by that dialog, not here.
+            // Anything other than Yes cancels. The panel of the current product makes the new
+            // untitled project on ProjectNew; the product selection dialog is then opened for a UDP
+            // connection.
             if (MessageWindowViewModel.MsgShow(Resources.POPUP_DATA_WILL_BE_REPLACED, MessagePopupButtonTypes.YesNo, MessagePopupTypes.Warning) == MessagePopupResultTypes.Yes)
             {
+                _eventAggregator.GetEvent<MenuActionsEvent>().Publish(new MenuAction() { Action = MenuActionsEnum.ProjectNew });
                 var dlg = new NewProductSelection.ViewModels.NewProductSelectionPopupViewModel(_eventAggregator, _regionManager, ProductConnectionTypeEnum.UDPConnection);
 
                 DialogService.OpenDialog(dlg);

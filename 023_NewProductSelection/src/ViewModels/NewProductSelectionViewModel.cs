@@ -227,6 +227,7 @@ namespace NewProductSelection.ViewModels
                 // here and relies only on the Configuration menu action.
                 MenuAction action = new MenuAction() { Action = MenuActionsEnum.Configuration };
                 _eventAggregator.GetEvent<MenuActionsEvent>().Publish(action);
+                StartChosenProject();
             }
         }
         
@@ -270,6 +271,7 @@ namespace NewProductSelection.ViewModels
                  // view.
                  _regionManager.Regions["SideMainViewRegion"].RequestNavigate(new System.Uri("NavigationDeviceConfigurationView", System.UriKind.Relative));
                 _regionManager.Regions["ContentMainViewRegion"].RequestNavigate(new System.Uri("RawdataDataVisualizationView", System.UriKind.Relative));
+                StartChosenProject();
             }
         }
 
@@ -308,8 +310,26 @@ namespace NewProductSelection.ViewModels
                 // when a region is missing.
                 _regionManager.Regions["SideMainViewRegion"].RequestNavigate(new System.Uri("AnticollisionDeviceConfigurationView", System.UriKind.Relative));
                 _regionManager.Regions["ContentMainViewRegion"].RequestNavigate(new System.Uri("AnticollisionDataVisualizationView", System.UriKind.Relative));
+                StartChosenProject();
             }
         }      
+
+        /// <summary>
+        /// Called once the chosen product's panel listens (after its SensorTypeChangeEvent): a new
+        /// project makes the panel's untitled project with defaults, an opened file goes through
+        /// the menu's open path (file dialog, then the project loads into the panel).
+        /// </summary>
+        private void StartChosenProject()
+        {
+            if (_productConnectionType == ProductConnectionTypeEnum.NewProject)
+            {
+                _eventAggregator.GetEvent<MenuActionsEvent>().Publish(new MenuAction() { Action = MenuActionsEnum.ProjectNew });
+            }
+            else if (_productConnectionType == ProductConnectionTypeEnum.OpenFile)
+            {
+                _eventAggregator.GetEvent<KeyBindingEvent>().Publish(MenuActionsEnum.ProjectOpen);
+            }
+        }
         #endregion
     }
 }

@@ -1,7 +1,9 @@
 /*
- * View model of the start page. Each choice (connect a sensor, start a new project, open a file)
- * tells the parts how the project starts through ProductConnectionEvent and then shows the product
- * page. Connecting a sensor is the Connection mode, whose Back on the product page leads back here.
+ * View model of the start page. Starting a new project or opening a file tells the parts how the
+ * project starts through ProductConnectionEvent and then shows the product page, whose tile makes
+ * the project or opens the file dialog. Connecting a sensor shows the product configuration page,
+ * whose "New sensor" leads to the chosen product's connect wizard and is where the product page's
+ * Back returns.
  */
 using GallaVik.Enum;
 using PelroVo;
@@ -34,6 +36,12 @@ namespace ProductConnection.ViewModels
         /// </summary>
         private void SelectProductConnectionType(object productConnectionType)
         {
+            if ((ProductConnectionTypeEnum)productConnectionType == ProductConnectionTypeEnum.ConnectSensor)
+            {
+                _regionManager.RequestNavigate("FullContentMainViewRegion", "ProductConfigurationView");
+                return;
+            }
+
             _eventAggregator.GetEvent<ProductConnectionEvent>().Publish((ProductConnectionTypeEnum)productConnectionType);
             _regionManager.RequestNavigate("FullContentMainViewRegion", "NewProductSelectionView");
         }

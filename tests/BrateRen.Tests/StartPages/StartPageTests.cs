@@ -1,6 +1,8 @@
 /*
  * Tests of the two start pages' view models: a choice reaches the product page (023) as the mode
- * its commands test, before the full-content region shows that page.
+ * its commands test, before the full-content region shows that page; connecting a sensor goes
+ * through the configuration page, whose "New sensor" is the mode in which the tiles open the
+ * connect wizards. The product page and the panels (WPF) do not load under Mono.
  */
 using System;
 using System.Collections.Generic;
@@ -34,11 +36,19 @@ namespace BrateRen.Tests.StartPages
         }
 
         [Fact]
-        public void ConnectingASensorPutsTheProductPageInConnectionModeThenShowsIt()
+        public void ConnectingASensorShowsTheConfigurationPageWhoseNewSensorOpensTheWizards()
         {
             var log = Choose((ea, rm) => new ProductConnectionViewModel(ea, rm).ProductConnectionTypeCommand, ProductConnectionTypeEnum.ConnectSensor);
 
-            Assert.Equal(new[] { ProductConnectionTypeEnum.Connection.ToString(), "FullContentMainViewRegion -> NewProductSelectionView" }, log);
+            Assert.Equal(new[] { "FullContentMainViewRegion -> ProductConfigurationView" }, log);
+        }
+
+        [Fact]
+        public void StartingANewProjectPutsTheProductPageInNewProjectModeThenShowsIt()
+        {
+            var log = Choose((ea, rm) => new ProductConnectionViewModel(ea, rm).ProductConnectionTypeCommand, ProductConnectionTypeEnum.NewProject);
+
+            Assert.Equal(new[] { ProductConnectionTypeEnum.NewProject.ToString(), "FullContentMainViewRegion -> NewProductSelectionView" }, log);
         }
 
         [Fact]
