@@ -618,12 +618,17 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                 // is cleared at the end of the handler.
                 LoadingData = true;
 
-                // Exports leave the project and undo history untouched; every other action goes
-                // through LoadProject and clears history.
-                if (item.Action is not MenuActionsEnum.ExportToExcel and not MenuActionsEnum.ExportToPdf)
+                // Undo and Redo load a state of the undo history. Exports leave the project and
+                // undo history untouched; every other action clears history and goes through
+                // LoadProject, which adds the starting entry.
+                if (item.Action is MenuActionsEnum.Undo or MenuActionsEnum.Redo)
                 {
-                    LoadProject(item.Action, item.Value, null);
+                    LoadHistoryState(item.Action == MenuActionsEnum.Undo);
+                }
+                else if (item.Action is not MenuActionsEnum.ExportToExcel and not MenuActionsEnum.ExportToPdf)
+                {
                     ScreenValuesHistory.ClearHistory();
+                    LoadProject(item.Action, item.Value, null);
                     _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = false, CanDisplayRedo = false });
                 }
 
@@ -2108,6 +2113,26 @@ namespace AnticollisionDeviceConfiguration.ViewModels
             LoadSettingsInScreen((GlobalAnticollisionValues)ProjectSingleton.Instance.Project.ScreenValues);
             ScreenDataModel.CopyFrom((GlobalAnticollisionValues)ProjectSingleton.Instance.Project.ScreenValues);
             PreviousData.CopyFrom((GlobalAnticollisionValues)ProjectSingleton.Instance.Project.ScreenValues);
+        }
+
+        /// <summary>
+        /// Loads the previous (Undo) or next (Redo) state of the undo history into the screens and
+        /// ScreenDataModel, as LoadProjectData does for a project; the screens get a copy, so later
+        /// edits leave the history entry as it was. LoadingData is set by the caller.
+        /// </summary>
+        private void LoadHistoryState(bool previous)
+        {
+            if (previous ? !ScreenValuesHistory.IsAnyPrevious() : !ScreenValuesHistory.IsAnyNext())
+            {
+                return;
+            }
+
+            var state = previous ? ScreenValuesHistory.GetPrevious() : ScreenValuesHistory.GetNext();
+            LoadSettingsInScreen(state.Clone());
+            ScreenDataModel.CopyFrom(state);
+            DeviceName = ScreenDataModel.DeviceConfigurationScreenValues.SensorName;
+            checkConfigChangedData();
+            _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = ScreenValuesHistory.IsAnyPrevious(), CanDisplayRedo = ScreenValuesHistory.IsAnyNext() });
         }
 
         private void LoadSettingsInScreen(GlobalAnticollisionValues toSetup)

@@ -543,9 +543,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 					LoadingData = true;
 					if (item.Action != MenuActionsEnum.UNDO && item.Action != MenuActionsEnum.REDO)
 					{
-						LoadProject(item.Action, item.Value);
-						// Any action other than undo or redo starts a new undo timeline.
+						// Any action other than undo or redo starts a new undo timeline, whose
+						// starting entry LoadProject adds.
 						ScreenValuesHistory.ClearHistory();
+						LoadProject(item.Action, item.Value);
 						_eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback() { CanDisplayUndo = false, CanDisplayRedo = false });
 					}
 					switch (item.Action)
@@ -1283,7 +1284,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 
 			ContaminationError.Minimum = toSetup.ContaminationThreshold.Warning + 1;
 			ContaminationWarning.Maximum = toSetup.ContaminationThreshold.Error - 1;
-			ActualData.ContaminationThreshold = toSetup.ContaminationThreshold;
+			ActualData.ContaminationThreshold = new WContaminationThreshold(toSetup.ContaminationThreshold);
 
 			ContaminationWarningValue = toSetup.ContaminationThreshold.Warning;
 			ContaminationErrorValue = toSetup.ContaminationThreshold.Error;
@@ -3572,6 +3573,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						LoadingSpinnerViewModel.CloseSpinnerView();
 						MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_VALUES_APPLIED, MessagePopupButtonTypes.OK, MessagePopupTypes.INFORMATION);
 						ScreenValuesHistory.ClearHistory();
+						// The applied values are the starting entry of the new undo history.
+						ScreenValues appliedValues = new ScreenValues();
+						appliedValues.CopyFrom(ActualData);
+						ScreenValuesHistory.AddToHistory(appliedValues);
 						_eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback() { CanDisplayUndo = false, CanDisplayRedo = false });
 					}
 					else

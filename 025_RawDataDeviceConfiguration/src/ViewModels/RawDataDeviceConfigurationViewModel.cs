@@ -391,10 +391,10 @@ namespace RawDataDeviceConfiguration.ViewModels
                     }
                     else
                     {
-                        // After any project action the undo history is cleared and the menu is
-                        // told to grey out Undo and Redo.
-                        LoadProject(item.Action, item.Value, null);
+                        // Any project action clears the undo history before LoadProject adds the
+                        // starting entry, and the menu is told to grey out Undo and Redo.
                         ScreenValuesHistory.ClearHistory();
+                        LoadProject(item.Action, item.Value, null);
                         _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = false, CanDisplayRedo = false });
 
                         switch (item.Action)
@@ -2702,7 +2702,8 @@ namespace RawDataDeviceConfiguration.ViewModels
                     }
 
                     // On success everything on screen counts as applied. Undo history is cleared
-                    // because older entries can no longer be told apart from the device state.
+                    // because older entries can no longer be told apart from the device state;
+                    // the applied values are its starting entry.
                     if (wConfigurationResult.Result)
                     {
                         AppliedData.CopyFrom(ActualData);
@@ -2712,6 +2713,9 @@ namespace RawDataDeviceConfiguration.ViewModels
                         MessageWindowViewModel.MsgShow(Resources.POPUP_VALUES_APPLIED, MessagePopupButtonTypes.Ok, MessagePopupTypes.Information);
 
                         ScreenValuesHistory.ClearHistory();
+                        ScreenValues appliedValues = new ScreenValues();
+                        appliedValues.CopyFrom(ActualData);
+                        ScreenValuesHistory.AddToHistory(appliedValues);
 
                         _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = false, CanDisplayRedo = false });
                         _eventAggregator.GetEvent<PacketTypeIsDistanceAndIntensityEvent>().Publish(SelectedDataPacketSize.PresenterKey == ScanPacketType.DataPacketIntensityAmplitude);
