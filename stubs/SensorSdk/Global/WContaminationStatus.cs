@@ -1,7 +1,8 @@
 /*
  * Stands in for the constructor of the sensor vendor's WContaminationStatus wrapper, which the
  * first commit's 026 WContaminationStatus.cs lacks; it is not the vendor's code. The stand-in
- * device builds one per GetContaminationStatus call on 36 bytes of zeroed unmanaged memory, freed
+ * device builds one per GetContaminationStatus call on 36 bytes of unmanaged memory, into which
+ * it writes its window's contamination through the first commit's setters; the memory is freed
  * on Dispose or, for an instance that was not disposed, by its finalizer.
  */
 public partial class WContaminationStatus

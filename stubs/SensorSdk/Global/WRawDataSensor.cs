@@ -4,7 +4,7 @@
  * stores a value in range and reports Result true, or leaves the setting and reports false.
  * RetrieveRawData waits one frame period and returns a scan computed from the stored settings
  * while measurement data is on (SendMdi) and the link is open, else an empty frame; it feeds or
- * reads the attached data recorder.
+ * reads the attached data recorder. GetErrorLog returns the faults the stand-in device logged.
  */
 using System;
 using System.Collections.Generic;
@@ -133,10 +133,10 @@ public class WRawDataSensor : TaltaNiaSensor
         });
     }
 
-    /// <summary>The stand-in device has logged no error.</summary>
+    /// <summary>Copies of the faults the stand-in device has logged, newest first.</summary>
     public List<WRawDataError> GetErrorLog()
     {
-        return Read(device => new List<WRawDataError>());
+        return Read(device => device.ErrorLog());
     }
 
     public WNetworkInformation GetNetworkInformation()

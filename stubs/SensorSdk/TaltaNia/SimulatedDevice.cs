@@ -3,6 +3,11 @@
  * sensor held in memory: its identity, its settings (factory values as the program's own
  * Default() values state), its anticollision field sets with their flash copy, its teach-in and
  * its scans, which are computed from the stored angle range and resolution over SimulatedRoom.
+ * It stands in for the sensor's error log too: it logs the faults it meets itself (a setting it
+ * refuses, a challenge answer it refuses, a teach-in it cannot start, its window passing the
+ * error threshold) with the code of the program's error code table and the day of its running
+ * time. Its window gathers contamination with every scan, each area at its own rate up to 100 %;
+ * a factory reset does not clean it.
  * The sensor wrapper classes read and write it under Sync; it opens no socket.
  */
 using System;
@@ -20,6 +25,17 @@ namespace TaltaNia
         internal const int ZoneCount = 3;
         internal const int FieldSpan = 13760;
         internal const int LearningMilliseconds = 3000;
+        internal const int ErrorLogCapacity = 32;
+
+        // Codes of the error log's code table: external errors for the window and the teach-in,
+        // Ethernet communication errors for what the device refuses from the program.
+        internal const uint WindowPollutedCode = 402;
+        internal const uint TeachInFailedCode = 405;
+        internal const uint SettingRefusedCode = 510;
+        internal const uint ChallengeRefusedCode = 518;
+
+        // Percent per thousand scans that each window area gathers: left, middle, right, Z1 to Z6.
+        private static readonly double[] _pollutionRates = { 30, 18, 25, 22, 15, 28, 20, 12, 26 };
 
         private static readonly Dictionary<AngularResolution, (double Step, double Hertz, string Name)> _resolutions =
             new Dictionary<AngularResolution, (double, double, string)>
@@ -42,6 +58,7 @@ namespace TaltaNia
         private readonly DateTime _poweredOn = DateTime.UtcNow;
         private DateTime _nextFrame = DateTime.UtcNow;
         private long _frameCount;
+        private readonly List<WRawDataError> _errorLog = new List<WRawDataError>();
 
         internal SimulatedDevice(DeviceKind kind)
         {
@@ -105,6 +122,9 @@ namespace TaltaNia
         internal int Temperature => 2350;
 
         internal bool MdiSending { get; set; }
+
+        /// <summary>Contamination of each window area in percent: left, middle, right, Z1 to Z6.</summary>
+        internal double[] Contamination { get; } = new double[9];
 
         // Settings of every kind.
         internal string DeviceName { get; set; }
@@ -379,11 +399,41 @@ namespace TaltaNia
             }
         }
 
+        /// <summary>Logs a fault, newest first; the oldest entries go once the log is full.</summary>
+        internal void LogError(uint code)
+        {
+            _errorLog.Insert(0, new WRawDataError(code, RuntimeHours / 24));
+            if (_errorLog.Count > ErrorLogCapacity)
+            {
+                _errorLog.RemoveAt(ErrorLogCapacity);
+            }
+        }
+
+        internal List<WRawDataError> ErrorLog()
+        {
+            return _errorLog.Select(entry => new WRawDataError(entry.ErrorCode, entry.ErrorDate)).ToList();
+        }
+
+        /// <summary>Each scan adds every area's rate, up to 100 %; passing the error threshold is logged once.</summary>
+        private void GatherContamination()
+        {
+            bool polluted = Contamination.Any(area => area >= ContaminationError);
+            for (int area = 0; area < Contamination.Length; area++)
+            {
+                Contamination[area] = Math.Min(100.0, Contamination[area] + _pollutionRates[area] / 1000.0);
+            }
+            if (!polluted && Contamination.Any(area => area >= ContaminationError))
+            {
+                LogError(WindowPollutedCode);
+            }
+        }
+
         internal void StartLearning(int fieldSet, ZoneTypeEnum zone, uint reduction)
         {
             if (fieldSet < 0 || fieldSet >= FieldSetCount || (int)zone < 0 || (int)zone >= ZoneCount)
             {
                 _learningStatus = FieldLearningStatusEnum.MeasureError;
+                LogError(TeachInFailedCode);
                 return;
             }
             _learningSet = fieldSet;
@@ -572,6 +622,7 @@ namespace TaltaNia
             int count = Math.Max(1, (int)Math.Floor((stop - start) / step + 1e-9) + 1);
 
             long frame = _frameCount++;
+            GatherContamination();
             var noise = new Random((int)(frame & 0x7FFFFFFF) ^ (int)CanNumber);
             double scanStart = (DateTime.UtcNow - _poweredOn).TotalMilliseconds;
             double pointMilliseconds = 1000.0 / hertz * step / 360.0;

@@ -2,6 +2,8 @@
  * Stands in for the sensor vendor's base class of all sensors; it is not the vendor's code. Each
  * sensor object talks to one in-process stand-in device through the communication it is given;
  * Initialize opens that link, and every device call needs it open (else WCommunicationException).
+ * A setting the device refuses is logged in its error log; the contamination status is read from
+ * the stand-in window.
  */
 using System;
 using System.Collections.Generic;
@@ -90,11 +92,22 @@ namespace TaltaNia
             return ConnectedDevice().Temperature;
         }
 
-        /// <summary>Contamination of the window areas in percent; the stand-in window is clean.</summary>
+        /// <summary>Contamination of the window areas in percent, as the stand-in window has gathered it.</summary>
         public WContaminationStatus GetContaminationStatus()
         {
-            ConnectedDevice();
-            return new WContaminationStatus();
+            int[] areas = Read(device => device.Contamination.Select(area => (int)area).ToArray());
+            return new WContaminationStatus
+            {
+                DataLeft = areas[0],
+                DataMiddle = areas[1],
+                DataRight = areas[2],
+                Z1 = areas[3],
+                Z2 = areas[4],
+                Z3 = areas[5],
+                Z4 = areas[6],
+                Z5 = areas[7],
+                Z6 = areas[8]
+            };
         }
 
         public virtual void Dispose()
@@ -130,15 +143,19 @@ namespace TaltaNia
             }
         }
 
-        /// <summary>Stores the value when it is valid; the result says whether it was.</summary>
+        /// <summary>Stores the value when it is valid, else logs the refusal; the result says whether it was.</summary>
         internal WConfigurationResult Set(bool valid, Action<SimulatedDevice> write)
         {
             SimulatedDevice device = ConnectedDevice();
-            if (valid)
+            lock (device.Sync)
             {
-                lock (device.Sync)
+                if (valid)
                 {
                     write(device);
+                }
+                else
+                {
+                    device.LogError(SimulatedDevice.SettingRefusedCode);
                 }
             }
             return new WConfigurationResult(valid);

@@ -4,7 +4,7 @@
  * code. The constructor gives the first commit's half its native sensor and the raw data sensor it
  * forwards to, both on one in-process stand-in device. The members here are the anticollision
  * ones: settings, field sets and their names (kept per field set, with a flash copy), teach-in,
- * inputs and outputs, lamps, factory values and the challenge.
+ * inputs and outputs, lamps, factory values and the challenge, whose refused answer is logged.
  */
 using System;
 using System.Collections.Generic;
@@ -344,11 +344,12 @@ namespace Com.AgvSensorWrapper.Sensor
 
         /// <summary>
         /// The answer is computed by the vendor's native Toolbox.dll, which the stand-in does not
-        /// have, so it cannot check it: no answer is accepted.
+        /// have, so it cannot check it: no answer is accepted, and the refusal is logged.
         /// </summary>
         public WConfigurationResult SendCypher(string pCypher)
         {
-            return Set(false, device => { });
+            Write(device => device.LogError(SimulatedDevice.ChallengeRefusedCode));
+            return new WConfigurationResult(false);
         }
 
         private void CheckField(int fieldNumber, ZoneTypeEnum zoneType)
