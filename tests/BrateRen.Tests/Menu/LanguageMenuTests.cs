@@ -1,8 +1,11 @@
 /*
  * Tests that each language the menu (020) offers is the language the program starts in after the
  * restart: the code the menu stores is read back at start into SelectedLanguage, and 019 picks the
- * culture of the string tables from it.
+ * culture of the string tables from it, whose texts are that language's own.
  */
+using System.Collections;
+using System.Globalization;
+using System.Resources;
 using GallaVik.GlobalVariables;
 using LanguageSupport.ViewModels;
 using Xunit;
@@ -35,6 +38,23 @@ namespace BrateRen.Tests.Menu
             {
                 ImperialGlobalVar.SelectedLanguage = saved;
                 LanguageResources.Culture = null;
+            }
+        }
+
+        [Fact]
+        public void EveryCultureOf019HasItsOwnTextForEveryKey()
+        {
+            ResourceManager manager = LanguageResources.ResourceManager;
+            ResourceSet neutral = manager.GetResourceSet(CultureInfo.InvariantCulture, true, false);
+            foreach (string culture in new[] { "de", "fr", "it", "es", "nl", "ja", "ko", "zh-CN" })
+            {
+                ResourceSet own = manager.GetResourceSet(new CultureInfo(culture), true, false);
+                Assert.NotNull(own);
+                foreach (DictionaryEntry entry in neutral)
+                {
+                    Assert.False(string.IsNullOrEmpty(own.GetString((string)entry.Key)), culture + " " + entry.Key);
+                }
+                Assert.NotEqual(neutral.GetString("MENU_FILE"), own.GetString("MENU_FILE"));
             }
         }
     }
