@@ -207,9 +207,12 @@ namespace DeviceDetailsWindow.ViewModels
             CloseButtonCommand = new DelegateCommand<object>(Close);
             ContaminationWindowCommand = new DelegateCommand(ContaminationWindow);
             DeviceResetLogoCommand = new DelegateCommand(DeviceResetLogo);
-            // When a logo has been sent, it is read back from the sensor, and that replaces any
-            // file preview in ImageSource with what the device now holds.
-            _eventAggregator.GetEvent<SentLogoToDevice>().Subscribe(GetImageFromSensor);
+            // When a logo has been sent to a navigation sensor, it is read back from the sensor,
+            // and that replaces any file preview in ImageSource with what the device now holds.
+            if (NavigationSensor != null)
+            {
+                _eventAggregator.GetEvent<SentLogoToDevice>().Subscribe(GetImageFromSensor);
+            }
         }
         #endregion
         private void ContaminationWindow()

@@ -1235,7 +1235,7 @@ namespace AnticollisionDataVisualization.ViewModels
                 this.CheckContaminationWarning(value);
 
                 this.CheckContaminationError(this._contaminationThresholdErrorValue);
-                this.checkConfigChangedData();
+                this.checkConfigChangedData(!this._errorDictionary.ContainsKey("ContaminationWarning") && !this._errorDictionary.ContainsKey("ContaminationError"));
             }
         }
 
@@ -1314,7 +1314,7 @@ namespace AnticollisionDataVisualization.ViewModels
                 this.CheckContaminationError(value);
 
                 this.CheckContaminationWarning(this._contaminationThresholdWarningValue);
-                this.checkConfigChangedData();
+                this.checkConfigChangedData(!this._errorDictionary.ContainsKey("ContaminationWarning") && !this._errorDictionary.ContainsKey("ContaminationError"));
             }
         }
 

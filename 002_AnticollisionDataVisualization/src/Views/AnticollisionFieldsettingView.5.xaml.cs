@@ -263,7 +263,7 @@ namespace AnticollisionDataVisualization.Views
         /// <summary>
         /// Draws the visible fields of one field set in their field colours. The selected field is
         /// not drawn as a plain shape: it becomes the editable current shape, unless one is
-        /// already being edited.
+        /// already being edited; that one gets its thumbs when the arrow tool is on and has none.
         /// </summary>
         private void ShowAllShapes(ParentNode node, double opacity)
         {
@@ -281,6 +281,10 @@ namespace AnticollisionDataVisualization.Views
                     if (currentPath == null)
                     {
                         ReDrawGeometry(child.Shape.Clone());
+                    }
+                    else if (_renderThumbs && thumbs.Count == 0 && _pGeom != null)
+                    {
+                        AddThumbs(_pGeom);
                     }
                     continue;
                 }

@@ -1167,8 +1167,8 @@ namespace NavigationDeviceConfiguration.ViewModels
 				case MenuActionsEnum.OPEN_AND_APPLY:
 					{
 						// A project for a non-navigation sensor needs confirmation. This view then
-						// closes, switches to the raw-data view and publishes OPEN again so that
-						// view loads the file.
+						// closes, switches to the panel and graph of the project's family and
+						// publishes OPEN again so that panel loads the file.
 						ProjectModel project = ProjectHelper.GetProjectModel(objectValue.ToString());
 						if (!CheckNavigationSensor(project))
 						{
@@ -1182,8 +1182,11 @@ namespace NavigationDeviceConfiguration.ViewModels
 								AppState.Instance.SelectedDevice = connection;
 								_eventAggregator.GetEvent<SensorTypeChangeEvent>().Publish(connection.ProductType);
 
-								_regionManager.Regions["SideMainViewRegion"].RequestNavigate(new Uri("RawDataDeviceConfigurationView", UriKind.Relative));
-								ImperialGlobalVar.ConnectedDeviceTypeForErrorLogReport = "RawData_";
+								// The panel and graph of the project's family, as the product page picks them.
+								bool anticollision = AppState.SensorOfFamily(project) == AnticollisionSingleton.Instance.Sensor;
+								_regionManager.Regions["SideMainViewRegion"].RequestNavigate(new Uri(anticollision ? "AnticollisionDeviceConfigurationView" : "RawDataDeviceConfigurationView", UriKind.Relative));
+								_regionManager.Regions["ContentMainViewRegion"].RequestNavigate(new Uri(anticollision ? "AnticollisionDataVisualizationView" : "RawdataDataVisualizationView", UriKind.Relative));
+								ImperialGlobalVar.ConnectedDeviceTypeForErrorLogReport = anticollision ? "Anticollision_" : "RawData_";
 								Menu.MenuAction menuAction = new Menu.MenuAction() { Action = MenuActionsEnum.OPEN, Value = objectValue };
 								_eventAggregator.GetEvent<MenuActionsEvent>().Publish(menuAction);
 							}
@@ -1357,6 +1360,8 @@ namespace NavigationDeviceConfiguration.ViewModels
 				ContaminationWarning.Maximum = ActualData.ContaminationThreshold.Error - 1;
 				ContaminationErrorValue = ActualData.ContaminationThreshold.Error;
 				ContaminationWarningValue = ActualData.ContaminationThreshold.Warning;
+				ErrorRangeValue = globalThreshold.Error;
+				WarningRangeValue = globalThreshold.Warning;
 
 				SelectedDataPacketSize = new ComboPresenter<WEnumerations.ScanPacketType>() { PresenterKey = _sensorWrapper.GetDataPacketType() };
 				SelectedMDIOutputProtocol = new ComboPresenter<WEnumerations.Protocol>() { PresenterKey = _sensorWrapper.GetRawDataExchangeMode() };

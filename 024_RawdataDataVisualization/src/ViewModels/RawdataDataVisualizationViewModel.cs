@@ -432,6 +432,12 @@ namespace RawdataDataVisualization.ViewModels
                             IsRECButtonEnabled = true;
                             IsWindowsIQEnabled = true;
 
+                            // A navigation sensor offers the pages of its display.
+                            if (!status.ProductType.Equals(ProjectModel.RawDataSensor))
+                            {
+                                InitHandleLogoData();
+                            }
+
                             // The returned task is not awaited. The read loop runs in the
                             // background for as long as the connection lasts.
                             PlotMDIData();

@@ -1000,8 +1000,8 @@ namespace RawDataDeviceConfiguration.ViewModels
                         {
 
                             // A project for a different sensor type closes this one, switches the
-                            // screen to that type, navigates, and publishes OpenProjectFromHistory
-                            // again so the new screen can load the file.
+                            // screen to that type, navigates to its family's panel and graph, and
+                            // publishes OpenProjectFromHistory again so the new screen can load the file.
                             ProjectModel projectModel = ProjectHelper.GetProjectModel(objectValue.ToString());
                             if (projectModel != ProjectModel.RawData)
                             {
@@ -1015,8 +1015,11 @@ namespace RawDataDeviceConfiguration.ViewModels
                                     conn.ProductType = projectModel;
                                     AppState.Instance.SelectedDevice = conn;
                                     _eventAggregator.GetEvent<SensorTypeChangeEvent>().Publish(conn.ProductType);
-                                    _regionManager.Regions["SideMainViewRegion"].RequestNavigate(new Uri("NavigationDeviceConfigurationView", UriKind.Relative));
-                                    GallaVik.GlobalVariables.ImperialGlobalVar.ConnectedDeviceTypeForErrorLogReport = "Navigation_";
+                                    // The panel and graph of the project's family, as the product page picks them.
+                                    bool anticollision = AppState.SensorOfFamily(projectModel) == AnticollisionSingleton.Instance.Sensor;
+                                    _regionManager.Regions["SideMainViewRegion"].RequestNavigate(new Uri(anticollision ? "AnticollisionDeviceConfigurationView" : "NavigationDeviceConfigurationView", UriKind.Relative));
+                                    _regionManager.Regions["ContentMainViewRegion"].RequestNavigate(new Uri(anticollision ? "AnticollisionDataVisualizationView" : "RawdataDataVisualizationView", UriKind.Relative));
+                                    GallaVik.GlobalVariables.ImperialGlobalVar.ConnectedDeviceTypeForErrorLogReport = anticollision ? "Anticollision_" : "Navigation_";
                                     MenuAction menuAction = new MenuAction() { Action = MenuActionsEnum.OpenProjectFromHistory, Value = objectValue };
                                     _eventAggregator.GetEvent<MenuActionsEvent>().Publish(menuAction);
                                 }

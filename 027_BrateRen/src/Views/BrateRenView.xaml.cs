@@ -83,10 +83,12 @@ namespace BrateRen.Views
             SystemParameters.StaticPropertyChanged += SystemParameters_StaticPropertyChanged;
 
             // In full screen the graph region moves to column 0 and spans five of the six equal
-            // columns, covering the configuration region. Otherwise it returns to columns 3 to 5,
-            // as in the XAML.
+            // columns, covering the configuration region, which is hidden meanwhile so that it
+            // neither shows through the graph nor takes its clicks. Otherwise it returns to
+            // columns 3 to 5, as in the XAML.
             _eventAggregator.GetEvent<FullScreenEvent>().Subscribe(isFullScreen =>
             {
+                ConfigRegion.Visibility = isFullScreen ? Visibility.Hidden : Visibility.Visible;
                 if (isFullScreen)
                 {
                     Grid.SetColumn(GraphRegion, 0);

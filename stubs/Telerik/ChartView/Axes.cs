@@ -1,8 +1,11 @@
 /*
  * Stands in for CartesianAxis, NumericalAxis, LinearAxis and CartesianChartGrid of
  * Telerik.Windows.Controls.ChartView (Telerik UI for WPF); this is not Telerik's code. The axes
- * only hold the range, the major step and the label spacing; RadCartesianChart draws them.
+ * only hold the range, the major step, the label spacing and their Visibility; RadCartesianChart
+ * draws them, and leaves out an axis or the grid that is not Visible.
  */
+using System.Windows;
+
 namespace Telerik.Windows.Controls.ChartView
 {
     /// <summary>Which major grid lines are drawn: X at the horizontal axis ticks, Y at the vertical ones.</summary>
@@ -14,8 +17,11 @@ namespace Telerik.Windows.Controls.ChartView
         XY
     }
 
-    /// <summary>Base of the axes and the grid: a setting belonging to one chart, which redraws on change.</summary>
-    public abstract class ChartElement
+    /// <summary>
+    /// Base of the axes and the grid: a setting belonging to one chart, which redraws on change. It
+    /// is the chart's logical child, so that its Visibility can be bound to the chart's DataContext.
+    /// </summary>
+    public abstract class ChartElement : FrameworkElement
     {
         internal RadCartesianChart Chart { get; set; }
 
@@ -23,6 +29,15 @@ namespace Telerik.Windows.Controls.ChartView
         {
             field = value;
             Chart?.Invalidate();
+        }
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == VisibilityProperty)
+            {
+                Chart?.Invalidate();
+            }
         }
     }
 

@@ -219,10 +219,15 @@ namespace Telerik.Windows.Controls.ChartView
 
         private void SetOwned<T>(ref T field, T value) where T : ChartElement
         {
+            if (field != null)
+            {
+                RemoveLogicalChild(field);
+            }
             field = value;
             if (value != null)
             {
                 value.Chart = this;
+                AddLogicalChild(value);
             }
             Invalidate();
         }
@@ -247,17 +252,26 @@ namespace Telerik.Windows.Controls.ChartView
         private Rect GetLayerRect(UIElement layer, Size size) =>
             layer is CartesianAnnotation annotation ? annotation.GetArrangeRect(size) : layer == _selection ? _selectionRect : new Rect(size);
 
-        // Per axis: major grid lines (or ticks along the left/bottom edge) and labels.
+        // Per axis: major grid lines (or ticks along the left/bottom edge) and labels, each only
+        // while the grid or the axis is Visible.
         private void RenderGrid(DrawingContext drawingContext)
         {
-            GridLineVisibility lines = Grid?.MajorLinesVisibility ?? GridLineVisibility.None;
-            RenderAxis(drawingContext, HorizontalAxis as NumericalAxis, true, lines == GridLineVisibility.X || lines == GridLineVisibility.XY);
-            RenderAxis(drawingContext, VerticalAxis as NumericalAxis, false, lines == GridLineVisibility.Y || lines == GridLineVisibility.XY);
-            drawingContext.DrawLine(AxisPen, new Point(0, 0), new Point(0, _size.Height));
-            drawingContext.DrawLine(AxisPen, new Point(0, _size.Height), new Point(_size.Width, _size.Height));
+            GridLineVisibility lines = Grid?.Visibility == Visibility.Visible ? Grid.MajorLinesVisibility : GridLineVisibility.None;
+            bool horizontalAxis = HorizontalAxis?.Visibility == Visibility.Visible;
+            bool verticalAxis = VerticalAxis?.Visibility == Visibility.Visible;
+            RenderAxis(drawingContext, HorizontalAxis as NumericalAxis, true, lines == GridLineVisibility.X || lines == GridLineVisibility.XY, horizontalAxis);
+            RenderAxis(drawingContext, VerticalAxis as NumericalAxis, false, lines == GridLineVisibility.Y || lines == GridLineVisibility.XY, verticalAxis);
+            if (verticalAxis)
+            {
+                drawingContext.DrawLine(AxisPen, new Point(0, 0), new Point(0, _size.Height));
+            }
+            if (horizontalAxis)
+            {
+                drawingContext.DrawLine(AxisPen, new Point(0, _size.Height), new Point(_size.Width, _size.Height));
+            }
         }
 
-        private void RenderAxis(DrawingContext drawingContext, NumericalAxis axis, bool horizontal, bool drawGridLines)
+        private void RenderAxis(DrawingContext drawingContext, NumericalAxis axis, bool horizontal, bool drawGridLines, bool drawAxis)
         {
             double step = axis?.MajorStepOrDefault ?? 0;
             DataTuple topLeft = ConvertPointToData(new Point(0, 0));
@@ -273,8 +287,11 @@ namespace Telerik.Windows.Controls.ChartView
                 double value = tick * step;
                 double position = ToScreen(value, horizontal);
                 double length = drawGridLines ? double.MaxValue : TickLength * 2;
-                DrawAxisLine(drawingContext, drawGridLines ? GridPen : AxisPen, position, horizontal, length);
-                if ((long)Math.Round((value - axis.Minimum) / step) % axis.LabelInterval == 0)
+                if (drawGridLines || drawAxis)
+                {
+                    DrawAxisLine(drawingContext, drawGridLines ? GridPen : AxisPen, position, horizontal, length);
+                }
+                if (drawAxis && (long)Math.Round((value - axis.Minimum) / step) % axis.LabelInterval == 0)
                 {
                     var text = new FormattedText(
                         Math.Round(value, 6).ToString("G6", CultureInfo.CurrentCulture),
