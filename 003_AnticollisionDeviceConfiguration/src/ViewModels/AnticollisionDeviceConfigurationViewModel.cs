@@ -648,6 +648,11 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                         {
                             CloseProject();
                         }
+                        // The undo history starts again from the screens as Close leaves them,
+                        // which the project's values follow.
+                        ScreenValuesHistory.ClearHistory();
+                        ScreenValuesHistory.AddToHistory(((GlobalAnticollisionValues)ProjectSingleton.Instance.Project.ScreenValues).Clone());
+                        _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = false, CanDisplayRedo = false });
                         break;
                     case MenuActionsEnum.Factoryreset:
                         _eventAggregator.GetEvent<ResetAntiCollisionDeviceEvent>().Publish(AntiCollisionScreenMode.Unknown);
@@ -721,6 +726,10 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                 _eventAggregator.GetEvent<ToggleApplyButtonEvent>().Publish((toggle, AntiCollisionScreenMode.OutputSetting));
             }
             ((GlobalAnticollisionValues)ProjectSingleton.Instance.Project.ScreenValues).OutputSettingsScreenValues = values.OutputSettingsScreenValues;
+            if (!LoadingData)
+            {
+                ScreenValuesHistory.AddToHistory(values.Clone());
+            }
         }
 
         private void ToggleApplyButtonDeviceConfigurationEnable(AnticollisionDataModel.GlobalAnticollisionValues values)
@@ -732,6 +741,10 @@ namespace AnticollisionDeviceConfiguration.ViewModels
             }
 
             ((GlobalAnticollisionValues)ProjectSingleton.Instance.Project.ScreenValues).DeviceConfigurationScreenValues = values.DeviceConfigurationScreenValues;
+            if (!LoadingData)
+            {
+                ScreenValuesHistory.AddToHistory(values.Clone());
+            }
         }
 
         private void ConfirmToSensorPopup()

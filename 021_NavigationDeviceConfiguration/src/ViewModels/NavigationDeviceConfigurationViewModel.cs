@@ -560,7 +560,17 @@ namespace NavigationDeviceConfiguration.ViewModels
 							}
 						case MenuActionsEnum.UNDO: Undo(); break;
 						case MenuActionsEnum.REDO: Redo(); break;
-						case MenuActionsEnum.CLOSE: CloseProject(); break;
+						case MenuActionsEnum.CLOSE:
+							{
+								CloseProject();
+								// The undo history starts again from the screen as Close leaves it.
+								ScreenValuesHistory.ClearHistory();
+								ScreenValues closedValues = new ScreenValues();
+								closedValues.CopyFrom(ActualData);
+								ScreenValuesHistory.AddToHistory(closedValues);
+								_eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback() { CanDisplayUndo = false, CanDisplayRedo = false });
+								break;
+							}
 						case MenuActionsEnum.FACTORY_RESET: FactoryReset(); break;
 
 						default: break;

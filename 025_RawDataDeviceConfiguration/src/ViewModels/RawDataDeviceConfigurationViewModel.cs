@@ -417,6 +417,12 @@ namespace RawDataDeviceConfiguration.ViewModels
                                         CloseProject();
                                     }
 
+                                    // The undo history starts again from the screen as Close leaves it.
+                                    ScreenValuesHistory.ClearHistory();
+                                    ScreenValues closedValues = new ScreenValues();
+                                    closedValues.CopyFrom(ActualData);
+                                    ScreenValuesHistory.AddToHistory(closedValues);
+                                    _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = false, CanDisplayRedo = false });
                                     break;
                                 }
                             case MenuActionsEnum.FactoryReset:
