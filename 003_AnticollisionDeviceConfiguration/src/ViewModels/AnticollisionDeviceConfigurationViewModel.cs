@@ -1088,7 +1088,8 @@ namespace AnticollisionDeviceConfiguration.ViewModels
         }
 
         /// <summary>
-        /// The tree is filled to 16 empty sets only when the canvas loads with none.
+        /// The tree is filled to 16 empty sets only when it has none, as the canvas loads or a new
+        /// project starts.
         /// </summary>
         private void InitiateNodes()
         {
@@ -1747,6 +1748,8 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                     ScreenDataModel.Default();
 
                     ClearAllFieldSetContent();
+                    // A new project has its 16 empty field sets even before the field screen loads.
+                    InitiateNodes();
                     //Sending default values to other screens
                     if (_productConnectionType == ProductConnectionTypeEnum.Mdi)
                     {
@@ -1905,8 +1908,8 @@ namespace AnticollisionDeviceConfiguration.ViewModels
         }
 
         /// <summary>
-        /// The project's field sets are rebuilt from the tree. Lists with no positive point are
-        /// saved empty, and LoadDrawingsFromProject recreates them as zero-filled lists.
+        /// The project's field sets are rebuilt from the tree. Lists with no positive point, or none
+        /// yet (a set that was never drawn), are saved empty, and LoadDrawingsFromProject recreates them as zero-filled lists.
         /// </summary>
         private void FetchNodesInScreenModel()
         {
@@ -1925,15 +1928,15 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                     switch (Child.FieldType)
                     {
                         case (int)FieldTypeEnum.NEAR_FIELD:
-                            fieldSet.NearField.SensorPoints = Child.SensorPoints.Any(x => x > 0) ? Child.SensorPoints : new List<int>();
+                            fieldSet.NearField.SensorPoints = Child.SensorPoints?.Any(x => x > 0) == true ? Child.SensorPoints : new List<int>();
                             fieldSet.NearField.Shape = Child.Shape;
                             break;
                         case (int)FieldTypeEnum.MIDDLE_FIELD:
-                            fieldSet.MiddleField.SensorPoints = Child.SensorPoints.Any(x => x > 0) ? Child.SensorPoints : new List<int>();
+                            fieldSet.MiddleField.SensorPoints = Child.SensorPoints?.Any(x => x > 0) == true ? Child.SensorPoints : new List<int>();
                             fieldSet.MiddleField.Shape = Child.Shape;
                             break;
                         case (int)FieldTypeEnum.FAR_FIELD:
-                            fieldSet.FarField.SensorPoints = Child.SensorPoints.Any(x => x > 0) ? Child.SensorPoints : new List<int>();
+                            fieldSet.FarField.SensorPoints = Child.SensorPoints?.Any(x => x > 0) == true ? Child.SensorPoints : new List<int>();
                             fieldSet.FarField.Shape = Child.Shape;
                             break;
                     }
@@ -1988,7 +1991,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                 Nodes.Add(parentNode);
             }
 
-            // A project with no field sets makes this index throw.
+            // Every project is saved with its field sets; a new one has 16 empty sets.
             Nodes[0].Children[0].IsSelected = true;
             _eventAggregator.GetEvent<LoadingTreeViewEvent>().Publish(false);
             _eventAggregator.GetEvent<TreeViewDataLoadedEvent>().Publish(Nodes);

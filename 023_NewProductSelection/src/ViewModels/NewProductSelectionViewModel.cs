@@ -317,15 +317,16 @@ namespace NewProductSelection.ViewModels
         /// <summary>
         /// Called once the chosen product's panel listens (after its SensorTypeChangeEvent): a new
         /// project makes the panel's untitled project with defaults, an opened file goes through
-        /// the menu's open path (file dialog, then the project loads into the panel).
+        /// the menu's open path (file dialog, then the project loads into the panel). The untitled
+        /// project comes first for an opened file too, so a cancelled dialog leaves a project.
         /// </summary>
         private void StartChosenProject()
         {
-            if (_productConnectionType == ProductConnectionTypeEnum.NewProject)
+            if (_productConnectionType is ProductConnectionTypeEnum.NewProject or ProductConnectionTypeEnum.OpenFile)
             {
                 _eventAggregator.GetEvent<MenuActionsEvent>().Publish(new MenuAction() { Action = MenuActionsEnum.ProjectNew });
             }
-            else if (_productConnectionType == ProductConnectionTypeEnum.OpenFile)
+            if (_productConnectionType == ProductConnectionTypeEnum.OpenFile)
             {
                 _eventAggregator.GetEvent<KeyBindingEvent>().Publish(MenuActionsEnum.ProjectOpen);
             }

@@ -2,7 +2,8 @@
  * View model of the product configuration page, where the product page's Back leads in every mode
  * but Connection. A new sensor is the Configuration mode, in which the product page opens the
  * connect wizard of the chosen product; opening a file is the OpenFile mode. Each choice is
- * published through ProductConnectionEvent before the product page is shown.
+ * published through ProductConnectionEvent before the product page is shown. Back returns to the
+ * start page.
  */
 using GallaVik.Enum;
 using PelroVo;
@@ -22,11 +23,14 @@ namespace ProductConfiguration.ViewModels
         /// </summary>
         public DelegateCommand<object> ProductConnectionTypeCommand { get; }
 
+        public DelegateCommand BackCommand { get; }
+
         public ProductConfigurationViewModel(IEventAggregator eventAggregator, IRegionManager regionManager)
         {
             _eventAggregator = eventAggregator;
             _regionManager = regionManager;
             ProductConnectionTypeCommand = new DelegateCommand<object>(SelectProductConnectionType);
+            BackCommand = new DelegateCommand(() => _regionManager.RequestNavigate("FullContentMainViewRegion", "ProductConnectionView"));
         }
 
         private void SelectProductConnectionType(object productConnectionType)

@@ -2,7 +2,8 @@
  * Tests of the two start pages' view models: a choice reaches the product page (023) as the mode
  * its commands test, before the full-content region shows that page; connecting a sensor goes
  * through the configuration page, whose "New sensor" is the mode in which the tiles open the
- * connect wizards. The product page and the panels (WPF) do not load under Mono.
+ * connect wizards, and whose Back leads to the start page. The product page and the panels (WPF)
+ * do not load under Mono.
  */
 using System;
 using System.Collections.Generic;
@@ -57,6 +58,15 @@ namespace BrateRen.Tests.StartPages
             var log = Choose((ea, rm) => new ProductConfigurationViewModel(ea, rm).ProductConnectionTypeCommand, ProductConnectionTypeEnum.Configuration);
 
             Assert.Equal(new[] { ProductConnectionTypeEnum.Configuration.ToString(), "FullContentMainViewRegion -> NewProductSelectionView" }, log);
+        }
+
+        [Fact]
+        public void TheConfigurationPagesBackShowsTheStartPage()
+        {
+            var log = new List<string>();
+            new ProductConfigurationViewModel(new EventAggregator(), new RecordingRegionManager { Log = log }).BackCommand.Execute();
+
+            Assert.Equal(new[] { "FullContentMainViewRegion -> ProductConnectionView" }, log);
         }
     }
 }
