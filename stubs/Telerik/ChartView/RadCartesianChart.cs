@@ -4,11 +4,13 @@
  * holds, bottom to top, the series, the annotations and the zoom selection rectangle. The plot
  * area is the whole control; Zoom enlarges it virtually and PanOffset (0 or negative) shifts the
  * enlarged area, so x maps to PanOffset.X + (x - Minimum) / (Maximum - Minimum) * width * Zoom.Width,
- * and y likewise, growing upwards.
+ * and y likewise, growing upwards. The axes and the grid that are set are its logical children, so
+ * their bindings (such as Visibility) resolve against the chart's DataContext.
  */
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
@@ -216,6 +218,9 @@ namespace Telerik.Windows.Controls.ChartView
             double y = Math.Min(0, Math.Max(pan.Y, _size.Height - (_size.Height * Zoom.Height)));
             return new Point(double.IsNaN(x) ? 0 : x, double.IsNaN(y) ? 0 : y);
         }
+
+        protected override System.Collections.IEnumerator LogicalChildren =>
+            new ChartElement[] { _horizontalAxis, _verticalAxis, _grid }.Where(element => element != null).GetEnumerator();
 
         private void SetOwned<T>(ref T field, T value) where T : ChartElement
         {
