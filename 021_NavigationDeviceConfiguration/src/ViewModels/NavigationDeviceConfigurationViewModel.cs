@@ -461,6 +461,18 @@ namespace NavigationDeviceConfiguration.ViewModels
 
 		private ScreenValues TempData { get; set; }
 
+		/// <summary>
+		/// Starts a new undo history whose starting entry is a copy of the screen as it is now.
+		/// </summary>
+		private void RestartHistoryFromScreen()
+		{
+			ScreenValuesHistory.ClearHistory();
+			ScreenValues startingValues = new ScreenValues();
+			startingValues.CopyFrom(ActualData);
+			ScreenValuesHistory.AddToHistory(startingValues);
+			_eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback() { CanDisplayUndo = false, CanDisplayRedo = false });
+		}
+
 		private void CloseProject()
 		{
 			if (_sensorWrapper.Communication != null && _sensorWrapper.Communication.IsConnected())
@@ -564,11 +576,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 							{
 								CloseProject();
 								// The undo history starts again from the screen as Close leaves it.
-								ScreenValuesHistory.ClearHistory();
-								ScreenValues closedValues = new ScreenValues();
-								closedValues.CopyFrom(ActualData);
-								ScreenValuesHistory.AddToHistory(closedValues);
-								_eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback() { CanDisplayUndo = false, CanDisplayRedo = false });
+								RestartHistoryFromScreen();
 								break;
 							}
 						case MenuActionsEnum.FACTORY_RESET: FactoryReset(); break;
@@ -3587,12 +3595,8 @@ namespace NavigationDeviceConfiguration.ViewModels
 						checkConfigChangedData();
 						LoadingSpinnerViewModel.CloseSpinnerView();
 						MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_VALUES_APPLIED, MessagePopupButtonTypes.OK, MessagePopupTypes.INFORMATION);
-						ScreenValuesHistory.ClearHistory();
 						// The applied values are the starting entry of the new undo history.
-						ScreenValues appliedValues = new ScreenValues();
-						appliedValues.CopyFrom(ActualData);
-						ScreenValuesHistory.AddToHistory(appliedValues);
-						_eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback() { CanDisplayUndo = false, CanDisplayRedo = false });
+						RestartHistoryFromScreen();
 					}
 					else
 					{

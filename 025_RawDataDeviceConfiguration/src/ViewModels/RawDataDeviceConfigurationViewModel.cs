@@ -274,6 +274,18 @@ namespace RawDataDeviceConfiguration.ViewModels
             #region Projects related methods
 
             /// <summary>
+            /// Starts a new undo history whose starting entry is a copy of the screen as it is now.
+            /// </summary>
+            private void RestartHistoryFromScreen()
+            {
+                ScreenValuesHistory.ClearHistory();
+                ScreenValues startingValues = new ScreenValues();
+                startingValues.CopyFrom(ActualData);
+                ScreenValuesHistory.AddToHistory(startingValues);
+                _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = false, CanDisplayRedo = false });
+            }
+
+            /// <summary>
             /// Closing a project reloads the device values when connected, unless the caller passes
             /// false. It always disconnects afterwards.
             /// </summary>
@@ -418,11 +430,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                                     }
 
                                     // The undo history starts again from the screen as Close leaves it.
-                                    ScreenValuesHistory.ClearHistory();
-                                    ScreenValues closedValues = new ScreenValues();
-                                    closedValues.CopyFrom(ActualData);
-                                    ScreenValuesHistory.AddToHistory(closedValues);
-                                    _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = false, CanDisplayRedo = false });
+                                    RestartHistoryFromScreen();
                                     break;
                                 }
                             case MenuActionsEnum.FactoryReset:
@@ -2721,12 +2729,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                         LoadingSpinnerViewModel.CloseSpinnerView();
                         MessageWindowViewModel.MsgShow(Resources.POPUP_VALUES_APPLIED, MessagePopupButtonTypes.Ok, MessagePopupTypes.Information);
 
-                        ScreenValuesHistory.ClearHistory();
-                        ScreenValues appliedValues = new ScreenValues();
-                        appliedValues.CopyFrom(ActualData);
-                        ScreenValuesHistory.AddToHistory(appliedValues);
-
-                        _eventAggregator.GetEvent<SettingsEvent>().Publish(new SettingsMenuFeedback { CanDisplayUndo = false, CanDisplayRedo = false });
+                        RestartHistoryFromScreen();
                         _eventAggregator.GetEvent<PacketTypeIsDistanceAndIntensityEvent>().Publish(SelectedDataPacketSize.PresenterKey == ScanPacketType.DataPacketIntensityAmplitude);
                     }
                     else
