@@ -316,30 +316,25 @@ namespace TaltaNia
         {
             MdiSending = false;
             _learningStatus = FieldLearningStatusEnum.NONE;
-            for (int set = 0; set < FieldSetCount; set++)
-            {
-                for (int zone = 0; zone < ZoneCount; zone++)
-                {
-                    Fields[set, zone] = FlashFields[set, zone].Copy();
-                }
-                for (int name = 0; name < 4; name++)
-                {
-                    FieldNames[set, name] = FlashFieldNames[set, name];
-                }
-            }
+            CopyFieldSets(FlashFields, FlashFieldNames, Fields, FieldNames);
         }
 
         internal void StoreInFlash()
+        {
+            CopyFieldSets(Fields, FieldNames, FlashFields, FlashFieldNames);
+        }
+
+        private static void CopyFieldSets(FieldRecord[,] fromFields, string[,] fromNames, FieldRecord[,] toFields, string[,] toNames)
         {
             for (int set = 0; set < FieldSetCount; set++)
             {
                 for (int zone = 0; zone < ZoneCount; zone++)
                 {
-                    FlashFields[set, zone] = Fields[set, zone].Copy();
+                    toFields[set, zone] = fromFields[set, zone].Copy();
                 }
                 for (int name = 0; name < 4; name++)
                 {
-                    FlashFieldNames[set, name] = FieldNames[set, name];
+                    toNames[set, name] = fromNames[set, name];
                 }
             }
         }
