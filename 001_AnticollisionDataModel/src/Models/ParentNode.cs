@@ -214,18 +214,18 @@ namespace AnticollisionDataModel.Models
         {
             // Children are deep-copied through each child's Clone, while IsSelected and
             // IsHighlighted are not copied and start false.
-            return new ParentNode
+            var clone = new ParentNode();
+            foreach (var c in this.Children)
             {
-                Children = new ObservableCollection<ChildNode>(
-                    this.Children.Select(c => (ChildNode)c.Clone())
-                ),
-                Name = this.Name,
-                Index = this.Index,
-                IsEditing = this.IsEditing,
-                CombinedShape = this.CombinedShape?.Clone(),
-                PathCollection = new ObservableCollection<PathData>(
-                    this.PathCollection.Select(p => (PathData)p.Clone()))
-            };
+                clone.Children.Add((ChildNode)c.Clone());
+            }
+            clone.Name = this.Name;
+            clone.Index = this.Index;
+            clone.IsEditing = this.IsEditing;
+            clone.CombinedShape = this.CombinedShape?.Clone();
+            clone.PathCollection = new ObservableCollection<PathData>(
+                this.PathCollection.Select(p => (PathData)p.Clone()));
+            return clone;
         }
 
         /// <summary>
