@@ -372,6 +372,7 @@ namespace AnticollisionDataVisualization.ViewModels
                                 // would end at once after an earlier disconnect.
                                 _exitMDILoop = false;
                                 // Creates a new token source, starts the continuous data retrieval task and passes the token
+                                _mdiLoopCancellationTokenSource?.Cancel();
                                 _mdiLoopCancellationTokenSource = new CancellationTokenSource();
                                 // The returned task is not awaited, so the loop runs in the
                                 // background until the exit flag or the token stops it.
@@ -754,7 +755,12 @@ namespace AnticollisionDataVisualization.ViewModels
                 Input1 = ToggleInput1 ? ActiveLevelEnum.High : ActiveLevelEnum.Low,
                 Input2 = ToggleInput2 ? ActiveLevelEnum.High : ActiveLevelEnum.Low,
                 Input3 = ToggleInput3 ? ActiveLevelEnum.High : ActiveLevelEnum.Low,
-                Input4 = ToggleInput4 ? ActiveLevelEnum.High : ActiveLevelEnum.Low
+                Input4 = ToggleInput4 ? ActiveLevelEnum.High : ActiveLevelEnum.Low,
+                Output1 = ToggleOutput1 ? ActiveLevelEnum.High : ActiveLevelEnum.Low,
+                Output2 = ToggleOutput2 ? ActiveLevelEnum.High : ActiveLevelEnum.Low,
+                Output3 = ToggleOutput3 ? ActiveLevelEnum.High : ActiveLevelEnum.Low,
+                WarningOutput = ToggleOutputWarning ? ActiveLevelEnum.High : ActiveLevelEnum.Low,
+                ErrorOutput = ToggleOutputError ? ActiveLevelEnum.High : ActiveLevelEnum.Low
             }, true);
 
             // Use Dispatcher to prevent threading issues
@@ -794,19 +800,18 @@ namespace AnticollisionDataVisualization.ViewModels
                     return;
                 }
 
-                _lastConfigIndex = configIndex;
-
                 try
                 {
                     // _processing is cleared in finally before this queued action runs, so the
                     // guard covers only the scheduling, not the selection itself.
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() =>
                     {
-                        // When no node has this index, the current selection stays, but
-                        // _lastConfigIndex has already moved on.
+                        // When no node has this index, the current selection stays and
+                        // _lastConfigIndex is not changed.
                         ParentNode chosenNode = AvailableNodes.FirstOrDefault(node => node.Index == configIndex);
                         if (chosenNode != null)
                         {
+                            _lastConfigIndex = configIndex;
                             // Sets the backing field directly and skips the SelectedNode setter,
                             // so the toggles are not rewritten and the event is published only
                             // once, below.
@@ -1306,9 +1311,9 @@ namespace AnticollisionDataVisualization.ViewModels
 
                 int binaryPattern = configIndex - 1;
 
-                ToggleInput4 = ((binaryPattern >> 3) & 1) == 1;         // Extract bit 3 (8)
-                ToggleInput3 = ((binaryPattern >> 2) & 1) == 1;         // Extract bit 2 (4)
-                ToggleInput2 = ((binaryPattern >> 1) & 1) == 1;         // Extract bit 1 (2)
+                SetProperty(ref _toggleInput4, ((binaryPattern >> 3) & 1) == 1, nameof(ToggleInput4));         // Extract bit 3 (8)
+                SetProperty(ref _toggleInput3, ((binaryPattern >> 2) & 1) == 1, nameof(ToggleInput3));         // Extract bit 2 (4)
+                SetProperty(ref _toggleInput2, ((binaryPattern >> 1) & 1) == 1, nameof(ToggleInput2));         // Extract bit 1 (2)
                 ToggleInput1 = (binaryPattern & 1) == 1;                 // Extract bit 0 (1)
             }
             catch (Exception)
