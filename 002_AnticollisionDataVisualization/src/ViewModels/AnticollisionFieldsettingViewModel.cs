@@ -568,6 +568,8 @@ namespace AnticollisionDataVisualization.ViewModels
                                     _isExitGetLEDStatus = false;
 
                                     // Initialize the CancellationTokenSource
+                                    _mdiLoopCancellationTokenSource?.Cancel();
+                                    _ledStatusCancellationTokenSource?.Cancel();
                                     _mdiLoopCancellationTokenSource = new CancellationTokenSource();
                                     _ledStatusCancellationTokenSource = new CancellationTokenSource();
 
@@ -709,6 +711,8 @@ namespace AnticollisionDataVisualization.ViewModels
             {
                 IsWindowsIQEnabled = true;
                 _isExitGetLEDStatus = false;
+                _ledStatusCancellationTokenSource?.Cancel();
+                _ledStatusCancellationTokenSource = new CancellationTokenSource();
                 StartLedsStatusRunning(_ledStatusCancellationTokenSource.Token);
             }
             else
