@@ -43,6 +43,7 @@ namespace AnticollisionDataVisualization.Views
         private MeasurmentUnit _currentUnit;
         private ErrorUserControl _errorUserControl;
         private int _originImageIndex = -1;
+        private PropertyChangedEventHandler _viewModelPropertyChangedHandler;
 
         public MeasurmentUnit CurrentUnit
         {
@@ -228,6 +229,7 @@ namespace AnticollisionDataVisualization.Views
             if (_viewModel != null)
             {
                 _viewModel.PropertyChanged -= OnViewModelPropertyChanged;
+                _viewModel.PropertyChanged -= _viewModelPropertyChangedHandler;
             }
         }
 
@@ -396,7 +398,7 @@ namespace AnticollisionDataVisualization.Views
 
                 // This handler redraws the radar plot when Distances or Angles change, and redraws
                 // field shapes when the selection changes.
-                _viewModel.PropertyChanged += (s, args) =>
+                _viewModel.PropertyChanged += _viewModelPropertyChangedHandler = (s, args) =>
                 {
                     if (args.PropertyName == nameof(_viewModel.Distances) || args.PropertyName == nameof(_viewModel.Angles))
                     {
