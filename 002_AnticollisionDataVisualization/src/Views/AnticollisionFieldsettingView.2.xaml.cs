@@ -58,16 +58,11 @@ namespace AnticollisionDataVisualization.Views
             resultPoints.AddRange(leftPoints);
             if (topPoints.Any()) resultPoints.Add(new Point(rectangleBounds.Left, rectangleBounds.Top));
             resultPoints.AddRange(topPoints);
-            // The top-right corner is always added, even if no point lies on the top or right
-            // edge.
-            resultPoints.Add(new Point(rectangleBounds.Right, rectangleBounds.Top));
-            // This corner is only added when the right edge has points, so it follows the one
-            // added unconditionally just above and can appear twice.
+            // This corner is only added when the right edge has points.
             if (rightPoints.Any()) resultPoints.Add(new Point(rectangleBounds.Right, rectangleBounds.Top));
             resultPoints.AddRange(rightPoints);
-            // The bottom-right corner depends on the right edge having points, not on the bottom
-            // edge.
-            if (rightPoints.Any()) resultPoints.Add(new Point(rectangleBounds.Right, rectangleBounds.Bottom));
+            // The bottom-right corner is added when the bottom edge has points.
+            if (bottomPoints.Any()) resultPoints.Add(new Point(rectangleBounds.Right, rectangleBounds.Bottom));
             resultPoints.AddRange(bottomPoints);
 
             return resultPoints;
@@ -366,15 +361,15 @@ namespace AnticollisionDataVisualization.Views
                     HideRadarPlot();
                     break;
                 case "drawingToolPolygon":
-                    ResetAllButtonStates();
+                    if (!_isResettingProgrammatically) ResetAllButtonStates();
                     PopupToolInfoContainer.Children.Clear();
                     break;
                 case "drawingToolRectangle":
-                    ResetAllButtonStates();
+                    if (!_isResettingProgrammatically) ResetAllButtonStates();
                     PopupToolInfoContainer.Children.Clear();
                     break;
                 case "drawingToolEllipse":
-                    ResetAllButtonStates();
+                    if (!_isResettingProgrammatically) ResetAllButtonStates();
                     PopupToolInfoContainer.Children.Clear();
                     break;
                 case "btnArrow":
