@@ -363,7 +363,7 @@ namespace AnticollisionDataVisualization.Views
             }
             else if (removalType == RemovalType.PolyBezierControlPoint)
             {
-                // Control point: keep only the end point of this group, leaving the rest intact
+                // Control point: straighten this curve by moving both handles onto its end point, leaving the rest intact
                 int start = bezierGroup * 3;
                 // Copy points before the group
                 for (int i = 0; i < start; i++)
@@ -372,9 +372,11 @@ namespace AnticollisionDataVisualization.Views
                 }
 
                 // Replace:  We cannot remove handles from a bezier segment without substituting it
-                // Instead, keep only the segment endpoint of this group
+                // Instead, move both handles onto the endpoint of this group, so it draws straight
                 if (start + 2 < polyBezierSegment.Points.Count)
                 {
+                    newPoints.Add(polyBezierSegment.Points[start + 2]);
+                    newPoints.Add(polyBezierSegment.Points[start + 2]);
                     newPoints.Add(polyBezierSegment.Points[start + 2]);
                 }
 
