@@ -226,7 +226,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
             get => _confirmIsEnabled;
             set
             {
-                if (_lastConStatus == WEnumerations.ConnectionStatusEnum.Connected)
+                if (_lastConStatus == WEnumerations.ConnectionStatusEnum.Connected || !value)
                     SetProperty(ref _confirmIsEnabled, value);
             }
         }
@@ -250,7 +250,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
             get => _resetIsEnabled;
             set
             {
-                if (_lastConStatus == WEnumerations.ConnectionStatusEnum.Connected)
+                if (_lastConStatus == WEnumerations.ConnectionStatusEnum.Connected || !value)
                     SetProperty(ref _resetIsEnabled, value);
             }
         }
@@ -483,6 +483,8 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                     switch (status.Status)
                     {
                         case ConnectionStatus.Connected:
+                            _mdiLoopCancellationTokenSource?.Cancel();
+                            _mdiLoopCancellationTokenSource?.Dispose();
                             _exitMDILoop = false;
                             ResetFooter();
                             _mdiLoopCancellationTokenSource = new CancellationTokenSource();
@@ -580,8 +582,8 @@ namespace AnticollisionDeviceConfiguration.ViewModels
 
         /// <summary>
         /// Unknown sets every mode already present in the dictionary to the given value, but adds
-        /// no new keys. Only field, teach-in and Unknown changes drive the Confirm button, and only
-        /// while connected.
+        /// no new keys. Only field, teach-in and Unknown changes drive the Confirm button; it is
+        /// enabled only while connected and can be disabled at any time.
         /// </summary>
         private void ToggleApplyButton((bool, AntiCollisionScreenMode) tupleParameter)
         {
@@ -596,7 +598,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
 
             if (tupleParameter.Item2 == AntiCollisionScreenMode.FieldSetting || tupleParameter.Item2 == AntiCollisionScreenMode.TeachIn || tupleParameter.Item2 == AntiCollisionScreenMode.Unknown)
             {
-                if (_lastConStatus == WEnumerations.ConnectionStatusEnum.Connected)
+                if (_lastConStatus == WEnumerations.ConnectionStatusEnum.Connected || !tupleParameter.Item1)
                 {
                     ConfirmIsEnabled = tupleParameter.Item1;
                 }
@@ -770,8 +772,8 @@ namespace AnticollisionDeviceConfiguration.ViewModels
 
         /// <summary>
         /// Sends every non-empty child field of every set, plus any renamed set names, then
-        /// optionally stores in flash after a one-second delay. All exceptions are swallowed,
-        /// including a null Nodes.
+        /// optionally stores in flash after a one-second delay. Errors outside single field
+        /// writes, including a null Nodes, are shown in a message.
         /// </summary>
         private void ConfirmToSensor(bool storeInFlash = false, bool ignoreSuccessMessage = false)
         {
@@ -891,9 +893,9 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                     _eventAggregator.GetEvent<ToggleApplyButtonEvent>().Publish((false, AntiCollisionScreenMode.FieldSetting));
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageWindowViewModel.MsgShow(ex.Message, MessagePopupButtonTypes.Ok, MessagePopupTypes.Error);
             }
         }
 
@@ -1134,11 +1136,12 @@ namespace AnticollisionDeviceConfiguration.ViewModels
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
+                atLeastOnUpdate = false;
                 foreach (ParentNode parentNode in Nodes)
                 {
                     var wasUpdated = ClearFieldSetContent(parentNode);
-                    // atLeastOnUpdate is a field and is never reset, so once any clear changed
-                    // data, later clears keep reporting a change.
+                    // atLeastOnUpdate is reset before each clear, so it reports whether this
+                    // clear changed data.
                     atLeastOnUpdate |= wasUpdated;
                 }
 
@@ -1460,7 +1463,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                 }
 
                 //Update the initial values of the data being used
-                ScreenDataModel.CopyFrom(ScreenDataModel);
+                InitialDataModel.CopyFrom(ScreenDataModel);
                 // PreviousData tracks the last applied state so later edits compare against what
                 // the device holds.
                 PreviousData.CopyFrom(ScreenDataModel);
@@ -2375,7 +2378,35 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                     }
                     catch (Exception)
                     {
-
+                        // An unreadable set keeps its place so later sets keep their device index.
+                        if (Nodes.Count == x)
+                        {
+                            ParentNode emptyNode = new()
+                            {
+                                Name = $"Field Set {x + 1}",
+                                Index = (x + 1),
+                                IsEditing = false
+                            };
+                            emptyNode.Children.Add(new ChildNode
+                            {
+                                Name = Resources.ANTICOLLISION_NAVIGATION_DEVICECONFIG_NEAR_FIELD,
+                                FieldType = (int)FieldTypeEnum.NEAR_FIELD,
+                                SensorPoints = new List<int>()
+                            });
+                            emptyNode.Children.Add(new ChildNode
+                            {
+                                Name = Resources.ANTICOLLISION_NAVIGATION_DEVICECONFIG_MIDDLE_FIELD,
+                                FieldType = (int)FieldTypeEnum.MIDDLE_FIELD,
+                                SensorPoints = new List<int>()
+                            });
+                            emptyNode.Children.Add(new ChildNode
+                            {
+                                Name = Resources.ANTICOLLISION_NAVIGATION_DEVICECONFIG_FAR_FIELD,
+                                FieldType = (int)FieldTypeEnum.FAR_FIELD,
+                                SensorPoints = new List<int>()
+                            });
+                            Nodes.Add(emptyNode);
+                        }
                     }
                 }
 
@@ -2387,7 +2418,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                 }
                 _eventAggregator.GetEvent<MonitoringMirrorStateEvent>().Publish(isMirror);
 
-                // If every set failed to load, Nodes is empty and this throws.
+                // Unreadable sets get empty placeholders, so Nodes holds every set here.
                 Nodes[0].IsSelected = true;
                 UpdateNodeIndexes();
                 _eventAggregator.GetEvent<LoadingTreeViewEvent>().Publish(false);
@@ -2859,11 +2890,14 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                        MessagePopupButtonTypes.Ok,
                        MessagePopupTypes.NoIcon);
 
-                    if (!string.IsNullOrEmpty(_destinationAfterApply))
+                    Application.Current.Dispatcher.Invoke(() =>
                     {
-                        NavigateTo(_destinationAfterApply);
-                        _destinationAfterApply = null;
-                    }
+                        if (!string.IsNullOrEmpty(_destinationAfterApply))
+                        {
+                            NavigateTo(_destinationAfterApply);
+                            _destinationAfterApply = null;
+                        }
+                    });
                 }
                 catch (Exception ex)
                 {
@@ -2878,8 +2912,8 @@ namespace AnticollisionDeviceConfiguration.ViewModels
         }
 
         /// <summary>
-        /// Polls input and output status every 250 ms until _exitMDILoop is set on disconnect. The
-        /// token only prevents starting; it is not checked inside the loop. Errors are swallowed so
+        /// Polls input and output status every 250 ms until _exitMDILoop is set on disconnect or the
+        /// token is cancelled by a newer connection. Errors are swallowed so
         /// polling continues.
         /// </summary>
         private async Task GetInputOutpoutData(CancellationToken cancellationToken)
@@ -2888,7 +2922,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
             {
                 WActiveLevel inputActiveLevel = null;
 
-                while (!_exitMDILoop)
+                while (!_exitMDILoop && !cancellationToken.IsCancellationRequested)
                 {
                     try
                     {
