@@ -147,10 +147,12 @@ namespace AnticollisionDeviceConfiguration.Views
                     else
                     {
                         // If not generated yet, subscribe to generator status changes.
-                        lastTreeViewItem.ItemContainerGenerator.StatusChanged += (s, args) =>
+                        EventHandler statusHandler = null;
+                        statusHandler = (s, args) =>
                         {
                             if (lastTreeViewItem.ItemContainerGenerator.Status == System.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated)
                             {
+                                lastTreeViewItem.ItemContainerGenerator.StatusChanged -= statusHandler;
                                 var childItem = lastTreeViewItem.ItemContainerGenerator.ContainerFromIndex(0) as TreeViewItem;
                                 if (childItem != null)
                                 {
@@ -158,6 +160,7 @@ namespace AnticollisionDeviceConfiguration.Views
                                 }
                             }
                         };
+                        lastTreeViewItem.ItemContainerGenerator.StatusChanged += statusHandler;
                     }
                 }
             }), System.Windows.Threading.DispatcherPriority.Loaded);
@@ -525,7 +528,7 @@ namespace AnticollisionDeviceConfiguration.Views
                     int average = (values[i] + values[i + 1]) / 2;
                     newValues.Add(average);
                 }
-                newValues.Add(0);
+                newValues.Add(values[values.Count - 1]);
                 return newValues;
             }
             // Default fallback: return the original list.
