@@ -214,6 +214,8 @@ namespace Quavovik.ZoomControl
         {
             // Initialize as soon as canvas is loaded
             InitializeCanvas();
+            _parentZoomControl.ZoomCompleted -= _parentZoomControl_ZoomCompleted;
+            _parentZoomControl.ZoomChanged -= ParentZoomControl_ZoomChanged;
             _parentZoomControl.ZoomCompleted += _parentZoomControl_ZoomCompleted;
             _parentZoomControl.ZoomChanged += ParentZoomControl_ZoomChanged;
         }
@@ -522,7 +524,7 @@ namespace Quavovik.ZoomControl
             // Use ToList() to avoid "Collection was modified" exception
             var elementsToRemove = Children.OfType<UIElement>()
                 .Where(child =>
-                    (child is Line line && !(line.Tag?.ToString() == "rulerLine" || line.Tag?.ToString() == "rulerStart")
+                    (child is Line line && !(line.Tag?.ToString() == "rulerLine" || line.Tag?.ToString() == "rulerStart" || line.Tag?.ToString() == "ControlLine")
                     || (child is TextBlock && (child as TextBlock)?.Tag?.ToString() == "GridLabel")
                     || (child is Path path && (path.Tag?.ToString() == "noZoneTriangle" || path.Tag?.ToString() == "originEllipse"))))
                 .ToList();
@@ -1379,7 +1381,7 @@ namespace Quavovik.ZoomControl
         private Brush GetGridBrush()
         {
             // Find brush from XAML resource
-            var brush = TryFindResource("AxisColor") as Brush;
+            var brush = TryFindResource("GridColor") as Brush;
             if (brush != null) return brush;
 
             return new SolidColorBrush(System.Windows.Media.Color.FromRgb(200, 200, 200)); // Maintain default value
