@@ -20,6 +20,7 @@ namespace ContaminationWindow.Views
         public ContaminationWindowView()
         {
             this.Unloaded += UserControl_Unloaded;
+            this.Loaded += UserControl_Loaded;
 
             InitializeComponent();
             InitializeGauge();
@@ -58,12 +59,12 @@ namespace ContaminationWindow.Views
             };
 
             var backgroundGeometry = new PathGeometry();
-            // This closed figure runs from the centre to the start and end points of the
-            // 275-degree sweep, which makes a triangle rather than an arc.
+            // This closed figure runs from the centre to the start point, along the 275-degree
+            // sweep to the end point, and back to the centre.
             var backgroundFigure = new PathFigure { StartPoint = startPoint, IsClosed = true };
 
             backgroundFigure.Segments.Add(new LineSegment(arcStartPoint, true));
-            backgroundFigure.Segments.Add(new LineSegment(arcEndPoint, true));
+            backgroundFigure.Segments.Add(new ArcSegment(arcEndPoint, new Size(outerRadius, outerRadius), 0, true, SweepDirection.Clockwise, true));
 
             backgroundGeometry.Figures.Add(backgroundFigure);
             backgroundArc.Data = backgroundGeometry;
@@ -273,6 +274,14 @@ namespace ContaminationWindow.Views
                 updateTimer.Stop();
                 updateTimer.Tick -= UpdateValues;
                 updateTimer = null; // 타이머 참조 제거
+            }
+        }
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (updateTimer == null)
+            {
+                SetupBackgroundUpdates();
             }
         }
 
