@@ -319,35 +319,57 @@ namespace ErrorLog.ViewModels
         [HandleProcessCorruptedStateExceptions]
         private async void GetErroLogFromBEAsync()
         {
-            await GetHardwareVersionAsync();
+            try
+            {
+                await GetHardwareVersionAsync();
+            }
+            catch (Exception ex)
+            {
+                AppDispatcher.BeginInvoke(new Action(() =>
+                {
+                    MessageWindowViewModel.Result = MessageWindowViewModel.MsgShow(ex.Message + Resources.POPUP_UNABLE_READ_ERROR
+                        , MessagePopupButtonTypes.Ok, MessagePopupTypes.Error);
+                }));
+                return;
+            }
 
             await Task.Run(() =>
             {
+                List<WRawDataError> errors = null;
+                Exception readError = null;
+                try
+                {
+                    // The cast follows the product type; a wrapper of another class makes the
+                    // cast throw, and the catch below reports it.
+                    switch (AppState.Instance.SelectedDevice.ProductType)
+                    {
+                        case (ProjectModel.Monitoring):
+                        case (ProjectModel.Protection):
+                        case (ProjectModel.FieldConfigurator):
+                        case (ProjectModel.NG300_FieldConfigurator):
+                            errors = ((WRawDataSensor)_sensorWrapper).GetErrorLog();
+                            break;
+                        case (ProjectModel.AGV):
+                        case (ProjectModel.NG300_Monitoring):
+                        case (ProjectModel.NG300_Protection):
+                            errors = ((WAgvSensor)_sensorWrapper).GetErrorLog();
+                            break;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    readError = ex;
+                }
+
                 AppDispatcher.BeginInvoke(new Action(async () =>
                 {
                     try
                     {
-                        // Clearing first makes a refresh replace the list; if the read below
-                        // throws, the list stays empty.
+                        // Clearing first makes a refresh replace the list; if the read above
+                        // failed, the list stays empty.
                         errorLogModels.Clear();
-                        List<WRawDataError> errors = null;
-
-                        // The cast follows the product type; a wrapper of another class makes the
-                        // cast throw, and the catch below reports it.
-                        switch (AppState.Instance.SelectedDevice.ProductType)
-                        {
-                            case (ProjectModel.Monitoring):
-                            case (ProjectModel.Protection):
-                            case (ProjectModel.FieldConfigurator):
-                            case (ProjectModel.NG300_FieldConfigurator):
-                                errors = ((WRawDataSensor)_sensorWrapper).GetErrorLog();
-                                break;
-                            case (ProjectModel.AGV):
-                            case (ProjectModel.NG300_Monitoring):
-                            case (ProjectModel.NG300_Protection):
-                                errors = ((WAgvSensor)_sensorWrapper).GetErrorLog();
-                                break;
-                        }
+                        if (readError != null)
+                            ExceptionDispatchInfo.Capture(readError).Throw();
 
                         // A null log adds no rows and leaves the list empty after the clear.
                         if (errors != null)
