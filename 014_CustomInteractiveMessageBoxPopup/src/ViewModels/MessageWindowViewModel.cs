@@ -143,11 +143,14 @@ namespace CustomInteractiveMessageBoxPopup.ViewModels
         {
             // Only one popup is kept at a time, so a popup that is still open is closed before the
             // new one replaces it.
-            if (_newMessageBox != null)
+            Application.Current.Dispatcher.Invoke(() =>
             {
-                _newMessageBox.Close();
-                _newMessageBox = null;
-            }
+                if (_newMessageBox != null)
+                {
+                    _newMessageBox.Close();
+                    _newMessageBox = null;
+                }
+            });
 
 
 
