@@ -17,6 +17,7 @@ namespace Com.AgvSensorWrapper.Structs {
                 Com.AgvSensorWrapper.Structs.Module1.Destructor_0(fieldName);
                 // The memory is freed only after the native destructor has run on it.
                 Com.AgvSensorWrapper.Structs.Module1.delete(fieldName, 136U);
+                this._fieldName = null;
             }
             // KeepAlive holds this wrapper reachable until the native calls above return, so the
             // garbage collector cannot reclaim it while its pointer is still in use.
@@ -187,6 +188,7 @@ namespace Com.AgvSensorWrapper.Structs {
         protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool own) {
             if (own) {
                 Com.AgvSensorWrapper.Structs.Module1.delete(this._objectSize, 12U);
+                this._objectSize = null;
                 System.GC.KeepAlive(this);
             }
         }
@@ -297,6 +299,7 @@ namespace Com.AgvSensorWrapper.Structs {
         protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool own) {
             if (own) {
                 Com.AgvSensorWrapper.Structs.Module1.delete(this._warningSpot, 3U);
+                this._warningSpot = null;
                 System.GC.KeepAlive(this);
             }
         }
@@ -397,6 +400,7 @@ namespace Com.AgvSensorWrapper.Structs {
         protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool own) {
             if (own) {
                 Com.AgvSensorWrapper.Structs.Module1.delete(this._uncoveredZone, 12U);
+                this._uncoveredZone = null;
                 System.GC.KeepAlive(this);
             }
         }
@@ -503,6 +507,7 @@ namespace Com.AgvSensorWrapper.Structs {
         protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool own) {
             if (own) {
                 Com.AgvSensorWrapper.Structs.Module1.delete(this._onOffDelay, 6U);
+                this._onOffDelay = null;
                 System.GC.KeepAlive(this);
             }
         }
@@ -628,6 +633,7 @@ namespace Com.AgvSensorWrapper.Structs {
         protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool own) {
             if (own) {
                 Com.AgvSensorWrapper.Structs.Module1.delete(this._outputActiveLevel, 24U);
+                this._outputActiveLevel = null;
                 System.GC.KeepAlive(this);
             }
         }
@@ -740,6 +746,7 @@ namespace Com.AgvSensorWrapper.Structs {
         protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool own) {
             if (own) {
                 Com.AgvSensorWrapper.Structs.Module1.delete(this._outputFunction, 16U);
+                this._outputFunction = null;
                 System.GC.KeepAlive(this);
             }
         }
@@ -854,6 +861,7 @@ namespace Com.AgvSensorWrapper.Structs {
         protected virtual unsafe void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool own) {
             if (own) {
                 Com.AgvSensorWrapper.Structs.Module1.delete(this._AgvSensorLeds, 3U);
+                this._AgvSensorLeds = null;
                 System.GC.KeepAlive(this);
             }
         }
