@@ -10,7 +10,9 @@ namespace Com.AgvSensorWrapper.Structs
 
         private void __Destroy()
         {
+            if (_outputActiveLevel == null) return;
             __Internal.delete((void*) _outputActiveLevel, 16ul);
+            _outputActiveLevel = null;
             GC.KeepAlive(this);
         }
 
@@ -85,12 +87,16 @@ namespace Com.AgvSensorWrapper.Structs
 
         public static bool operator==(WOutputActiveLevel pComp1, WOutputActiveLevel pComp2)
         {
+            if (ReferenceEquals(pComp1, pComp2)) return true;
+            if (ReferenceEquals(pComp1, null) || ReferenceEquals(pComp2, null)) return false;
             if ((pComp1.Output1.Equals(pComp2.Output1) && pComp1.Output2.Equals(pComp2.Output2)) && pComp1.Output3.Equals(pComp2.Output3)) return (pComp1.Output4.Equals(pComp2.Output4));
             return false;
         }
 
         public static bool operator!=(WOutputActiveLevel pComp1, WOutputActiveLevel pComp2)
         {
+            if (ReferenceEquals(pComp1, pComp2)) return false;
+            if (ReferenceEquals(pComp1, null) || ReferenceEquals(pComp2, null)) return true;
             if ((pComp1.Output1.Equals(pComp2.Output1) && pComp1.Output2.Equals(pComp2.Output2)) && pComp1.Output3.Equals(pComp2.Output3)) return !(pComp1.Output4.Equals(pComp2.Output4));
             return true;
         }

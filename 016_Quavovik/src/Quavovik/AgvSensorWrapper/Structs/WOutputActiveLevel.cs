@@ -30,11 +30,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeActiveLevelEnum returnValue;
                 returnValue = Module1.GetOutput1(_outputActiveLevel);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.ActiveLevelEnum)returnValue;
             }
             set
             {
-                Module1.SetOutput1(_outputActiveLevel, value);
+                Module1.SetOutput1(_outputActiveLevel, (NativeActiveLevelEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -49,11 +49,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeActiveLevelEnum returnValue;
                 returnValue = Module1.GetOutput2(_outputActiveLevel);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.ActiveLevelEnum)returnValue;
             }
             set
             {
-                Module1.SetOutput2(_outputActiveLevel, value);
+                Module1.SetOutput2(_outputActiveLevel, (NativeActiveLevelEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -68,11 +68,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeActiveLevelEnum returnValue;
                 returnValue = Module1.GetOutput3(_outputActiveLevel);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.ActiveLevelEnum)returnValue;
             }
             set
             {
-                Module1.SetOutput3(_outputActiveLevel, value);
+                Module1.SetOutput3(_outputActiveLevel, (NativeActiveLevelEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -87,11 +87,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeActiveLevelEnum returnValue;
                 returnValue = Module1.GetOutput4(_outputActiveLevel);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.ActiveLevelEnum)returnValue;
             }
             set
             {
-                Module1.SetOutput4(_outputActiveLevel, value);
+                Module1.SetOutput4(_outputActiveLevel, (NativeActiveLevelEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
