@@ -15,6 +15,7 @@ namespace Com.AgvSensorWrapper.Sensor {
 			{
 				Module1.bfy(sensor);
 				Module1.delete(sensor, 1688);
+				_sensor = default;
 			}
 			GC.KeepAlive(this);
 		}
