@@ -31,6 +31,10 @@ namespace Quavovik.AgvSensorWrapper.Structs {
 		// Compares the three led states of both structures
 		private static unsafe bool LedsMatch(WAgvSensorLeds pComp1, WAgvSensorLeds pComp2)
 		{
+			if (ReferenceEquals(pComp1, pComp2))
+				return true;
+			if (ReferenceEquals(pComp1, null) || ReferenceEquals(pComp2, null))
+				return false;
 			bool first = Module1.bfw(pComp1._AgvSensorLeds);
 			GC.KeepAlive(pComp1);
 			bool second = Module1.bfw(pComp2._AgvSensorLeds);
@@ -103,9 +107,10 @@ namespace Quavovik.AgvSensorWrapper.Structs {
 		
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
 		{
-			if (A_0)
+			if (A_0 && _AgvSensorLeds != null)
 			{
 				Module1.delete(_AgvSensorLeds, 3);
+				_AgvSensorLeds = null;
 				GC.KeepAlive(this);
 			}
 		}
