@@ -24,6 +24,7 @@ namespace Quavovik.AgvSensorWrapper.Structs
             {
                 Module1.DeleteVectors(localVariable);
                 Module1.delete(localVariable, 72);
+                _fieldData = null;
             }
             System.GC.KeepAlive(this);
         }
@@ -57,11 +58,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeZoneTypeEnum returnValue;
                 returnValue = Module1.GetZoneType(_fieldData);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.ZoneTypeEnum)returnValue;
             }
             set
             {
-                Module1.SetZoneType(_fieldData, value);
+                Module1.SetZoneType(_fieldData, (NativeZoneTypeEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -167,6 +168,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator == (WFieldData pComp1, WFieldData pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return false;
+            }
             if (((Module1.GetFieldNumber(pComp1._fieldData) == Module1.GetFieldNumber(pComp2._fieldData)) 
                         && (Module1.GetParameter1(pComp1._fieldData) == Module1.GetParameter1(pComp2._fieldData)) 
                         && (Module1.GetParameter2(pComp1._fieldData) == Module1.GetParameter2(pComp2._fieldData)) 
@@ -185,6 +194,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator != (WFieldData pComp1, WFieldData pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return false;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return true;
+            }
             if ((Module1.GetFieldNumber(pComp1._fieldData) == Module1.GetFieldNumber(pComp2._fieldData) 
                         && Module1.GetParameter1(pComp1._fieldData) == Module1.GetParameter1(pComp2._fieldData) 
                         && Module1.GetParameter2(pComp1._fieldData) == Module1.GetParameter2(pComp2._fieldData) 
