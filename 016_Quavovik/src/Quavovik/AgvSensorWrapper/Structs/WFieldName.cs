@@ -19,6 +19,7 @@ namespace Quavovik.AgvSensorWrapper.Structs
             
             if (localVariable != null)
             {
+                _fieldName = null;
                 Module1.Release(localVariable);
                 Module1.delete(localVariable, 136);
             }
@@ -58,6 +59,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe static bool operator == (WFieldName pComp1, WFieldName pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return false;
+            }
             if (((Module1.GetFieldNumber(pComp1._fieldName) == Module1.GetFieldNumber(pComp2._fieldName)) 
                     && (pComp1.MainName == pComp2.MainName) 
                     && (pComp1.ProtectionZoneName == pComp2.ProtectionZoneName) 
@@ -75,6 +84,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe static bool operator != (WFieldName pComp1, WFieldName pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return false;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return true;
+            }
             if (((Module1.GetFieldNumber(pComp1._fieldName) == Module1.GetFieldNumber(pComp2.__native)) 
                         && !(pComp1.MainName != pComp2.MainName) 
                         && !(pComp1.ProtectionZoneName != pComp2.ProtectionZoneName) 
