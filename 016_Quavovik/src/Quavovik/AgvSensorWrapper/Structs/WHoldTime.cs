@@ -94,6 +94,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator == (WHoldTime pComp1, WHoldTime pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return false;
+            }
             if ((Module1.GetProtection(pComp1._holdTime) == Module1.GetProtection(pComp2._holdTime) 
                         && Module1.GetWarning1(pComp1._holdTime) == Module1.GetWarning1(pComp2._holdTime) 
                         && Module1.GetWarning2(pComp1._holdTime) == Module1.GetWarning2(pComp2._holdTime)))
@@ -109,6 +117,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator != (WHoldTime pComp1, WHoldTime pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return false;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return true;
+            }
             if ((Module1.GetProtection(pComp1._holdTime) == Module1.GetProtection(pComp2._holdTime) 
                         && Module1.GetWarning1(pComp1._holdTime) == Module1.GetWarning1(pComp2._holdTime) 
                         && Module1.GetWarning2(pComp1._holdTime) == Module1.GetWarning2(pComp2._holdTime)))
@@ -126,6 +142,7 @@ namespace Quavovik.AgvSensorWrapper.Structs
             if (A_0)
             {
                 Module1.delete(_holdTime, 6);
+                _holdTime = null;
                 System.GC.KeepAlive(this);
             }
         }
