@@ -94,6 +94,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator == (WMultipleSampling pComp1, WMultipleSampling pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return false;
+            }
             if (((Module1.GetProtection(pComp1._multipleSampling) == Module1.GetProtection(pComp2._multipleSampling)) 
                         && (Module1.GetWarning1(pComp1._multipleSampling) == Module1.GetWarning1(pComp2._multipleSampling)) 
                         && (Module1.GetWarning2(pComp1._multipleSampling) == Module1.GetWarning2(pComp2._multipleSampling))))
@@ -109,6 +117,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe static bool operator != (WMultipleSampling pComp1, WMultipleSampling pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return false;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return true;
+            }
             if (((Module1.GetProtection(pComp1._multipleSampling) == Module1.GetProtection(pComp2.__native)) 
                         && (Module1.GetWarning1(pComp1._multipleSampling) == Module1.GetWarning1(pComp2.__native)) 
                         && (Module1.GetWarning2(pComp1._multipleSampling) == Module1.GetWarning2(pComp2.__native))))
@@ -123,9 +139,10 @@ namespace Quavovik.AgvSensorWrapper.Structs
         
 	    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
-            if (A_0)
+            if (A_0 && _multipleSampling != null)
             {
                 Module1.delete(_multipleSampling, 3);
+                _multipleSampling = null;
                 System.GC.KeepAlive(this);
             }
         }
