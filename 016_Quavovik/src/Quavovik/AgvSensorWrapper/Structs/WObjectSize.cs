@@ -30,11 +30,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeObjSizeEnum returnValue;
                 returnValue = Module1.GetProtection(_objectSize);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.ObjSizeEnum)returnValue;
             }
             set
             {
-                Module1.SetProtection(_objectSize, value);
+                Module1.SetProtection(_objectSize, (NativeObjSizeEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -49,11 +49,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeObjSizeEnum returnValue;
                 returnValue = Module1.GetWarning1(_objectSize);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.ObjSizeEnum)returnValue;
             }
             set
             {
-                Module1.SetWarning1(_objectSize, value);
+                Module1.SetWarning1(_objectSize, (NativeObjSizeEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -68,11 +68,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeObjSizeEnum returnValue;
                 returnValue = Module1.GetWarning2(_objectSize);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.ObjSizeEnum)returnValue;
             }
             set
             {
-                Module1.SetWarning2(_objectSize, value);
+                Module1.SetWarning2(_objectSize, (NativeObjSizeEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -91,6 +91,8 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe static bool operator == (WObjectSize pComp1, WObjectSize pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2)) return true;
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null)) return false;
             if (((Module1.GetProtection(pComp1._objectSize) == Module1.GetProtection(pComp2._objectSize)) 
                     && (Module1.GetWarning1(pComp1._objectSize) == Module1.GetWarning1(pComp2._objectSize)) 
                     && (Module1.GetWarning2(pComp1._objectSize) == Module1.GetWarning2(pComp2._objectSize))))
@@ -106,6 +108,8 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe static bool operator != (WObjectSize pComp1, WObjectSize pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2)) return false;
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null)) return true;
             if (((Module1.GetProtection(pComp1._objectSize) == Module1.GetProtection(pComp2.__native)) 
                         && (Module1.GetWarning1(pComp1._objectSize) == Module1.GetWarning1(pComp2.__native)) 
                         && (Module1.GetWarning2(pComp1._objectSize) == Module1.GetWarning2(pComp2.__native))))
@@ -120,9 +124,10 @@ namespace Quavovik.AgvSensorWrapper.Structs
         
 	    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
-            if (A_0)
+            if (A_0 && _objectSize != null)
             {
                 Module1.delete(_objectSize, 12);
+                _objectSize = null;
                 System.GC.KeepAlive(this);
             }
         }
