@@ -110,6 +110,8 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator == (WOutputActiveLevel pComp1, WOutputActiveLevel pComp2)
         {
+            if (ReferenceEquals(pComp1, pComp2)) return true;
+            if (ReferenceEquals(pComp1, null) || ReferenceEquals(pComp2, null)) return false;
             if (((Module1.GetOutput1(pComp1._outputActiveLevel) == Module1.GetOutput1(pComp2._outputActiveLevel)) 
                         && (Module1.GetOutput2(pComp1._outputActiveLevel) == Module1.GetOutput2(pComp2._outputActiveLevel)) 
                         && (Module1.GetOutput3(pComp1._outputActiveLevel) == Module1.GetOutput3(pComp2._outputActiveLevel)) 
@@ -126,6 +128,8 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator != (WOutputActiveLevel pComp1, WOutputActiveLevel pComp2)
         {
+            if (ReferenceEquals(pComp1, pComp2)) return false;
+            if (ReferenceEquals(pComp1, null) || ReferenceEquals(pComp2, null)) return true;
             if (((Module1.GetOutput1(pComp1._outputActiveLevel) == Module1.GetOutput1(pComp2._outputActiveLevel)) 
                         && (Module1.GetOutput2(pComp1._outputActiveLevel) == Module1.GetOutput2(pComp2._outputActiveLevel)) 
                         && (Module1.GetOutput3(pComp1._outputActiveLevel) == Module1.GetOutput3(pComp2._outputActiveLevel)) 
@@ -141,9 +145,10 @@ namespace Quavovik.AgvSensorWrapper.Structs
         
 	    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
-            if (A_0)
+            if (A_0 && _outputActiveLevel != null)
             {
                 Module1.delete(_outputActiveLevel, 16);
+                _outputActiveLevel = null;
                 System.GC.KeepAlive(this);
             }
         }
