@@ -29,11 +29,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeFunctionEnum returnValue;
                 returnValue = Module1.GetOutput1(_outputFunction);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.FunctionEnum)returnValue;
             }
             set
             {
-                Module1.SetOutput1(_outputFunction, value);
+                Module1.SetOutput1(_outputFunction, (NativeFunctionEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -48,11 +48,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeFunctionEnum returnValue;
                 returnValue = Module1.GetOutput2(_outputFunction);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.FunctionEnum)returnValue;
             }
             set
             {
-                Module1.SetOutput2(_outputFunction, value);
+                Module1.SetOutput2(_outputFunction, (NativeFunctionEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -67,11 +67,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeFunctionEnum returnValue;
                 returnValue = Module1.GetOutput3(_outputFunction);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.FunctionEnum)returnValue;
             }
             set
             {
-                Module1.SetOutput3(_outputFunction, value);
+                Module1.SetOutput3(_outputFunction, (NativeFunctionEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -86,11 +86,11 @@ namespace Quavovik.AgvSensorWrapper.Structs
                 NativeFunctionEnum returnValue;
                 returnValue = Module1.GetOutput4(_outputFunction);
                 System.GC.KeepAlive(this);
-                return returnValue;
+                return (WEnumerations.FunctionEnum)returnValue;
             }
             set
             {
-                Module1.SetOutput4(_outputFunction, value);
+                Module1.SetOutput4(_outputFunction, (NativeFunctionEnum)value);
                 System.GC.KeepAlive(this);
             }
         }
@@ -109,6 +109,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator == (WOutputFunction pComp1, WOutputFunction pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return true;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return false;
+            }
             if (((Module1.GetOutput1(pComp1._outputFunction) == Module1.GetOutput1(pComp2._outputFunction)) 
                         && (Module1.GetOutput2(pComp1._outputFunction) == Module1.GetOutput2(pComp2._outputFunction)) 
                         && (Module1.GetOutput3(pComp1._outputFunction) == Module1.GetOutput3(pComp2._outputFunction)) 
@@ -125,6 +133,14 @@ namespace Quavovik.AgvSensorWrapper.Structs
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe static public bool operator != (WOutputFunction pComp1, WOutputFunction pComp2)
         {
+            if (object.ReferenceEquals(pComp1, pComp2))
+            {
+                return false;
+            }
+            if (object.ReferenceEquals(pComp1, null) || object.ReferenceEquals(pComp2, null))
+            {
+                return true;
+            }
             if ((Module1.GetOutput1(pComp1._outputFunction) == Module1.GetOutput1(pComp2._outputFunction) 
                         && Module1.GetOutput2(pComp1._outputFunction) == Module1.GetOutput2(pComp2._outputFunction) 
                         && Module1.GetOutput3(pComp1._outputFunction) == Module1.GetOutput3(pComp2._outputFunction) 
@@ -140,9 +156,10 @@ namespace Quavovik.AgvSensorWrapper.Structs
         
 	    protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
-            if (A_0)
+            if (A_0 && _outputFunction != null)
             {
                 Module1.delete(_outputFunction, 16);
+                _outputFunction = null;
                 System.GC.KeepAlive(this);
             }
         }
