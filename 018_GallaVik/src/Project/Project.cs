@@ -50,7 +50,7 @@ namespace GallaVik.Project
             // Fields are taken by position: index 0 is the name, 1 the model and 2 the screen
             // values. A file with fewer than three parts throws IndexOutOfRangeException, and a
             // model that is not a number throws FormatException.
-            string[] objectFileSplit = Encoding.UTF8.GetString(File.ReadAllBytes(pPath)).Split('|');
+            string[] objectFileSplit = Encoding.UTF8.GetString(File.ReadAllBytes(pPath)).Split(new[] { '|' }, 3);
 
 
             Project project = new()

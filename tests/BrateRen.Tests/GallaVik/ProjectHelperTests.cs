@@ -54,10 +54,10 @@ namespace BrateRen.Tests.GallaVik
         }
 
         [Fact]
-        public void BarInPayloadTruncatesAndBadFilesThrow()
+        public void BarInPayloadIsKeptAndBadFilesThrow()
         {
             Save("P", "x|y");
-            Assert.Equal("x", ((TextValues)ProjectHelper.OpenProject<TextValues>(_path).ScreenValues).Text);
+            Assert.Equal("x|y", ((TextValues)ProjectHelper.OpenProject<TextValues>(_path).ScreenValues).Text);
 
             File.WriteAllText(_path, "P|1");
             Assert.Throws<IndexOutOfRangeException>(() => ProjectHelper.OpenProject<TextValues>(_path));
