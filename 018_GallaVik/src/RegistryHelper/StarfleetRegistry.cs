@@ -30,7 +30,7 @@ namespace GallaVik.RegistryHelper
 
         public static void SetAppLanguage(string language)
         {
-            RegistryKey key = GetLanguageMainKey();
+            using RegistryKey key = GetLanguageMainKey();
             // The string is stored as a registry string value named by LANGUAGECODE_VALUE, under
             // Language and then Locale.
             key.SetValue(LANGUAGECODE_VALUE, language);
@@ -38,7 +38,7 @@ namespace GallaVik.RegistryHelper
 
         public static void SetTheme(int theme)
         {
-            RegistryKey key = GetThemeMainKey();
+            using RegistryKey key = GetThemeMainKey();
             // An int is stored as a DWORD value, which GetTheme reads back through ToString and
             // int.Parse.
             key.SetValue(THEME_VALUE, theme);
@@ -47,17 +47,17 @@ namespace GallaVik.RegistryHelper
         public static string GetAppLanguage()
         {
             var assemblyLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            // A langue.txt file next to the assembly works as a one-time override. Its whole text
+            // A langue.txt file next to the assembly works as a one-time override. Its text, trimmed,
             // becomes the stored language and the confirmation flag is set to true. The file is
             // then deleted, so later calls read only the registry.
             if (File.Exists(assemblyLocation + "\\langue.txt"))
             {
-                SetAppLanguage(File.ReadAllText(assemblyLocation + "\\langue.txt"));
+                SetAppLanguage(File.ReadAllText(assemblyLocation + "\\langue.txt").Trim());
                 SetSettingsConfirm(true);
                 File.Delete(assemblyLocation + "\\langue.txt");
             }
 
-            RegistryKey key = GetLanguageMainKey();
+            using RegistryKey key = GetLanguageMainKey();
             object o = key.GetValue(LANGUAGECODE_VALUE);
             string code = "en-us";
             if (o != null)
@@ -72,12 +72,14 @@ namespace GallaVik.RegistryHelper
         {
             var keySoftware = Registry.CurrentUser.OpenSubKey("SOFTWARE", true);
             var keyCo = keySoftware.OpenSubKey(COMPANY_KEY, true);
+            keySoftware.Close();
             if (keyCo != null)
             {
                 // Removes the whole VISIOSCAN_KEY subtree, including the language, theme and
                 // confirmation values. Later reads then fall back to their defaults, and the
                 // helpers recreate the keys.
-                keyCo.DeleteSubKeyTree(VISIOSCAN_KEY);
+                keyCo.DeleteSubKeyTree(VISIOSCAN_KEY, false);
+                keyCo.Close();
             }
         }
 
@@ -95,6 +97,7 @@ namespace GallaVik.RegistryHelper
             // returned is the deepest one, reached through SOFTWARE, COMPANY_KEY and
             // VISIOSCAN_KEY.
             regKey = rootRegKey.OpenSubKey(COMPANY_KEY, true);
+            var parentKey = rootRegKey;
             if (regKey == null)
             {
                 rootRegKey = rootRegKey.CreateSubKey(COMPANY_KEY, true);
@@ -103,8 +106,10 @@ namespace GallaVik.RegistryHelper
             {
                 rootRegKey = regKey;
             }
+            parentKey.Close();
 
             regKey = rootRegKey.OpenSubKey(VISIOSCAN_KEY, true);
+            parentKey = rootRegKey;
             if (regKey == null)
             {
                 rootRegKey = rootRegKey.CreateSubKey(VISIOSCAN_KEY, true);
@@ -113,6 +118,7 @@ namespace GallaVik.RegistryHelper
             {
                 rootRegKey = regKey;
             }
+            parentKey.Close();
 
             return rootRegKey;
         }
@@ -121,6 +127,7 @@ namespace GallaVik.RegistryHelper
         {
             RegistryKey rootRegKey = GetMainKey();
             RegistryKey regKey = rootRegKey.OpenSubKey(THEME_KEY, true);
+            var parentKey = rootRegKey;
             if (regKey == null)
             {
                 rootRegKey = rootRegKey.CreateSubKey(THEME_KEY, true);
@@ -129,6 +136,7 @@ namespace GallaVik.RegistryHelper
             {
                 rootRegKey = regKey;
             }
+            parentKey.Close();
 
             return rootRegKey;
         }
@@ -137,6 +145,7 @@ namespace GallaVik.RegistryHelper
         {
             RegistryKey rootRegKey = GetMainKey();
             RegistryKey regKey = rootRegKey.OpenSubKey(LANGUAGE_KEY, true);
+            var parentKey = rootRegKey;
             if (regKey == null)
             {
                 rootRegKey = rootRegKey.CreateSubKey(LANGUAGE_KEY, true);
@@ -145,10 +154,12 @@ namespace GallaVik.RegistryHelper
             {
                 rootRegKey = regKey;
             }
+            parentKey.Close();
 
             // Language values sit one level deeper than the other settings, under Language and
             // then Locale.
             regKey = rootRegKey.OpenSubKey(LOCALE_KEY, true);
+            parentKey = rootRegKey;
             if (regKey == null)
             {
                 rootRegKey = rootRegKey.CreateSubKey(LOCALE_KEY, true);
@@ -157,6 +168,7 @@ namespace GallaVik.RegistryHelper
             {
                 rootRegKey = regKey;
             }
+            parentKey.Close();
 
             return rootRegKey;
         }
@@ -165,6 +177,7 @@ namespace GallaVik.RegistryHelper
         {
             RegistryKey rootRegKey = GetMainKey();
             RegistryKey regKey = rootRegKey.OpenSubKey(SETTINGS_CONFIRM_KEY, true);
+            var parentKey = rootRegKey;
             if (regKey == null)
             {
                 rootRegKey = rootRegKey.CreateSubKey(SETTINGS_CONFIRM_KEY, true);
@@ -173,13 +186,14 @@ namespace GallaVik.RegistryHelper
             {
                 rootRegKey = regKey;
             }
+            parentKey.Close();
 
             return rootRegKey;
         }
 
         public static void SetSettingsConfirm(bool value)
         {
-            RegistryKey key = GetSettingsConfirmMainKey();
+            using RegistryKey key = GetSettingsConfirmMainKey();
             // A bool is not an int, so the registry stores it as the string True or False, which
             // GetSettingsConfirm turns back into a bool with bool.Parse.
             key.SetValue(SETTINGS_CONFIRM_VALUE, value);
@@ -187,7 +201,7 @@ namespace GallaVik.RegistryHelper
 
         public static bool GetSettingsConfirm()
         {
-            RegistryKey key = GetSettingsConfirmMainKey();
+            using RegistryKey key = GetSettingsConfirmMainKey();
             object o = key.GetValue(SETTINGS_CONFIRM_VALUE);
             // A missing value means true, so the setting is on by default. A stored string other
             // than True or False makes bool.Parse throw.
@@ -196,7 +210,7 @@ namespace GallaVik.RegistryHelper
 
         public static int GetTheme()
         {
-            RegistryKey key = GetThemeMainKey();
+            using RegistryKey key = GetThemeMainKey();
             object o = key.GetValue(THEME_VALUE);
             if (o != null)
             {
