@@ -6,6 +6,7 @@
  */
 using System.Globalization;
 using System.Net;
+using System.Net.Sockets;
 using System.Windows.Controls;
 
 namespace GallaVik.Validation;
@@ -18,7 +19,9 @@ public class IP_Address_Validation : ValidationRule
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
         // IPAddress.TryParse accepts IPv6 text as well as dotted IPv4, so both pass this rule.
-        return IPAddress.TryParse(value.ToString(), out _) ? ValidationResult.ValidResult : new ValidationResult(false, string.Empty);
+        // Dotted IPv4 text must have all four parts.
+        string text = value.ToString();
+        return IPAddress.TryParse(text, out IPAddress address) && (address.AddressFamily != AddressFamily.InterNetwork || text.Split('.').Length == 4) ? ValidationResult.ValidResult : new ValidationResult(false, string.Empty);
     }
 }
 
