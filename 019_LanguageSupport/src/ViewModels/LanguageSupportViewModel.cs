@@ -34,7 +34,7 @@ namespace LanguageSupport.ViewModels
         {
             // The host value is lower-cased first, so "DE-DE" and "de-de" both select German. Any
             // value not listed falls back to English.
-            switch (ImperialGlobalVar.SelectedLanguage.ToLower())
+            switch (ImperialGlobalVar.SelectedLanguage.ToLowerInvariant())
             {
                 case "de-de":
                     Properties.Resources.Culture = new CultureInfo("de");
