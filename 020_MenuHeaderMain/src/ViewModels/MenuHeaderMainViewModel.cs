@@ -721,11 +721,11 @@ namespace MenuHeaderMain.ViewModels
                             break;
                         case RecorderStatusEnum.Rewinding:
                             // Treated as playback reaching the end only when the previous status
-                            // was Running and the position is past zero and at or beyond
+                            // was Running or REACHED_END and the position is past zero and at or beyond
                             // TotalFrame. Example: TotalFrame 500 and position 500 resets the
                             // controls as for Idle; position 120, or any earlier status, changes
                             // nothing.
-                            if (recInfo.PreviousStatus == RecorderStatusEnum.Running && recInfo.CurrentFramePosition > 0 &&
+                            if ((recInfo.PreviousStatus == RecorderStatusEnum.Running || recInfo.PreviousStatus == RecorderStatusEnum.REACHED_END) && recInfo.CurrentFramePosition > 0 &&
                                 recInfo.CurrentFramePosition >= recInfo.TotalFrame)
                             {
                                 IsPlayerOpenEnable = true;
@@ -1517,6 +1517,7 @@ namespace MenuHeaderMain.ViewModels
         /// </summary>
         private void SaveProjcet()
         {
+            if (!IsSaveEnable) return;
             if (string.IsNullOrEmpty(ProjectSingleton.Instance.Project.FilePath))
             {
                 SaveAsProject();
@@ -1539,6 +1540,7 @@ namespace MenuHeaderMain.ViewModels
         /// </summary>
         private void SaveAsProject()
         {
+            if (!IsSaveAsEnable) return;
             try
             {
                 var menuAction = new MenuAction()
@@ -2290,7 +2292,7 @@ namespace MenuHeaderMain.ViewModels
         /// </summary>
         private string GetFileLanguage()
         {
-            switch (GallaVik.GlobalVariables.ImperialGlobalVar.SelectedLanguage.ToLower())
+            switch (GallaVik.GlobalVariables.ImperialGlobalVar.SelectedLanguage.ToLowerInvariant())
             {
                 case "de-de":
                     return "de";
@@ -2381,7 +2383,7 @@ namespace MenuHeaderMain.ViewModels
             LanguageITCheckVisibility = Visibility.Hidden;
             LanguageNLCheckVisibility = Visibility.Hidden;
             LanguageFRCheckVisibility = Visibility.Hidden;
-            var langugage = GallaVik.RegistryHelper.StarfleetRegistry.GetAppLanguage().ToLower();
+            var langugage = GallaVik.RegistryHelper.StarfleetRegistry.GetAppLanguage().ToLowerInvariant();
             switch (langugage)
             {
                 case "zh-cn":
