@@ -11,8 +11,10 @@ namespace NavigationDeviceConfiguration.ViewModels
     {
         public static Bitmap ResizeAndConvertToRGB565(Image originalImage)
         {
-            Bitmap resizedBitmap = new Bitmap(originalImage, new Size(160, 80));
-            return resizedBitmap.Clone(new Rectangle(0, 0, resizedBitmap.Width, resizedBitmap.Height), PixelFormat.Format16bppRgb565);
+            using (Bitmap resizedBitmap = new Bitmap(originalImage, new Size(160, 80)))
+            {
+                return resizedBitmap.Clone(new Rectangle(0, 0, resizedBitmap.Width, resizedBitmap.Height), PixelFormat.Format16bppRgb565);
+            }
         }
 
         public static Bitmap ReconstructBitmap(List<List<ushort>> segments, int imageWidth, int imageHeight)
