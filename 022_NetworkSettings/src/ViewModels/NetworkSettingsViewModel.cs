@@ -271,63 +271,73 @@ namespace NetworkSettings.ViewModels
 
                 // Sensor calls before the write run on a thread-pool thread so the UI stays
                 // responsive; the await resumes on the calling UI thread, where the rows are read.
-                await Task.Run(async () =>
+                try
                 {
-                    _eventAggregator.GetEvent<LEDStatusTaskChangeEvent>().Publish(TaskStatusEnum.TaskOngoing);
+                    await Task.Run(async () =>
+                    {
+                        _eventAggregator.GetEvent<LEDStatusTaskChangeEvent>().Publish(TaskStatusEnum.TaskOngoing);
 
-                    // Calls StopMdi until one call returns without an exception or ten calls have
-                    // thrown. For example, if the first two calls throw and the third succeeds, i
-                    // ends at 2 and retry is false. After ten failures the loop just ends and the
-                    // save goes on.
-                    bool retry = true;
-                    int i = 0;
-                    while (retry && i < 10)
-                    {
-                        try
+                        // Calls StopMdi until one call returns without an exception or ten calls have
+                        // thrown. For example, if the first two calls throw and the third succeeds, i
+                        // ends at 2 and retry is false. After ten failures the loop just ends and the
+                        // save goes on.
+                        bool retry = true;
+                        int i = 0;
+                        while (retry && i < 10)
                         {
-                            switch (AppState.Instance.SelectedDevice.ProductType)
+                            try
                             {
-                                case ProjectModel.Perceiver4:
-                                    ((WRawDataSensor)_sensorWrapper).StopMdi();
-                                    break;
-                                case ProjectModel.WMOptimNX2:
-                                case ProjectModel.WMOptlmNV:
-                                case ProjectModel.RASTERE3:
-                                    ((WNavigationSensor)_sensorWrapper).StopMdi();
-                                    break;
-                                case ProjectModel.SZ_R5:
-                                case ProjectModel.SZ_TV:
-                                case ProjectModel.NTDF:
-                                    ((WAgvSensor)_sensorWrapper).StopMdi();
-                                    break;
+                                switch (AppState.Instance.SelectedDevice.ProductType)
+                                {
+                                    case ProjectModel.Perceiver4:
+                                        ((WRawDataSensor)_sensorWrapper).StopMdi();
+                                        break;
+                                    case ProjectModel.WMOptimNX2:
+                                    case ProjectModel.WMOptlmNV:
+                                    case ProjectModel.RASTERE3:
+                                        ((WNavigationSensor)_sensorWrapper).StopMdi();
+                                        break;
+                                    case ProjectModel.SZ_R5:
+                                    case ProjectModel.SZ_TV:
+                                    case ProjectModel.NTDF:
+                                        ((WAgvSensor)_sensorWrapper).StopMdi();
+                                        break;
+                                }
+                                retry = false;
                             }
-                            retry = false;
+                            catch (Exception)
+                            {
+                                i++;
+                                retry = true;
+                            }
                         }
-                        catch (Exception)
+                        // Reads the CAN number from the sensor's version; an exception here faults the
+                        // background task, and the await rethrows it in Save, which resets the LED
+                        // and closes the spinner before passing it on.
+                        switch (AppState.Instance.SelectedDevice.ProductType)
                         {
-                            i++;
-                            retry = true;
+                            case ProjectModel.Perceiver4:
+                                sensorIdentifier = (int)((WRawDataSensor)_sensorWrapper).GetVersion().CanNumber;
+                                break;
+                            case ProjectModel.WMOptimNX2:
+                            case ProjectModel.WMOptlmNV:
+                            case ProjectModel.RASTERE3:
+                                sensorIdentifier = (int)((WNavigationSensor)_sensorWrapper).GetVersion().CanNumber;
+                                break;
+                            case ProjectModel.SZ_R5:
+                            case ProjectModel.SZ_TV:
+                            case ProjectModel.NTDF:
+                                sensorIdentifier = (int)((WAgvSensor)_sensorWrapper).GetVersion().CanNumber;
+                                break;
                         }
-                    }
-                    // Reads the CAN number from the sensor's version; an exception here faults the
-                    // background task, and the await rethrows it in Save.
-                    switch (AppState.Instance.SelectedDevice.ProductType)
-                    {
-                        case ProjectModel.Perceiver4:
-                            sensorIdentifier = (int)((WRawDataSensor)_sensorWrapper).GetVersion().CanNumber;
-                            break;
-                        case ProjectModel.WMOptimNX2:
-                        case ProjectModel.WMOptlmNV:
-                        case ProjectModel.RASTERE3:
-                            sensorIdentifier = (int)((WNavigationSensor)_sensorWrapper).GetVersion().CanNumber;
-                            break;
-                        case ProjectModel.SZ_R5:
-                        case ProjectModel.SZ_TV:
-                        case ProjectModel.NTDF:
-                            sensorIdentifier = (int)((WAgvSensor)_sensorWrapper).GetVersion().CanNumber;
-                            break;
-                    }
-                });
+                    });
+                }
+                catch (Exception)
+                {
+                    _eventAggregator.GetEvent<LEDStatusTaskChangeEvent>().Publish(TaskStatusEnum.TaskPending);
+                    LoadingSpinnerViewModel.CloseSpinnerView();
+                    throw;
+                }
 
                 // Rows are found by matching Parameter with the localized resource text, so those
                 // texts must match what InitDataGrid set, and First throws if a row is missing.
