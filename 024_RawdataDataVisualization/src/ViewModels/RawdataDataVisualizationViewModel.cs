@@ -84,6 +84,8 @@ namespace RawdataDataVisualization.ViewModels
         private ConfigurationHelper _configHelper;
         private bool _exitRealTimeMeasurement;
         private bool _isRealTimeMeasurementStarted;
+        private readonly object _consumerLock = new object();
+        private bool _isConsumerRunning;
         private double _rotationAngleInRadian;
         private bool isMirrorActivated;
         private bool _isReconnecting;
@@ -462,6 +464,7 @@ namespace RawdataDataVisualization.ViewModels
                             IsRECButtonEnabled = false;
                             IsWindowsIQEnabled = false;
 
+                            _exitMDILoop = true;
                             ClearChart();
                             // Publishing STOP resets button states through the
                             // MdiStatusChangedEvent handler, not by setting them here.
@@ -671,7 +674,7 @@ namespace RawdataDataVisualization.ViewModels
                     {
                         // This branch runs on whichever thread published the event. PlotMDIData
                         // publishes it from the dispatcher.
-                        if (action.PreviousStatus == RecorderStatusEnum.PLAYING
+                        if ((action.PreviousStatus == RecorderStatusEnum.PLAYING || action.PreviousStatus == RecorderStatusEnum.REACHED_END)
                             && action.CurrentFramePosition > 0 && action.CurrentFramePosition >= action.TotalFrame)
                         {
                             RECButtonVisibility = Visibility.Visible;
@@ -2310,7 +2313,7 @@ namespace RawdataDataVisualization.ViewModels
             get { return _distanceFromFilterValue; }
             set
             {
-                SetProperty(ref _distanceFromFilterValue, value);
+                UpdateValueAndGraph(ref _distanceFromFilterValue, value);
                 SetErrorBrush(ref _isDistanceMinFilterError, ref _isDistanceMaxFilterError, value, _distanceToFilterValue, 0, _maxDistanceFilter);
             }
         }
@@ -2321,7 +2324,7 @@ namespace RawdataDataVisualization.ViewModels
             get { return _distanceToFilterValue; }
             set
             {
-                SetProperty(ref _distanceToFilterValue, value);
+                UpdateValueAndGraph(ref _distanceToFilterValue, value);
                 SetErrorBrush(ref _isDistanceMinFilterError, ref _isDistanceMaxFilterError, _distanceFromFilterValue, value, 0, _maxDistanceFilter);
             }
         }
@@ -2440,9 +2443,9 @@ namespace RawdataDataVisualization.ViewModels
         /// The change is raised under this method's name, not the property's. The null notification
         /// in SetErrorBrush is what refreshes the binding.
         /// </summary>
-        private void UpdateValueAndGraph(ref int toUpdate, int newValue)
+        private void UpdateValueAndGraph(ref int toUpdate, int newValue, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
-            SetProperty(ref toUpdate, newValue);
+            SetProperty(ref toUpdate, newValue, propertyName);
             UpdatePausedGraphs();
         }
 
@@ -2759,7 +2762,7 @@ namespace RawdataDataVisualization.ViewModels
                                             totalPlots.Add(beforeRotationPlot);
 
                                             if (_isFilterDataPointsActivated == false || //no check activated or all corresponding to filterd values
-                                                    (_isFilterDataPointsActivated == true && isPlotValidForFilter(beforeRotationPlot.Distance, beforeRotationPlot.Index, beforeRotationPlot.Intensity)))
+                                                    (_isFilterDataPointsActivated == true && isPlotValidForFilter(_measurementUnit == MeasurmentUnit.INCHES ? beforeRotationPlot.Distance / 25.4 : beforeRotationPlot.Distance, beforeRotationPlot.Index, beforeRotationPlot.Intensity)))
                                             {
                                                 //CMAA-792 _CMAA-877 : Added new holes for hidden data
                                                 if (_isFilterDataPointsActivated == true)
@@ -3264,6 +3267,7 @@ namespace RawdataDataVisualization.ViewModels
                     catch (Exception e)
                     {
                         Console.WriteLine("Exception catched : " + e.Message);
+                        return;
                     }
                 }
                 _eventAggregator.GetEvent<MdiStatusChangedEvent>().Publish(MDIStatusEnum.PLAY);
@@ -3354,8 +3358,17 @@ namespace RawdataDataVisualization.ViewModels
                 });
             }
 
-            _exitRealTimeMeasurement = false;
-            _isRealTimeMeasurementStarted = true;
+            lock (_consumerLock)
+            {
+                _exitRealTimeMeasurement = false;
+                _isRealTimeMeasurementStarted = true;
+                // A consumer that is still running carries on instead of a second one starting.
+                if (_isConsumerRunning)
+                {
+                    return;
+                }
+                _isConsumerRunning = true;
+            }
             Task.Run(() =>
             {
                 Consumer();
@@ -3401,7 +3414,7 @@ namespace RawdataDataVisualization.ViewModels
                                         Distance = _measurementUnit == MeasurmentUnit.INCHES ? item.Distance / 25.4 : item.Distance,
                                         Intensity = item.Intensity == -1 ? "-" : item.Intensity.ToString(),
                                         Timestamp = (int)item.Timestamp,
-                                        Opacity = (_isFilterDataPointsActivated == false || (_isFilterDataPointsActivated == true && (isPlotValidForFilter(item.Distance, item.Index, item.Intensity)))) ? 1 : 0.3
+                                        Opacity = (_isFilterDataPointsActivated == false || (_isFilterDataPointsActivated == true && (isPlotValidForFilter(_measurementUnit == MeasurmentUnit.INCHES ? item.Distance / 25.4 : item.Distance, item.Index, item.Intensity)))) ? 1 : 0.3
                                     });
                                 }
 
@@ -3422,7 +3435,7 @@ namespace RawdataDataVisualization.ViewModels
 
                                 if (index < currentSize) //Avoid adding more than existing items, necessary for error cases / artifacts
                                 {
-                                    if (_isFilterDataPointsActivated == false || (_isFilterDataPointsActivated == true && (isPlotValidForFilter(item.Distance, item.Index, item.Intensity))))
+                                    if (_isFilterDataPointsActivated == false || (_isFilterDataPointsActivated == true && (isPlotValidForFilter(_measurementUnit == MeasurmentUnit.INCHES ? item.Distance / 25.4 : item.Distance, item.Index, item.Intensity))))
                                     {
                                         RealtimeMeasurementsModels[index] = new RealtimeMeasurementsModel
                                         {
@@ -3431,7 +3444,7 @@ namespace RawdataDataVisualization.ViewModels
                                             Distance = _measurementUnit == MeasurmentUnit.INCHES ? item.Distance / 25.4 : item.Distance,
                                             Intensity = item.Intensity == -1 ? "-" : item.Intensity.ToString(),
                                             Timestamp = (int)item.Timestamp,
-                                            Opacity = (_isFilterDataPointsActivated == false || (_isFilterDataPointsActivated == true && (isPlotValidForFilter(item.Distance, item.Index, item.Intensity)))) ? 1 : 0.3
+                                            Opacity = (_isFilterDataPointsActivated == false || (_isFilterDataPointsActivated == true && (isPlotValidForFilter(_measurementUnit == MeasurmentUnit.INCHES ? item.Distance / 25.4 : item.Distance, item.Index, item.Intensity)))) ? 1 : 0.3
                                         };
                                     }
                                     else
@@ -3445,7 +3458,7 @@ namespace RawdataDataVisualization.ViewModels
                                         {
                                             Index = Index,
                                             Angle = Angle,
-                                            Distance = _measurementUnit == MeasurmentUnit.INCHES ? Distance / 25.4 : Distance,
+                                            Distance = Distance,
                                             Intensity = Intensity,
                                             Timestamp = Timestamp,
                                             Opacity = 0.3
@@ -3468,7 +3481,19 @@ namespace RawdataDataVisualization.ViewModels
             }
             // Cleared only after the loop exits, so handlers that check this flag still see the
             // consumer as started while it stops.
-            _isRealTimeMeasurementStarted = false;
+            lock (_consumerLock)
+            {
+                if (_exitRealTimeMeasurement == false)
+                {
+                    Task.Run(() =>
+                    {
+                        Consumer();
+                    });
+                    return;
+                }
+                _isConsumerRunning = false;
+                _isRealTimeMeasurementStarted = false;
+            }
         }
 
         // Set to get led stuff
