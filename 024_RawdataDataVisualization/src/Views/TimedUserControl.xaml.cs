@@ -90,6 +90,7 @@ namespace RawdataDataVisualization.Views
 			timer.Stop();
 
 			var storyboard = (Storyboard)FindResource("FadeOutStoryboard");
+			storyboard.Completed -= FadeOutStoryboard_Completed;
 			storyboard.Completed += FadeOutStoryboard_Completed;
 			storyboard.Begin(this);
 		}
