@@ -145,12 +145,11 @@ namespace RawDataDeviceConfiguration.Data
         }
 
         /// <summary>
-        /// A null or non-ScreenValues argument is not handled by a type check; the cast or the
-        /// operator can throw.
+        /// A null or non-ScreenValues argument gives false.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return this == (ScreenValues)obj;
+            return obj is ScreenValues && this == (ScreenValues)obj;
         }
 
         /// <summary>
