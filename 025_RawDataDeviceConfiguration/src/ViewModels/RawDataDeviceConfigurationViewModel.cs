@@ -823,7 +823,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                 }
                 catch
                 {
-                    if (_sensorWrapper.Communication.IsConnected())
+                    if (_sensorWrapper.Communication != null && _sensorWrapper.Communication.IsConnected())
                     {
                         _sensorWrapper.Communication.Disconnect();
                     }
@@ -910,10 +910,10 @@ namespace RawDataDeviceConfiguration.ViewModels
                             ProjectSingleton.Instance.Project = newProject;
                             newProject.Name = Resources.UNTITLED_PROJECT;
                             ProjectNameValue = newProject.Name;
-                            AppliedData.Default();
                             
                             if (_productConnectionType == ProductConnectionTypeEnum.Normal)
                             {
+                                AppliedData.Default();
                                 LoadProjectData();
                             }
                             else
@@ -1152,11 +1152,11 @@ namespace RawDataDeviceConfiguration.ViewModels
             /// <summary>
             /// Loads the previous settings on screen and into the actual data
             /// </summary>
-            private async void LoadPreviousSettingData()
+            private void LoadPreviousSettingData()
             {
-                // This runs on a pool thread and is not awaited by callers, so code right after a
-                // call can still see the old values.
-                await Task.Run(() => {
+                // This runs on the UI thread and returns once the values are loaded, so code
+                // right after a call sees the new values.
+                AppDispatcher.Invoke(() => {
                     LoadSettingsInScreen(PreviousData);
                     ActualData.CopyFrom(PreviousData);
                 });
@@ -2589,9 +2589,8 @@ namespace RawDataDeviceConfiguration.ViewModels
             Dictionary<string, string> appliedScreenValue = CreateDictionarySettings(AppliedData);
             Dictionary<string, string> actualScreenValue = CreateDictionarySettings(ActualData);
 
-            // Realtime and LED status polling are paused for the apply and resumed in
-            // ApplySettings when it succeeds or fails normally. The communication-error path does
-            // not resume them.
+            // Realtime and LED status polling are paused for the apply and resumed when the user
+            // cancels it, or in ApplySettings when it ends.
             _eventAggregator.GetEvent<RealtimeStatusChangeEvent>().Publish(TaskStatusEnum.Paused);
             _eventAggregator.GetEvent<LEDStatusTaskChangeEvent>().Publish(TaskStatusEnum.Paused);
             string result = string.Empty;
@@ -2607,6 +2606,11 @@ namespace RawDataDeviceConfiguration.ViewModels
             if (!CheckPositionOnApply || result == MessagePopupResultTypes.Ok.ToString())
             {
                 ApplySettings();
+            }
+            else
+            {
+                _eventAggregator.GetEvent<RealtimeStatusChangeEvent>().Publish(TaskStatusEnum.Running);
+                _eventAggregator.GetEvent<LEDStatusTaskChangeEvent>().Publish(TaskStatusEnum.Running);
             }
         }
 
@@ -2629,53 +2633,72 @@ namespace RawDataDeviceConfiguration.ViewModels
                     wConfigurationResult.Result = true;
 
                     // The settings that were on screen before this apply are pushed to the apply
-                    // history, which the GoToPreviousSettings event replays. PreviousData then
-                    // becomes the values being written, so a failed write rolls back to those.
-                    ApplyValuesHistory.AddToHistory(PreviousData);
-                    PreviousData.CopyFrom(ActualData);
+                    // history, which the GoToPreviousSettings event replays. PreviousData keeps
+                    // the last good values until all writes succeed, so a failed write rolls back to those.
+                    ScreenValues applyHistoryItem = new ScreenValues();
+                    applyHistoryItem.CopyFrom(PreviousData);
+                    ApplyValuesHistory.AddToHistory(applyHistoryItem);
 
                     // Each block writes only a field that differs from what the device last
                     // reported, so an unchanged field costs no device round trip.
                     if (AppliedData.SensorName != ActualData.SensorName && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetDeviceName(ActualData.SensorName);
-                        AppliedData.SensorName = ActualData.SensorName;
-                        var connectionHistoryHelper = new ConnectionsHistoryHelper<ConnectionHistoryWrapper>(_confingHelper.GetApplicationTempDir());
-                        // Renaming the device also renames its entry in the connection history,
-                        // matched by the identifier read at connect time.
-                        var currentItem = connectionHistoryHelper.GetItemByIdentifier(new ConnectionHistoryWrapper { SensorIdentifier = (int)_sensorIdentifier });
-			            if (currentItem != null)
-			            {
-                            currentItem.SensorName = ActualData.SensorName;  
-			                connectionHistoryHelper.UpdateHistoryItem(currentItem);
-			            }
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.SensorName = ActualData.SensorName;
+                            var connectionHistoryHelper = new ConnectionsHistoryHelper<ConnectionHistoryWrapper>(_confingHelper.GetApplicationTempDir());
+                            // Renaming the device also renames its entry in the connection history,
+                            // matched by the identifier read at connect time.
+                            var currentItem = connectionHistoryHelper.GetItemByIdentifier(new ConnectionHistoryWrapper { SensorIdentifier = (int)_sensorIdentifier });
+			                if (currentItem != null)
+			                {
+                                currentItem.SensorName = ActualData.SensorName;  
+			                    connectionHistoryHelper.UpdateHistoryItem(currentItem);
+			                }
+                        }
                     }
                     if (AppliedData.PacketType != ActualData.PacketType && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetDataPacketType(ActualData.PacketType);
-                        AppliedData.PacketType = ActualData.PacketType;
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.PacketType = ActualData.PacketType;
+                        }
                     }
                     if (AppliedData.SkipScan != ActualData.SkipScan && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetSkipScan((int)ActualData.SkipScan);
-                        AppliedData.SkipScan = ActualData.SkipScan;
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.SkipScan = ActualData.SkipScan;
+                        }
                     }
                     // These comparisons use != on reference-type values. The copies below create
                     // new instances, so AppliedData never shares an object with ActualData.
                     if (AppliedData.AngleRange != ActualData.AngleRange && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetAngleRange(ActualData.AngleRange);
-                        AppliedData.AngleRange = new WAngleRange(ActualData.AngleRange);
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.AngleRange = new WAngleRange(ActualData.AngleRange);
+                        }
                     }
                     if (AppliedData.DataOutputDirection != ActualData.DataOutputDirection && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetScanningDirection(ActualData.DataOutputDirection);
-                        AppliedData.DataOutputDirection = ActualData.DataOutputDirection;
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.DataOutputDirection = ActualData.DataOutputDirection;
+                        }
                     }
                     if (AppliedData.ResolutionAndFrequency != ActualData.ResolutionAndFrequency && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetAngularResolution(ActualData.ResolutionAndFrequency);
-                        AppliedData.ResolutionAndFrequency = ActualData.ResolutionAndFrequency;
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.ResolutionAndFrequency = ActualData.ResolutionAndFrequency;
+                        }
                         // After the resolution/frequency changes, skip scan is forced to 0 on
                         // screen, in the applied values and in the actual values, and the user is
                         // told so. The new skip scan is not written to the device here.
@@ -2690,22 +2713,34 @@ namespace RawDataDeviceConfiguration.ViewModels
                     if (AppliedData.DataFilter != ActualData.DataFilter && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetFilterStatus(ActualData.DataFilter);
-                        AppliedData.DataFilter = ActualData.DataFilter;
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.DataFilter = ActualData.DataFilter;
+                        }
                     }
                     if (AppliedData.ContaminationThreshold != ActualData.ContaminationThreshold && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetContaminationThreshold(ActualData.ContaminationThreshold);
-                        AppliedData.ContaminationThreshold = new WContaminationThreshold(ActualData.ContaminationThreshold);
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.ContaminationThreshold = new WContaminationThreshold(ActualData.ContaminationThreshold);
+                        }
                     }
                     if (AppliedData.Leds != ActualData.Leds && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetSensorLeds(ActualData.Leds);
-                        AppliedData.Leds = new WSensorLeds(ActualData.Leds);
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.Leds = new WSensorLeds(ActualData.Leds);
+                        }
                     }
                     if (AppliedData.Protocol != ActualData.Protocol && wConfigurationResult.Result)
                     {
                         wConfigurationResult = _sensorWrapper.SetRawDataExchangeMode(ActualData.Protocol);
-                        AppliedData.Protocol = ActualData.Protocol;
+                        if (wConfigurationResult.Result)
+                        {
+                            AppliedData.Protocol = ActualData.Protocol;
+                        }
                         // The channel type the status handler watches follows the output protocol,
                         // so channel availability is tracked on the new transport.
                         if(AppliedData.Protocol == Protocol.TCPIP)
@@ -2724,6 +2759,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                     if (wConfigurationResult.Result)
                     {
                         AppliedData.CopyFrom(ActualData);
+                        PreviousData.CopyFrom(ActualData);
                         checkConfigChangedData();
 
                         LoadingSpinnerViewModel.CloseSpinnerView();
@@ -2735,7 +2771,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                     else
                     {
                         // On failure the screen and ActualData go back to PreviousData. That is
-                        // the set just attempted, since PreviousData was overwritten above.
+                        // the last set of values that applied successfully.
                         LoadPreviousSettingData();
                         checkConfigChangedData();
                         LoadingSpinnerViewModel.CloseSpinnerView();
@@ -2753,6 +2789,8 @@ namespace RawDataDeviceConfiguration.ViewModels
                     LoadingSpinnerViewModel.CloseSpinnerView();
                     MessageWindowViewModel.Result = MessageWindowViewModel.MsgShow(commEx.TranslateCode, commEx.Message ?? "", MessagePopupButtonTypes.Ok, MessagePopupTypes.Warning);
                     _sensorWrapper.SendMdi();
+                    _eventAggregator.GetEvent<RealtimeStatusChangeEvent>().Publish(TaskStatusEnum.Running);
+                    _eventAggregator.GetEvent<LEDStatusTaskChangeEvent>().Publish(TaskStatusEnum.Running);
                 }
             });
         }
@@ -2846,6 +2884,7 @@ namespace RawDataDeviceConfiguration.ViewModels
                     }
                     else
                     {
+                        LoadingSpinnerViewModel.CloseSpinnerView();
                         ConnectionInformation conninfo = new ConnectionInformation();
                         conninfo.Status = ConnectionStatus.Disconnected;
                         _eventAggregator.GetEvent<ConnectSensorStatusEvent>().Publish(conninfo);
