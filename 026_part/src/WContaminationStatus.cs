@@ -161,6 +161,7 @@ public partial class WContaminationStatus : IDisposable
         if (disposing == true)
         {
             Module1.delete(_contStatus, 36uL);
+            _contStatus = null;
             GC.KeepAlive(this);
         }
     }
