@@ -152,6 +152,10 @@ public partial class WSoftwareVersion : IDisposable
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static unsafe bool operator ==(WSoftwareVersion pComp1, WSoftwareVersion pComp2)
 	{
+		if ((object)pComp1 == null || (object)pComp2 == null)
+		{
+			return (object)pComp1 == (object)pComp2;
+		}
 		if (Module1.alu(pComp1._softVer) == Module1.alu(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
@@ -194,6 +198,10 @@ public partial class WSoftwareVersion : IDisposable
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static unsafe bool operator !=(WSoftwareVersion pComp1, WSoftwareVersion pComp2)
 	{
+		if ((object)pComp1 == null || (object)pComp2 == null)
+		{
+			return (object)pComp1 != (object)pComp2;
+		}
 		if (Module1.alu(pComp1._softVer) != Module1.alu(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
@@ -254,9 +262,10 @@ public partial class WSoftwareVersion : IDisposable
 	/// </summary>
 	protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (disposing)
+		if (disposing && _softVer != null)
 		{
 			Module1.delete(_softVer, 28uL);
+			_softVer = null;
 			GC.KeepAlive(this);
 		}
 	}
