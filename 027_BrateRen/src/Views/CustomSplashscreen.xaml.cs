@@ -28,10 +28,10 @@ namespace BrateRen.Views
 
             // ToLower makes the match ignore case, so "IT-IT" still selects the Italian text. A
             // null SelectedLanguage throws NullReferenceException here.
-            switch (ImperialGlobalVar.SelectedLanguage.ToLower())
+            switch (ImperialGlobalVar.SelectedLanguage.ToLowerInvariant())
             {
                 case "de-de":
-                    LoadingTextLabel.Content = "Loading, please wait";
+                    LoadingTextLabel.Content = "Wird geladen, bitte warten";
                     break;
 
                 case "ko-kr":
@@ -39,7 +39,7 @@ namespace BrateRen.Views
                     break;
 
                 case "zh-cn":
-                    LoadingTextLabel.Content = "Loading, please wait";
+                    LoadingTextLabel.Content = "正在加载，请稍候";
                     break;
 
                 case "ja-jp":
