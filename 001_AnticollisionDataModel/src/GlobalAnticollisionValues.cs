@@ -59,7 +59,7 @@ namespace AnticollisionDataModel
 		public override void DeserializeObject(string toDeserialize)
 		{
           
-            string[] input = toDeserialize.Split('$');
+            string[] input = toDeserialize.Split(new[] { '$' }, 3);
 			this.DeviceConfigurationScreenValues.DeserializeObject(input[0]);
 			this.OutputSettingsScreenValues.DeserializeObject(input[1]);
             FieldSets = JsonConvert.DeserializeObject<List<ACFieldSet>>(input[2]);
