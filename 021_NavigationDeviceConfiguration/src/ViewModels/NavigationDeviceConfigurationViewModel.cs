@@ -396,14 +396,13 @@ namespace NavigationDeviceConfiguration.ViewModels
 			LoadingSpinnerViewModel.OpenSpinnerView();
 
 			// The image is resized, converted to RGB565, split into segments and sent on a worker
-			// thread. The one-second wait comes before the spinner closes. On error the spinner is
-			// not closed.
+			// thread. The one-second wait comes before the spinner closes; an error closes it too.
 			Task.Run(() =>
 			{
 				try
 				{
-					System.Drawing.Image original = System.Drawing.Image.FromFile(imagePath);
-					System.Drawing.Bitmap resized = ImageUtilities.ResizeAndConvertToRGB565(original);
+					using System.Drawing.Image original = System.Drawing.Image.FromFile(imagePath);
+					using System.Drawing.Bitmap resized = ImageUtilities.ResizeAndConvertToRGB565(original);
 					var bitmap = ImageUtilities.SegmentedBmpData(resized);
 					_sensorWrapper.SetLogoImage(bitmap);
 					System.Threading.Thread.Sleep(1000);
@@ -413,6 +412,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 				}
 				catch (Exception ex)
 				{
+					LoadingSpinnerViewModel.CloseSpinnerView();
 					MessageWindowViewModel.MsgShow(ex.Message, MessagePopupButtonTypes.OK, MessagePopupTypes.WARNING);
 				}
 			});
@@ -1008,7 +1008,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 			}
 			catch
 			{
-				if (_sensorWrapper.Communication.IsConnected())
+				if (_sensorWrapper.Communication != null && _sensorWrapper.Communication.IsConnected())
 				{
 					_sensorWrapper.Communication.Disconnect();
 				}
@@ -1095,9 +1095,9 @@ namespace NavigationDeviceConfiguration.ViewModels
 						ProjectSingleton.Instance.Project = project;
 						project.Name = LanguageSupport.Properties.Resources.UNTITLED_PROJECT;
 						ProjectNameValue = project.Name;
-						AppliedData.Default();
 						if (_productConnectionType == ProductConnectionTypeEnum.Connection)
 						{
+							AppliedData.Default();
 							LoadProjectData();
 						}
 						else
@@ -1326,12 +1326,12 @@ namespace NavigationDeviceConfiguration.ViewModels
 		}
 
 		/// <summary>
-		/// Loads on a pool thread without a dispatcher. Its property setters raise bound-UI
-		/// notifications off the UI thread.
+		/// Loads on the UI thread and returns once the values are loaded, so code right after a
+		/// call sees the new values.
 		/// </summary>
-		private async void LoadPreviousSettingData()
+		private void LoadPreviousSettingData()
 		{
-			await Task.Run(() =>
+			AppDispatcher.Invoke(() =>
 			{
 				LoadSettingsInScreen(PreviousData);
 				ActualData.CopyFrom(PreviousData);
@@ -3336,6 +3336,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 			{
 				ApplySettings();
 			}
+			else
+			{
+				_eventAggregator.GetEvent<RealtimeStatusChangeEvent>().Publish(GallaVik.Enum.TaskStatusEnum.PLAYING);
+			}
 		}
 
 		private Dictionary<string, string> CreateDictionarySettings(ScreenValues screenValue)
@@ -3439,22 +3443,27 @@ namespace NavigationDeviceConfiguration.ViewModels
 					result.Result = true;
 
 					// The settings that were live before this apply are pushed onto the apply
-					// history, for "go to previous settings" to return to.
-					ApplyValuesHistory.AddToHistory(PreviousData);
-					PreviousData.CopyFrom(ActualData);
+					// history, for "go to previous settings" to return to. PreviousData keeps the
+					// last good values until all writes succeed.
+					ScreenValues applyHistoryItem = new ScreenValues();
+					applyHistoryItem.CopyFrom(PreviousData);
+					ApplyValuesHistory.AddToHistory(applyHistoryItem);
 
 					if (AppliedData.SensorName != ActualData.SensorName)
 					{
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetDeviceName(ActualData.SensorName);
-							AppliedData.SensorName = ActualData.SensorName;
-							ConnectionsHistoryHelper<ConnectionHistoryWrapper> history = new ConnectionsHistoryHelper<ConnectionHistoryWrapper>(_confingHelper.GetApplicationTempDir());
-							var historyItem = history.GetItemByIdentifier(new ConnectionHistoryWrapper() { SensorIdentifier = (int)_sensorIdentifier });
-							if (historyItem != null)
+							if (result.Result)
 							{
-								historyItem.SensorName = ActualData.SensorName;
-								history.UpdateHistoryItem(historyItem);
+								AppliedData.SensorName = ActualData.SensorName;
+								ConnectionsHistoryHelper<ConnectionHistoryWrapper> history = new ConnectionsHistoryHelper<ConnectionHistoryWrapper>(_confingHelper.GetApplicationTempDir());
+								var historyItem = history.GetItemByIdentifier(new ConnectionHistoryWrapper() { SensorIdentifier = (int)_sensorIdentifier });
+								if (historyItem != null)
+								{
+									historyItem.SensorName = ActualData.SensorName;
+									history.UpdateHistoryItem(historyItem);
+								}
 							}
 						}
 					}
@@ -3464,7 +3473,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetDataPacketType(ActualData.PacketType);
-							AppliedData.PacketType = ActualData.PacketType;
+							if (result.Result)
+							{
+								AppliedData.PacketType = ActualData.PacketType;
+							}
 						}
 					}
 
@@ -3473,7 +3485,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetSkipScan(Convert.ToInt32(ActualData.SkipScan));
-							AppliedData.SkipScan = ActualData.SkipScan;
+							if (result.Result)
+							{
+								AppliedData.SkipScan = ActualData.SkipScan;
+							}
 						}
 					}
 
@@ -3482,7 +3497,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetAngleRange(ActualData.AngleRange);
-							AppliedData.AngleRange = new WAngleRange(ActualData.AngleRange);
+							if (result.Result)
+							{
+								AppliedData.AngleRange = new WAngleRange(ActualData.AngleRange);
+							}
 						}
 					}
 
@@ -3491,7 +3509,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetScanningDirection(ActualData.DataOutputDirection);
-							AppliedData.DataOutputDirection = ActualData.DataOutputDirection;
+							if (result.Result)
+							{
+								AppliedData.DataOutputDirection = ActualData.DataOutputDirection;
+							}
 						}
 					}
 
@@ -3500,7 +3521,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetAngularResolution((AngularResolution)ActualData.ResolutionAndFrequency);
-							AppliedData.ResolutionAndFrequency = ActualData.ResolutionAndFrequency;
+							if (result.Result)
+							{
+								AppliedData.ResolutionAndFrequency = ActualData.ResolutionAndFrequency;
+							}
 
 							// A resolution change forces skip-scan back to 0, both on screen and
 							// in both data copies.
@@ -3546,9 +3570,12 @@ namespace NavigationDeviceConfiguration.ViewModels
 							}
 
 							result = _sensorWrapper.SetFilterType(filter);
-							AppliedData.DataFilterType = ActualData.DataFilterType;
-							AppliedData.NumS = ActualData.NumS;
-							AppliedData.NumH = ActualData.NumH;
+							if (result.Result)
+							{
+								AppliedData.DataFilterType = ActualData.DataFilterType;
+								AppliedData.NumS = ActualData.NumS;
+								AppliedData.NumH = ActualData.NumH;
+							}
 						}
 					}
 
@@ -3557,7 +3584,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetContaminationThreshold(ActualData.ContaminationThreshold);
-							AppliedData.ContaminationThreshold = new WContaminationThreshold(ActualData.ContaminationThreshold);
+							if (result.Result)
+							{
+								AppliedData.ContaminationThreshold = new WContaminationThreshold(ActualData.ContaminationThreshold);
+							}
 						}
 					}
 
@@ -3566,7 +3596,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetSensorLeds(ActualData.Leds);
-							AppliedData.Leds = new WSensorLeds(ActualData.Leds);
+							if (result.Result)
+							{
+								AppliedData.Leds = new WSensorLeds(ActualData.Leds);
+							}
 						}
 					}
 
@@ -3575,7 +3608,10 @@ namespace NavigationDeviceConfiguration.ViewModels
 						if (result.Result)
 						{
 							result = _sensorWrapper.SetRawDataExchangeMode(ActualData.Protocol);
-							AppliedData.Protocol = ActualData.Protocol;
+							if (result.Result)
+							{
+								AppliedData.Protocol = ActualData.Protocol;
+							}
 
 							if (AppliedData.Protocol == Protocol.UDP)
 							{
@@ -3592,6 +3628,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 					if (result.Result)
 					{
 						AppliedData.CopyFrom(ActualData);
+						PreviousData.CopyFrom(ActualData);
 						checkConfigChangedData();
 						LoadingSpinnerViewModel.CloseSpinnerView();
 						MessageWindowViewModel.MsgShow(LanguageSupport.Properties.Resources.POPUP_VALUES_APPLIED, MessagePopupButtonTypes.OK, MessagePopupTypes.INFORMATION);
@@ -3600,9 +3637,8 @@ namespace NavigationDeviceConfiguration.ViewModels
 					}
 					else
 					{
-						// On failure the screen goes back to PreviousData. That value has already
-						// been overwritten with ActualData above, so it holds the attempted
-						// values.
+						// On failure the screen goes back to PreviousData, which keeps the last good
+						// values until all writes succeed.
 						LoadPreviousSettingData();
 						checkConfigChangedData();
 						LoadingSpinnerViewModel.CloseSpinnerView();
@@ -3618,6 +3654,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 					MessageWindowViewModel.Result = MessageWindowViewModel.MsgShow(w.TranslateCode, w.Message ?? "", MessagePopupButtonTypes.OK, MessagePopupTypes.WARNING);
 					//Start Lls data stream
 					_sensorWrapper.SendMdi();
+					_eventAggregator.GetEvent<RealtimeStatusChangeEvent>().Publish(GallaVik.Enum.TaskStatusEnum.PLAYING);
 				}
 			});
 		}
@@ -3702,6 +3739,7 @@ namespace NavigationDeviceConfiguration.ViewModels
 					}
 					else
 					{
+						LoadingSpinnerViewModel.CloseSpinnerView();
 						var connectionInfo = new ConnectionInformation();
 						connectionInfo.ProductType = _currentProjectModel;
 						connectionInfo.Status = ConnectionStatus.DISCONNECTED;
