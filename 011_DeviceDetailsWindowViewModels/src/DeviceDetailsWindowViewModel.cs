@@ -345,11 +345,11 @@ namespace DeviceDetailsWindow.ViewModels
                 // still leaves its path set while ApplyLogoIsEnabled keeps its previous value.
                 ImagePath = openFileDialog.FileName;
                 // Load the image from the selected file
-                System.Drawing.Image image = System.Drawing.Image.FromFile(openFileDialog.FileName);
+                using System.Drawing.Image image = System.Drawing.Image.FromFile(openFileDialog.FileName);
 
 
                 // Convert the image to Bitmap
-                Bitmap bitmap = ImageUtilities.ResizeAndConvertToRGB565(image);
+                using Bitmap bitmap = ImageUtilities.ResizeAndConvertToRGB565(image);
 
                 // Call a method to set the image
                 SetPreviewImage(bitmap);
