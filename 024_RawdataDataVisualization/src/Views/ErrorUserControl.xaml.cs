@@ -39,8 +39,7 @@ namespace RawdataDataVisualization.Views
         public void HideErrorMessage()
         {
             Storyboard fadeOutStoryboard = (Storyboard)this.FindResource("FadeOutStoryboard");
-            // This subscribes again on every call to the shared resource, so repeated hides run
-            // the removal handler more than once.
+            fadeOutStoryboard.Completed -= FadeOutStoryboard_Completed;
             fadeOutStoryboard.Completed += FadeOutStoryboard_Completed;
             fadeOutStoryboard.Begin(this);
         }
