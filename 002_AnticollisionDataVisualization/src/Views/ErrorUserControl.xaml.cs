@@ -52,6 +52,7 @@ namespace AnticollisionDataVisualization.Views
             // Begin the fading-out storyboard animation
             var fadeOut = (Storyboard)FindResource("FadeOutStoryboard");
             // Subscribes before Begin, so removal runs once the half-second fade has finished.
+            fadeOut.Completed -= FadeOutStoryboard_Completed;
             fadeOut.Completed += FadeOutStoryboard_Completed;
             fadeOut.Begin(this);
         }
