@@ -110,8 +110,8 @@ namespace RawdataDataVisualization.ViewModels
         SubscriptionToken _orientationChangeEventToken;
         SubscriptionToken _mirrorEventToken;
         SubscriptionToken _graphTypeChangeEventToken;
-        SubscriptionToken _settingsEventToken; //CMAA-2192, For unit change fixes
-        SubscriptionToken _fitToScreenEventToken; //CMAA-2285
+        SubscriptionToken _settingsEventToken; // For unit change fixes
+        SubscriptionToken _fitToScreenEventToken;
         SubscriptionToken _resetViewEventToken;
         SubscriptionToken _unitChangeToken;
         SubscriptionToken _gridVisibilityEventToken;
@@ -569,7 +569,7 @@ namespace RawdataDataVisualization.ViewModels
                 });
             });
 
-            //for full screen mode _CMAA-2044
+            // for full screen mode
             _eventAggregator.GetEvent<FullScreenEvent>().Subscribe((isFullScreen) =>
             {
                 if (isFullScreen)
@@ -636,7 +636,7 @@ namespace RawdataDataVisualization.ViewModels
         {
             // Unsubscribes first, because this runs each time the view becomes visible. Without
             // it, every handler would fire once per earlier subscription.
-            UnsubscribeCommonEvents(); //CMAA-2192
+            UnsubscribeCommonEvents();
 
             _factorySettingStopMdiEventToken = _eventAggregator.GetEvent<FactorySettingStopMdiEvent>().Subscribe(ManageStopMDI);
             _factorySettingStartMdiEventToken = _eventAggregator.GetEvent<FactorySettingStartMdiEvent>().Subscribe(ManagePlayMDI);
@@ -826,7 +826,7 @@ namespace RawdataDataVisualization.ViewModels
             });
             _menuActionsEventToken = _eventAggregator.GetEvent<MenuActionsEvent>().Subscribe(item =>
              {
-                 //CMAA-472 Realtime measurement action
+                 // Realtime measurement action
                  if (item.Action == MenuActionsEnum.OPEN_REALTIME_MEASUREMENT)
                  {
                      RealtimeMeasurement();
@@ -854,7 +854,7 @@ namespace RawdataDataVisualization.ViewModels
                 {
                     UpdatePausedGraphs();
                 }
-                else if (CurrentMDIStatus == MDIStatusEnum.PAUSE) //CMAA-2192
+                else if (CurrentMDIStatus == MDIStatusEnum.PAUSE)
                 {
                     UpdatePausedGraphs();
                 }
@@ -869,7 +869,7 @@ namespace RawdataDataVisualization.ViewModels
                 {
                     UpdatePausedGraphs();
                 }
-                else if (CurrentMDIStatus == MDIStatusEnum.PAUSE) //CMAA-2192
+                else if (CurrentMDIStatus == MDIStatusEnum.PAUSE)
                 {
                     UpdatePausedGraphs();
                 }
@@ -880,7 +880,7 @@ namespace RawdataDataVisualization.ViewModels
                 ChangeGraphType(graphType);
             });
 
-            // //CMAA-2192, For unit change fixes - With new current graph- update already existing data points 
+            // For unit change fixes - With new current graph- update already existing data points
             _settingsEventToken = _eventAggregator.GetEvent<SettingsEvent>().Subscribe((settings) =>
             {
                 if (DataPointsFilterVisibility == Visibility.Visible)
@@ -888,7 +888,7 @@ namespace RawdataDataVisualization.ViewModels
                     UpdateAmplitudeEnable();
                 }
                 // Redraws from the stored frame so settings take effect on a paused view as well.
-                UpdatePausedGraphs(); //CMAA-896
+                UpdatePausedGraphs();
             });
 
             _fitToScreenEventToken = _eventAggregator.GetEvent<FitToScreenEvent>().Subscribe(() =>
@@ -897,7 +897,7 @@ namespace RawdataDataVisualization.ViewModels
             });
             _resetViewEventToken = _eventAggregator.GetEvent<ResetViewEvent>().Subscribe(() =>
             {
-                //Reset MDI(linePlotShadedPlane), mirror, orientation CMAA-2062
+                // Reset MDI(linePlotShadedPlane), mirror, orientation
 
                 _eventAggregator.GetEvent<GraphTypeChangeEvent>().Publish(GraphTypeEnum.LINE_PLOT_SHADED);
 
@@ -912,7 +912,7 @@ namespace RawdataDataVisualization.ViewModels
 
                 ResetZoom();
 
-                InitDataPointsFilterUI(); //CMAA-2062
+                InitDataPointsFilterUI();
             });
             _unitChangeToken = _eventAggregator.GetEvent<UnitChange>().Subscribe(unit =>
             {
@@ -937,10 +937,10 @@ namespace RawdataDataVisualization.ViewModels
                     {
                         if (_mousePlotInfo != null && _mousePlotInfo.XValue != null && _mousePlotInfo.YValue != null)
                         {
-                            SetMousePlotInfoXYString(_mousePlotInfo.XValue.Value, _mousePlotInfo.YValue.Value, _mousePlotInfo.Distance); //CMAA-877
+                            SetMousePlotInfoXYString(_mousePlotInfo.XValue.Value, _mousePlotInfo.YValue.Value, _mousePlotInfo.Distance);
                         }
-                        UpdatePausedGraphs();//CMAA-792
-                        FitToScreen(); //CMAA-896  
+                        UpdatePausedGraphs();
+                        FitToScreen();
                     }
                     else
                     {
@@ -1872,7 +1872,7 @@ namespace RawdataDataVisualization.ViewModels
         {
             double zoomFactor = Math.Abs(AXIS_DEFAULT / rangeValue);
 
-            //Check to limit in CMAA-1421
+            // Check to limit
             if (zoomFactor > 100)
             {
                 zoomFactor = 100;
@@ -1889,7 +1889,7 @@ namespace RawdataDataVisualization.ViewModels
 
         private void ZoomIn()
         {
-            //Limit to 100% CMAA-1421
+            // Limit to 100%
             if (ZoomFactor < 100)
             {
                 // Zoom moves in whole steps of ZOOM_SEED between 1 and 100.
@@ -1917,7 +1917,7 @@ namespace RawdataDataVisualization.ViewModels
 
         private void ZoomOut()
         {
-            //Limit to 1 CMAA-1421
+            // Limit to 1
             if (ZoomFactor > ZOOM_SEED)
             {
                 ZoomFactor -= ZOOM_SEED;
@@ -2486,7 +2486,7 @@ namespace RawdataDataVisualization.ViewModels
             {
                 if (distance < DistanceFromFilterValue || distance > DistanceToFilterValue)
                 {
-                    //Output in CMAA-792 or nothing visible 
+                    // Output, or nothing is visible
                     if (!IsErrorRange(DistanceFromFilterValue, DistanceToFilterValue))
                         return false;
                 }
@@ -2764,7 +2764,7 @@ namespace RawdataDataVisualization.ViewModels
                                             if (_isFilterDataPointsActivated == false || //no check activated or all corresponding to filterd values
                                                     (_isFilterDataPointsActivated == true && isPlotValidForFilter(_measurementUnit == MeasurmentUnit.INCHES ? beforeRotationPlot.Distance / 25.4 : beforeRotationPlot.Distance, beforeRotationPlot.Index, beforeRotationPlot.Intensity)))
                                             {
-                                                //CMAA-792 _CMAA-877 : Added new holes for hidden data
+                                                // Added new holes for hidden data
                                                 if (_isFilterDataPointsActivated == true)
                                                 {
                                                     // The loop counter steps by 1, so a difference above
@@ -3418,7 +3418,6 @@ namespace RawdataDataVisualization.ViewModels
                                     });
                                 }
 
-                                //CMAA-902
                                 RealTimeGrid.ScrollIntoView(RealTimeGrid.Items[0]);
                             }
 
@@ -3775,7 +3774,7 @@ namespace RawdataDataVisualization.ViewModels
 
         #endregion
 
-        //for full screen mode _CMAA-2044
+        // for full screen mode
         private void ExitFullScreen()
         {
             ExitFullScreenVisibility = Visibility.Collapsed;
@@ -3941,7 +3940,6 @@ namespace RawdataDataVisualization.ViewModels
             }
         }
 
-        //CMAA-1213 Scenario 5
         public void UpdateUIReconnecting(bool isReconnecting)
         {
             // Setting IsReconnecting also stops or restarts the LED polling through the property
