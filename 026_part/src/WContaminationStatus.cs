@@ -23,13 +23,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bhc(_contStatus);
+            uint t = Module1.GetDataLeft(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bhd(_contStatus, (uint)value);
+            Module1.SetDataLeft(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }
@@ -38,13 +38,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bhe(_contStatus);
+            uint t = Module1.GetDataMiddle(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bhf(_contStatus, (uint)value);
+            Module1.SetDataMiddle(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }
@@ -53,13 +53,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bhg(_contStatus);
+            uint t = Module1.GetDataRight(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bhh(_contStatus, (uint)value);
+            Module1.SetDataRight(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }
@@ -68,13 +68,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bhi(_contStatus);
+            uint t = Module1.GetZ1(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bhj(_contStatus, (uint)value);
+            Module1.SetZ1(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }
@@ -83,13 +83,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bhk(_contStatus);
+            uint t = Module1.GetZ2(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bhl(_contStatus, (uint)value);
+            Module1.SetZ2(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }
@@ -98,13 +98,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bhm(_contStatus);
+            uint t = Module1.GetZ3(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bhn(_contStatus, (uint)value);
+            Module1.SetZ3(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }
@@ -113,13 +113,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bho(_contStatus);
+            uint t = Module1.GetZ4(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bhp(_contStatus, (uint)value);
+            Module1.SetZ4(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }
@@ -128,13 +128,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bhq(_contStatus);
+            uint t = Module1.GetZ5(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bhr(_contStatus, (uint)value);
+            Module1.SetZ5(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }
@@ -143,13 +143,13 @@ public partial class WContaminationStatus : IDisposable
     {
         get
         {
-            uint t = Module1.bhs(_contStatus);
+            uint t = Module1.GetZ6(_contStatus);
             GC.KeepAlive(this);
             return (int)t;
         }
         set
         {
-            Module1.bht(_contStatus, (uint)value);
+            Module1.SetZ6(_contStatus, (uint)value);
             GC.KeepAlive(this);
         }
     }

@@ -24,13 +24,13 @@ public partial class WSoftwareVersion : IDisposable
 		{
 			// The native field is unsigned; values above int.MaxValue come back negative through
 			// the int cast, and setters cast back, so the bits round-trip unchanged.
-			uint result = Module1.alu(_softVer);
+			uint result = Module1.GetVersion(_softVer);
 			GC.KeepAlive(this);
 			return (int)result;
 		}
 		set
 		{
-			Module1.alv(_softVer, (uint)value);
+			Module1.SetVersion(_softVer, (uint)value);
 			GC.KeepAlive(this);
 		}
 	}
@@ -39,13 +39,13 @@ public partial class WSoftwareVersion : IDisposable
 	{
 		get
 		{
-			uint result = Module1.alw(_softVer);
+			uint result = Module1.GetRevision(_softVer);
 			GC.KeepAlive(this);
 			return (int)result;
 		}
 		set
 		{
-			Module1.alx(_softVer, (uint)value);
+			Module1.SetRevision(_softVer, (uint)value);
 			GC.KeepAlive(this);
 		}
 	}
@@ -54,13 +54,13 @@ public partial class WSoftwareVersion : IDisposable
 	{
 		get
 		{
-			uint result = Module1.aly(_softVer);
+			uint result = Module1.GetPrototype(_softVer);
 			GC.KeepAlive(this);
 			return (int)result;
 		}
 		set
 		{
-			Module1.alz(_softVer, (uint)value);
+			Module1.SetPrototype(_softVer, (uint)value);
 			GC.KeepAlive(this);
 		}
 	}
@@ -69,13 +69,13 @@ public partial class WSoftwareVersion : IDisposable
 	{
 		get
 		{
-			uint result = Module1.ama(_softVer);
+			uint result = Module1.GetCanNumber(_softVer);
 			GC.KeepAlive(this);
 			return result;
 		}
 		set
 		{
-			Module1.amb(_softVer, value);
+			Module1.SetCanNumber(_softVer, value);
 			GC.KeepAlive(this);
 		}
 	}
@@ -84,13 +84,13 @@ public partial class WSoftwareVersion : IDisposable
 	{
 		get
 		{
-			uint result = Module1.amc(_softVer);
+			uint result = Module1.GetHardwareVersion(_softVer);
 			GC.KeepAlive(this);
 			return result;
 		}
 		set
 		{
-			Module1.amd(_softVer, value);
+			Module1.SetHardwareVersion(_softVer, value);
 			GC.KeepAlive(this);
 		}
 	}
@@ -99,13 +99,13 @@ public partial class WSoftwareVersion : IDisposable
 	{
 		get
 		{
-			uint result = Module1.ame(_softVer);
+			uint result = Module1.GetPartNumber(_softVer);
 			GC.KeepAlive(this);
 			return (int)result;
 		}
 		set
 		{
-			Module1.amf(_softVer, (uint)value);
+			Module1.SetPartNumber(_softVer, (uint)value);
 			GC.KeepAlive(this);
 		}
 	}
@@ -116,7 +116,7 @@ public partial class WSoftwareVersion : IDisposable
 		{
 			// Codes 0, 47, 48 and 49 map to named members; any other code reads as the member it
 			// names, or as Unknown when no member has it.
-			uint num = Module1.amg(_softVer);
+			uint num = Module1.GetProductTypeIdentification(_softVer);
 			switch (num)
 			{
 			case 0u:
@@ -141,7 +141,7 @@ public partial class WSoftwareVersion : IDisposable
 		{
 			// For an int-backed enum GetHashCode yields the underlying value, so Navigation stores
 			// 49.
-			Module1.amh(_softVer, (uint)value.GetHashCode());
+			Module1.SetProductTypeIdentification(_softVer, (uint)value.GetHashCode());
 			GC.KeepAlive(this);
 		}
 	}
@@ -156,27 +156,27 @@ public partial class WSoftwareVersion : IDisposable
 		{
 			return (object)pComp1 == (object)pComp2;
 		}
-		if (Module1.alu(pComp1._softVer) == Module1.alu(pComp2._softVer))
+		if (Module1.GetVersion(pComp1._softVer) == Module1.GetVersion(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
 			GC.KeepAlive(pComp2);
-			if (Module1.alw(pComp1._softVer) == Module1.alw(pComp2._softVer))
+			if (Module1.GetRevision(pComp1._softVer) == Module1.GetRevision(pComp2._softVer))
 			{
 				GC.KeepAlive(pComp1);
 				GC.KeepAlive(pComp2);
-				if (Module1.aly(pComp1._softVer) == Module1.aly(pComp2._softVer))
+				if (Module1.GetPrototype(pComp1._softVer) == Module1.GetPrototype(pComp2._softVer))
 				{
 					GC.KeepAlive(pComp1);
 					GC.KeepAlive(pComp2);
-					if (Module1.amc(pComp1._softVer) == Module1.amc(pComp2._softVer))
+					if (Module1.GetHardwareVersion(pComp1._softVer) == Module1.GetHardwareVersion(pComp2._softVer))
 					{
 						GC.KeepAlive(pComp1);
 						GC.KeepAlive(pComp2);
-						if (Module1.ama(pComp1._softVer) == Module1.ama(pComp2._softVer))
+						if (Module1.GetCanNumber(pComp1._softVer) == Module1.GetCanNumber(pComp2._softVer))
 						{
 							GC.KeepAlive(pComp1);
 							GC.KeepAlive(pComp2);
-							if (Module1.ame(pComp1._softVer) == Module1.ame(pComp2._softVer) && pComp1.ProductTypeIdentification == pComp2.ProductTypeIdentification)
+							if (Module1.GetPartNumber(pComp1._softVer) == Module1.GetPartNumber(pComp2._softVer) && pComp1.ProductTypeIdentification == pComp2.ProductTypeIdentification)
 							{
 								return true;
 							}
@@ -202,7 +202,7 @@ public partial class WSoftwareVersion : IDisposable
 		{
 			return (object)pComp1 != (object)pComp2;
 		}
-		if (Module1.alu(pComp1._softVer) != Module1.alu(pComp2._softVer))
+		if (Module1.GetVersion(pComp1._softVer) != Module1.GetVersion(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
 			GC.KeepAlive(pComp2);
@@ -210,7 +210,7 @@ public partial class WSoftwareVersion : IDisposable
 		}
 		GC.KeepAlive(pComp1);
 		GC.KeepAlive(pComp2);
-		if (Module1.alw(pComp1._softVer) != Module1.alw(pComp2._softVer))
+		if (Module1.GetRevision(pComp1._softVer) != Module1.GetRevision(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
 			GC.KeepAlive(pComp2);
@@ -218,7 +218,7 @@ public partial class WSoftwareVersion : IDisposable
 		}
 		GC.KeepAlive(pComp1);
 		GC.KeepAlive(pComp2);
-		if (Module1.aly(pComp1._softVer) != Module1.aly(pComp2._softVer))
+		if (Module1.GetPrototype(pComp1._softVer) != Module1.GetPrototype(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
 			GC.KeepAlive(pComp2);
@@ -226,7 +226,7 @@ public partial class WSoftwareVersion : IDisposable
 		}
 		GC.KeepAlive(pComp1);
 		GC.KeepAlive(pComp2);
-		if (Module1.amc(pComp1._softVer) != Module1.amc(pComp2._softVer))
+		if (Module1.GetHardwareVersion(pComp1._softVer) != Module1.GetHardwareVersion(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
 			GC.KeepAlive(pComp2);
@@ -234,7 +234,7 @@ public partial class WSoftwareVersion : IDisposable
 		}
 		GC.KeepAlive(pComp1);
 		GC.KeepAlive(pComp2);
-		if (Module1.ama(pComp1._softVer) != Module1.ama(pComp2._softVer))
+		if (Module1.GetCanNumber(pComp1._softVer) != Module1.GetCanNumber(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
 			GC.KeepAlive(pComp2);
@@ -242,7 +242,7 @@ public partial class WSoftwareVersion : IDisposable
 		}
 		GC.KeepAlive(pComp1);
 		GC.KeepAlive(pComp2);
-		if (Module1.ame(pComp1._softVer) != Module1.ame(pComp2._softVer))
+		if (Module1.GetPartNumber(pComp1._softVer) != Module1.GetPartNumber(pComp2._softVer))
 		{
 			GC.KeepAlive(pComp1);
 			GC.KeepAlive(pComp2);

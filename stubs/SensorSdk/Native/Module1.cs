@@ -32,78 +32,78 @@ public static unsafe class Module1
     }
 
     /// <summary>Native sensor destructor: lets go of the link.</summary>
-    public static void bfy(BaseSensor* sensor)
+    public static void Destructor_0(BaseSensor* sensor)
     {
         sensor->Communication = null;
     }
 
     /// <summary>Gives the native sensor the link it talks through.</summary>
-    public static void bfz(BaseSensor* sensor, BaseCommunication* communication)
+    public static void SetCommunication(BaseSensor* sensor, BaseCommunication* communication)
     {
         sensor->Communication = communication;
     }
 
-    public static uint alu(SoftwareVersion* version) => version->Version;
+    public static uint GetVersion(SoftwareVersion* version) => version->Version;
 
-    public static void alv(SoftwareVersion* version, uint value) => version->Version = value;
+    public static void SetVersion(SoftwareVersion* version, uint value) => version->Version = value;
 
-    public static uint alw(SoftwareVersion* version) => version->Revision;
+    public static uint GetRevision(SoftwareVersion* version) => version->Revision;
 
-    public static void alx(SoftwareVersion* version, uint value) => version->Revision = value;
+    public static void SetRevision(SoftwareVersion* version, uint value) => version->Revision = value;
 
-    public static uint aly(SoftwareVersion* version) => version->Prototype;
+    public static uint GetPrototype(SoftwareVersion* version) => version->Prototype;
 
-    public static void alz(SoftwareVersion* version, uint value) => version->Prototype = value;
+    public static void SetPrototype(SoftwareVersion* version, uint value) => version->Prototype = value;
 
-    public static uint ama(SoftwareVersion* version) => version->CanNumber;
+    public static uint GetCanNumber(SoftwareVersion* version) => version->CanNumber;
 
-    public static void amb(SoftwareVersion* version, uint value) => version->CanNumber = value;
+    public static void SetCanNumber(SoftwareVersion* version, uint value) => version->CanNumber = value;
 
-    public static uint amc(SoftwareVersion* version) => version->HardwareVersion;
+    public static uint GetHardwareVersion(SoftwareVersion* version) => version->HardwareVersion;
 
-    public static void amd(SoftwareVersion* version, uint value) => version->HardwareVersion = value;
+    public static void SetHardwareVersion(SoftwareVersion* version, uint value) => version->HardwareVersion = value;
 
-    public static uint ame(SoftwareVersion* version) => version->PartNumber;
+    public static uint GetPartNumber(SoftwareVersion* version) => version->PartNumber;
 
-    public static void amf(SoftwareVersion* version, uint value) => version->PartNumber = value;
+    public static void SetPartNumber(SoftwareVersion* version, uint value) => version->PartNumber = value;
 
-    public static uint amg(SoftwareVersion* version) => version->ProductTypeIdentification;
+    public static uint GetProductTypeIdentification(SoftwareVersion* version) => version->ProductTypeIdentification;
 
-    public static void amh(SoftwareVersion* version, uint value) => version->ProductTypeIdentification = value;
+    public static void SetProductTypeIdentification(SoftwareVersion* version, uint value) => version->ProductTypeIdentification = value;
 
-    public static uint bhc(ContaminationStatus* status) => status->DataLeft;
+    public static uint GetDataLeft(ContaminationStatus* status) => status->DataLeft;
 
-    public static void bhd(ContaminationStatus* status, uint value) => status->DataLeft = value;
+    public static void SetDataLeft(ContaminationStatus* status, uint value) => status->DataLeft = value;
 
-    public static uint bhe(ContaminationStatus* status) => status->DataMiddle;
+    public static uint GetDataMiddle(ContaminationStatus* status) => status->DataMiddle;
 
-    public static void bhf(ContaminationStatus* status, uint value) => status->DataMiddle = value;
+    public static void SetDataMiddle(ContaminationStatus* status, uint value) => status->DataMiddle = value;
 
-    public static uint bhg(ContaminationStatus* status) => status->DataRight;
+    public static uint GetDataRight(ContaminationStatus* status) => status->DataRight;
 
-    public static void bhh(ContaminationStatus* status, uint value) => status->DataRight = value;
+    public static void SetDataRight(ContaminationStatus* status, uint value) => status->DataRight = value;
 
-    public static uint bhi(ContaminationStatus* status) => status->Z1;
+    public static uint GetZ1(ContaminationStatus* status) => status->Z1;
 
-    public static void bhj(ContaminationStatus* status, uint value) => status->Z1 = value;
+    public static void SetZ1(ContaminationStatus* status, uint value) => status->Z1 = value;
 
-    public static uint bhk(ContaminationStatus* status) => status->Z2;
+    public static uint GetZ2(ContaminationStatus* status) => status->Z2;
 
-    public static void bhl(ContaminationStatus* status, uint value) => status->Z2 = value;
+    public static void SetZ2(ContaminationStatus* status, uint value) => status->Z2 = value;
 
-    public static uint bhm(ContaminationStatus* status) => status->Z3;
+    public static uint GetZ3(ContaminationStatus* status) => status->Z3;
 
-    public static void bhn(ContaminationStatus* status, uint value) => status->Z3 = value;
+    public static void SetZ3(ContaminationStatus* status, uint value) => status->Z3 = value;
 
-    public static uint bho(ContaminationStatus* status) => status->Z4;
+    public static uint GetZ4(ContaminationStatus* status) => status->Z4;
 
-    public static void bhp(ContaminationStatus* status, uint value) => status->Z4 = value;
+    public static void SetZ4(ContaminationStatus* status, uint value) => status->Z4 = value;
 
-    public static uint bhq(ContaminationStatus* status) => status->Z5;
+    public static uint GetZ5(ContaminationStatus* status) => status->Z5;
 
-    public static void bhr(ContaminationStatus* status, uint value) => status->Z5 = value;
+    public static void SetZ5(ContaminationStatus* status, uint value) => status->Z5 = value;
 
-    public static uint bhs(ContaminationStatus* status) => status->Z6;
+    public static uint GetZ6(ContaminationStatus* status) => status->Z6;
 
-    public static void bht(ContaminationStatus* status, uint value) => status->Z6 = value;
+    public static void SetZ6(ContaminationStatus* status, uint value) => status->Z6 = value;
 }

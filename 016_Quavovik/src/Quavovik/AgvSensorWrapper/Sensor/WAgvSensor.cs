@@ -13,7 +13,7 @@ namespace Com.AgvSensorWrapper.Sensor {
 			BaseSensor* sensor = (BaseSensor*)_sensor;
 			if (sensor != null)
 			{
-				Module1.bfy(sensor);
+				Module1.Destructor_0(sensor);
 				Module1.delete(sensor, 1688);
 				_sensor = default;
 			}
@@ -23,7 +23,7 @@ namespace Com.AgvSensorWrapper.Sensor {
 		public override unsafe WUtils.WCommunicationStatus Initialize()
 		{
 			((TaltaNia.TaltaNiaSensor)(this._wRawData)).Communication = base.Communication;
-			Module1.bfz((BaseSensor*)_sensor, (BaseCommunication*)base.Communication.__n8f2a9749a834322b4fcb0db0);
+			Module1.SetCommunication((BaseSensor*)_sensor, (BaseCommunication*)base.Communication.__n8f2a9749a834322b4fcb0db0);
 			
 			WUtils.WCommunicationStatus ret = this._wRawData.Initialize();
 			GC.KeepAlive(this);

@@ -35,21 +35,21 @@ namespace Quavovik.AgvSensorWrapper.Structs {
 				return true;
 			if (ReferenceEquals(pComp1, null) || ReferenceEquals(pComp2, null))
 				return false;
-			bool first = Module1.bfw(pComp1._AgvSensorLeds);
+			bool first = Module1.GetContaminationLed(pComp1._AgvSensorLeds);
 			GC.KeepAlive(pComp1);
-			bool second = Module1.bfw(pComp2._AgvSensorLeds);
+			bool second = Module1.GetContaminationLed(pComp2._AgvSensorLeds);
 			GC.KeepAlive(pComp2);
 			if (first != second)
 				return false;
-			first = Module1.bhm((SensorLeds*)(pComp1._AgvSensorLeds));
+			first = Module1.GetStatusLed((SensorLeds*)(pComp1._AgvSensorLeds));
 			GC.KeepAlive(pComp1);
-			second = Module1.bhm((SensorLeds*)(pComp2._AgvSensorLeds));
+			second = Module1.GetStatusLed((SensorLeds*)(pComp2._AgvSensorLeds));
 			GC.KeepAlive(pComp2);
 			if (first != second)
 				return false;
-			first = Module1.bho((SensorLeds*)(pComp1._AgvSensorLeds));
+			first = Module1.GetLogoLed((SensorLeds*)(pComp1._AgvSensorLeds));
 			GC.KeepAlive(pComp1);
-			second = Module1.bho((SensorLeds*)(pComp2._AgvSensorLeds));
+			second = Module1.GetLogoLed((SensorLeds*)(pComp2._AgvSensorLeds));
 			GC.KeepAlive(pComp2);
 			return first == second;
 		}
@@ -59,14 +59,14 @@ namespace Quavovik.AgvSensorWrapper.Structs {
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool ret = Module1.bfw(_AgvSensorLeds);
+				bool ret = Module1.GetContaminationLed(_AgvSensorLeds);
 				GC.KeepAlive(this);
 				return ret;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				Module1.bfx(_AgvSensorLeds, value);
+				Module1.SetContaminationLed(_AgvSensorLeds, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -76,14 +76,14 @@ namespace Quavovik.AgvSensorWrapper.Structs {
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool ret = Module1.bhm((SensorLeds*)(_AgvSensorLeds));
+				bool ret = Module1.GetStatusLed((SensorLeds*)(_AgvSensorLeds));
 				GC.KeepAlive(this);
 				return ret;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				Module1.bhn((SensorLeds*)(_AgvSensorLeds), value);
+				Module1.SetStatusLed((SensorLeds*)(_AgvSensorLeds), value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -93,14 +93,14 @@ namespace Quavovik.AgvSensorWrapper.Structs {
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				bool ret = Module1.bho((SensorLeds*)(_AgvSensorLeds));
+				bool ret = Module1.GetLogoLed((SensorLeds*)(_AgvSensorLeds));
 				GC.KeepAlive(this);
 				return ret;
 			}
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				Module1.bhp((SensorLeds*)(_AgvSensorLeds), value);
+				Module1.SetLogoLed((SensorLeds*)(_AgvSensorLeds), value);
 				GC.KeepAlive(this);
 			}
 		}
