@@ -1118,7 +1118,7 @@ namespace AnticollisionDeviceConfiguration.ViewModels
                 {
                     if (!child.SensorPoints.All(point => point == 0))
                     {
-                        _ = child.SensorPoints = child.SensorPoints.Select(x => 0).ToList();
+                        child.SensorPoints = child.SensorPoints.Select(x => 0).ToList();
                         wasUpdated = true;
                     }
                 }
