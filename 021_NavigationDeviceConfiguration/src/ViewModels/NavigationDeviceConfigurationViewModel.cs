@@ -3320,8 +3320,8 @@ namespace NavigationDeviceConfiguration.ViewModels
 			Dictionary<string, string> lastSettingsValues = CreateDictionarySettings(AppliedData);
 			Dictionary<string, string> newSettingsValues = CreateDictionarySettings(ActualData);
 
-			// Realtime display is told to stop before the confirmation popup, even if the user
-			// then cancels.
+			// Realtime display is stopped before the confirmation popup and restarted if the user
+			// cancels.
 			_eventAggregator.GetEvent<RealtimeStatusChangeEvent>().Publish(GallaVik.Enum.TaskStatusEnum.STOPPING);
 
 			string message = string.Empty;

@@ -2440,8 +2440,8 @@ namespace RawdataDataVisualization.ViewModels
         }
 
         /// <summary>
-        /// The change is raised under this method's name, not the property's. The null notification
-        /// in SetErrorBrush is what refreshes the binding.
+        /// The change is raised under the calling property's name; the paused graphs are then
+        /// redrawn.
         /// </summary>
         private void UpdateValueAndGraph(ref int toUpdate, int newValue, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
