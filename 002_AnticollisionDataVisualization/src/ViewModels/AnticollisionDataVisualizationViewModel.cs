@@ -515,15 +515,15 @@ namespace AnticollisionDataVisualization.ViewModels
             LoadingData = true;
 
             this.DeviceName = toSetup.SensorName;
-            // Converts hundredths to degrees with one decimal: 13760 gives "137.6". ToString uses
-            // the current culture, so the decimal separator follows the system settings.
-            this.FirstScanRangeValue = Math.Round(toSetup.AngleRange.Start / 100.0, 1).ToString();
-            this.LastScanRangeValue = Math.Round(toSetup.AngleRange.Stop / 100.0, 1).ToString();
             // The start may go no higher than the stop minus 1 degree, and the stop no lower than
             // the start plus 1. These limits are set before the text values below, so their
             // setters validate against the new device range.
             this.AngleRangeBoundaryOneDynMaximum = Math.Round(toSetup.AngleRange.Stop / 100.0 - 1, 1);
             this.AngleRangeBoundaryTwoDynMinimum = Math.Round(toSetup.AngleRange.Start / 100.0 + 1, 1);
+            // Converts hundredths to degrees with one decimal: 13760 gives "137.6". ToString uses
+            // the current culture, so the decimal separator follows the system settings.
+            this.FirstScanRangeValue = Math.Round(toSetup.AngleRange.Start / 100.0, 1).ToString();
+            this.LastScanRangeValue = Math.Round(toSetup.AngleRange.Stop / 100.0, 1).ToString();
             // The contamination limits are narrowed before the values are assigned, so the setters
             // validate against this device's thresholds and not the previous ones. For example,
             // Warning 30 and Error 70 allow Warning up to 69 and Error from 31.
@@ -1106,12 +1106,12 @@ namespace AnticollisionDataVisualization.ViewModels
                         }
                         else
                         {
-                            // The lambda reads DoubleNumber when it runs, not when it is queued.
-                            // That field is shared with LastScanRangeValue, so a parse that
-                            // happens in between changes the value that gets published.
+                            // DoubleNumber is shared with LastScanRangeValue, so the angle is
+                            // copied before queuing; a parse in between cannot change it.
+                            double angle = this.DoubleNumber;
                             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() =>
                             {
-                                this._eventAggregator.GetEvent<AngleRangeChangedEvent>().Publish((1, this.DoubleNumber));
+                                this._eventAggregator.GetEvent<AngleRangeChangedEvent>().Publish((1, angle));
                             }));
                         }
                     }
@@ -1174,9 +1174,10 @@ namespace AnticollisionDataVisualization.ViewModels
                         }
                         else
                         {
+                            double angle = this.DoubleNumber;
                             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() =>
                             {
-                                this._eventAggregator.GetEvent<AngleRangeChangedEvent>().Publish((2, this.DoubleNumber));
+                                this._eventAggregator.GetEvent<AngleRangeChangedEvent>().Publish((2, angle));
                             }));
                         }
                     }
