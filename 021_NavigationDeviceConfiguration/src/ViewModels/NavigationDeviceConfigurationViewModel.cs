@@ -585,8 +585,9 @@ namespace NavigationDeviceConfiguration.ViewModels
 					}
 
 					// Settings are loaded first by LoadProject, then sent to the device, so
-					// OPEN_AND_APPLY applies the project just opened.
-					if (item.Action == MenuActionsEnum.OPEN_AND_APPLY)
+					// OPEN_AND_APPLY applies the project just opened. A refused project, of another
+					// model or family, leaves the current model apart from its own and sends nothing.
+					if (item.Action == MenuActionsEnum.OPEN_AND_APPLY && _currentProjectModel == ProjectHelper.GetProjectModel(item.Value.ToString()))
 					{
 						ApplySettings();
 					}
@@ -2972,9 +2973,9 @@ namespace NavigationDeviceConfiguration.ViewModels
 
 			if (string.Equals(obj, "IncreaseMedianNeighboringSpots", StringComparison.OrdinalIgnoreCase))
 			{
-				if (ActualData.ContaminationThreshold.Warning < WarningBoundaryDynMaximum)
+				if (ActualData.NumS < NeighboringSpots.Maximum)
 				{
-					ActualData.ContaminationThreshold.Warning += 1;
+					ActualData.NumS += 1;
 				}
 				else
 				{
@@ -2984,9 +2985,9 @@ namespace NavigationDeviceConfiguration.ViewModels
 			else
 			if (string.Equals(obj, "DecreaseMedianNeighboringSpots", StringComparison.OrdinalIgnoreCase))
 			{
-				if (ActualData.ContaminationThreshold.Warning > WarningBoundary.Minimum)
+				if (ActualData.NumS > NeighboringSpots.Minimum)
 				{
-					ActualData.ContaminationThreshold.Warning -= 1;
+					ActualData.NumS -= 1;
 				}
 				else
 				{
@@ -2997,9 +2998,9 @@ namespace NavigationDeviceConfiguration.ViewModels
 			else
 			if (string.Equals(obj, "IncreaseMedianHistoricalSpots", StringComparison.OrdinalIgnoreCase))
 			{
-				if (ActualData.ContaminationThreshold.Error < ErrorBoundary.Maximum)
+				if (ActualData.NumH < HistoricalSpots.Maximum)
 				{
-					ActualData.ContaminationThreshold.Error += 1;
+					ActualData.NumH += 1;
 				}
 				else
 				{
@@ -3010,9 +3011,9 @@ namespace NavigationDeviceConfiguration.ViewModels
 			else
 			if (string.Equals(obj, "DecreaseMedianHistoricalSpots", StringComparison.OrdinalIgnoreCase))
 			{
-				if (ActualData.ContaminationThreshold.Error > ErrorBoundaryDynMinimum)
+				if (ActualData.NumH > HistoricalSpots.Minimum)
 				{
-					ActualData.ContaminationThreshold.Error -= 1;
+					ActualData.NumH -= 1;
 				}
 				else
 				{
@@ -3022,8 +3023,8 @@ namespace NavigationDeviceConfiguration.ViewModels
 
 			if (!string.Equals(obj, "ComputeBoundaries", StringComparison.OrdinalIgnoreCase))
 			{
-				WarningRangeValue = ActualData.ContaminationThreshold.Warning;
-				ErrorRangeValue = ActualData.ContaminationThreshold.Error;
+				NumS = ActualData.NumS;
+				NumH = ActualData.NumH;
 			}
 
 			ErrorBoundaryDynMinimum = ActualData.ContaminationThreshold.Warning + 1;

@@ -442,8 +442,8 @@ namespace RawDataDeviceConfiguration.ViewModels
                     }
 
                     // Opening a project from the menu immediately writes its values to the device.
-                    // Opening from history does not.
-                    if (item.Action == MenuActionsEnum.OpenProject)
+                    // Opening from history does not, nor does a project of another family.
+                    if (item.Action == MenuActionsEnum.OpenProject && ProjectHelper.GetProjectModel(item.Value.ToString()) == ProjectModel.RawData)
                     {
                         ApplySettings();
                     }
