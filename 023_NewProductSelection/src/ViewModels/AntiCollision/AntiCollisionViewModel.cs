@@ -659,9 +659,9 @@ namespace NewProductSelection.ViewModels.AntiCollision
         {
             // Open spinner
             LoadingSpinnerViewModel.OpenSpinnerView();
-            // The IP and port check runs for both protocols, since it comes before the
-            // Ethernet/USB choice.
-            if (string.IsNullOrEmpty(IPAddress) || string.IsNullOrWhiteSpace(PortNumber))
+            // Only Ethernet needs the IP and a port that parses as a number; USB needs neither.
+            if (ConnectivityProtocol.SelectedConnectivity == EnumDescConverter.GetDescription(ImperialEnum.Ethernet)
+                && (string.IsNullOrEmpty(IPAddress) || !int.TryParse(PortNumber, out _)))
             {
                 LoadingSpinnerViewModel.CloseSpinnerView();
                 MessageWindowViewModel.MsgShow(Resources.POPUP_CORRECT_IP_AND_PORT, MessagePopupButtonTypes.OK, MessagePopupTypes.Warning);

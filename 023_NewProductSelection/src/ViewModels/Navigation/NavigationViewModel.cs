@@ -621,8 +621,8 @@ namespace NewProductSelection.ViewModels.Navigation
             }
         }
         /// <summary>
-        /// Kept as text for the input box. ConnectToDevice rejects blank text and converts the
-        /// value with Convert.ToInt32 when it builds the request.
+        /// Kept as text for the input box. ConnectToDevice rejects text that is not a number and
+        /// converts the value with Convert.ToInt32 when it builds the request.
         /// </summary>
         public string PortNumber
         {
@@ -918,13 +918,14 @@ namespace NewProductSelection.ViewModels.Navigation
         }
         /// <summary>
         /// Opens the spinner first. Each exit path closes it: here on a validation failure, or
-        /// later in ConnectDeviceStatusEventHandler. The IP and port check runs for both protocols,
-        /// so a USB request also needs non-empty IPAddress and PortNumber values.
+        /// later in ConnectDeviceStatusEventHandler. Only Ethernet needs a non-empty IPAddress and
+        /// a PortNumber that parses as a number; USB needs neither.
         /// </summary>
         private void ConnectToDevice(object parameter)
         {
             LoadingSpinnerViewModel.OpenSpinnerView();
-            if (string.IsNullOrEmpty(IPAddress) || string.IsNullOrWhiteSpace(PortNumber))
+            if (ConnectivityProtocol.SelectedConnectivity == EnumDescConverter.GetDescription(ImperialEnum.Ethernet)
+                && (string.IsNullOrEmpty(IPAddress) || !int.TryParse(PortNumber, out _)))
             {
                 LoadingSpinnerViewModel.CloseSpinnerView();
                 MessageWindowViewModel.MsgShow(Resources.POPUP_CORRECT_IP_AND_PORT, MessagePopupButtonTypes.OK, MessagePopupTypes.Warning);
@@ -946,7 +947,7 @@ namespace NewProductSelection.ViewModels.Navigation
                     connectionInformation.ConnectionType = ProjectConnectionType.Ethernet;
                     connectionInformation.EthernetConnectionInfo.Ip = IPAddress;
                     // Convert.ToInt32 accepts surrounding whitespace, so " 502 " gives 502.
-                    // Non-numeric text such as "80a" throws a FormatException inside the task.
+                    // Text such as "80a" was already refused before the task.
                     connectionInformation.EthernetConnectionInfo.Port = Convert.ToInt32(PortNumber);
                 }
                 else

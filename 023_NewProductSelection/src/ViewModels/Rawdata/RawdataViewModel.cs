@@ -748,8 +748,8 @@ namespace NewProductSelection.ViewModels.Rawdata
         }
 
         /// <summary>
-        /// Kept as text for the text box. It is only checked for blank input, and it is converted
-        /// to an integer only when an Ethernet connection is made.
+        /// Kept as text for the text box. It is checked to parse as a number, and it is converted
+        /// to an integer, only when an Ethernet connection is made.
         /// </summary>
         private string _portNumber;
 
@@ -1139,12 +1139,13 @@ namespace NewProductSelection.ViewModels.Rawdata
         /// <param name="parameter"></param>
         private void ConnectToDevice(Object parameter)
         {
-            // The spinner opens before validation so every path must close it. The blank-input
+            // The spinner opens before validation so every path must close it. The invalid-input
             // path closes it here, and the status handler closes it later.
             LoadingSpinnerViewModel.OpenSpinnerView();
-            // Both IP and port must be present even when USB is selected. An empty IP or a
-            // whitespace-only port stops the request with the IP/port warning.
-            if (string.IsNullOrEmpty(IPAddress) || string.IsNullOrWhiteSpace(PortNumber))
+            // Ethernet needs both IP and port. An empty IP or a port that does not parse as a
+            // number stops the request with the IP/port warning; USB needs neither.
+            if (ConnectivityProtocol.SelectedConnectivity == EnumDescConverter.GetDescription(ImperialEnum.Ethernet)
+                && (string.IsNullOrEmpty(IPAddress) || !int.TryParse(PortNumber, out _)))
             {
                 LoadingSpinnerViewModel.CloseSpinnerView();
                 MessageWindowViewModel.MsgShow(
@@ -1175,9 +1176,7 @@ namespace NewProductSelection.ViewModels.Rawdata
                 {
                     info.ConnectionType = ProjectConnectionType.Ethernet;
                     info.EthernetConnectionInfo.Ip = IPAddress;
-                    // A non-numeric or out-of-range port makes Convert.ToInt32 throw inside the
-                    // task. None of the steps after it run, so no request is published and the
-                    // status handler is not detached.
+                    // The port was checked to parse before the task, so this does not throw.
                     info.EthernetConnectionInfo.Port = Convert.ToInt32(PortNumber);
                 }
                 else
